@@ -394,7 +394,7 @@ namespace Culc_PCL
                 Gain = 50000;
                 ch2_up = ch2_up * di;
             }
-            Accrate = ((double)(pls) * (RMG + temp_di) * Gain) / (ed * ed - st * st) * ch2_up - temp_di;
+            Accrate = ((double)(pls) * (RMG + temp_di) * Gain) / ((ed * ed - st * st) * ch2_up) - temp_di;
             return (Accrate);
         }
         //
@@ -413,11 +413,11 @@ namespace Culc_PCL
                 }
                 if (set_type == 1)
                 {   // 'S'curcve
-                    pcls_rmp_type = 8263;
+                    pcls_rmp_type |= 8263;
                 }
                 else if (set_type == 2)
                 {   // 'S'curve off
-                    pcls_rmp_type = 8257;
+                    pcls_rmp_type |= 8257;
                 }
             }
             else if (PCL_TYPE == 2)
@@ -428,11 +428,11 @@ namespace Culc_PCL
                 }
                 if (set_type == 1)
                 {   // 'S'curcve
-                    pcls_rmp_type = 8263;
+                    pcls_rmp_type |= 8263;
                 }
                 else if (set_type == 2)
                 {   // 'S'curve off
-                    pcls_rmp_type = 8257;
+                    pcls_rmp_type |= 8257;
                 }
             }
             else if (PCL_TYPE == 3)
@@ -459,12 +459,11 @@ namespace Culc_PCL
                 }
                 if (set_type == 1)
                 {   // 'S'curcve
-                    pcls_rmp_type = 134;
+                    pcls_rmp_type |= 134;
 
                 }
                 else if (set_type == 2)
                 {   // 'S'curve off
-                    // Unlike set_type 1 in this branch, this keeps the direction value 16.
                     pcls_rmp_type |= 133;
                 }
             }
@@ -476,11 +475,11 @@ namespace Culc_PCL
                 }
                 if (set_type == 1)
                 {   // 'S'curcve
-                    pcls_rmp_type = 4167;
+                    pcls_rmp_type |= 4167;
                 }
                 else if (set_type == 2)
                 {   // 'S'curve off
-                    pcls_rmp_type = 4161;
+                    pcls_rmp_type |= 4161;
                 }
             }
             else if (PCL_TYPE == 10)
@@ -491,7 +490,7 @@ namespace Culc_PCL
                 }
                 if (set_type == 1)
                 {   // 'S'curcve
-                    pcls_rmp_type = 3;
+                    pcls_rmp_type |= 3;
                 }
                 else if (set_type == 2)
                 {   // 'S'curve off
