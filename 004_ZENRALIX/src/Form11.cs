@@ -309,6 +309,7 @@ namespace ZENRALIX
             // txtSetValue is read-only and only filled by fnMakeSetValue with "X8". The text is
             // therefore always eight hex digits and parses without error.
             fm1.RegV_X[fm1.SelAxis, fm1.RIRQ] = Convert.ToUInt32(this.txtSetValue.Text, 16);
+            fm1.modify = 1;
 
             // Tag is set only on this path. Closing the dialog any other way leaves it unset.
             this.Tag = "True";

@@ -276,6 +276,7 @@ namespace ZENRALIX
             // The text always holds eight hex digits from fnMakeSetValue, for example PMD 5, PREV
             // 1 and P3M 2 give 0000800D.
             fm1.RegV_X[fm1.SelAxis, fm1.RENV1] = Convert.ToUInt32(this.txtSetValue.Text, 16);
+            fm1.modify = 1;
             // Tag records that the value was set. Closing without pressing the button leaves Tag
             // unchanged.
             this.Tag = "True";

@@ -162,6 +162,7 @@ namespace ZENRALIX
             // The text only ever comes from fnMakeSetValue because the box is read-only, so it
             // always parses as hex.
             fm1.RegV_X[fm1.SelAxis, fm1.RENV2] = Convert.ToUInt32(this.txtSetValue.Text, 16);
+            fm1.modify = 1;
 
             // Tag is set only here, which tells a confirmed close apart from any other close.
             this.Tag = "True";

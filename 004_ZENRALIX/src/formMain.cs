@@ -416,14 +416,14 @@ namespace ZENRALIX {
 		
 		/// <summary>
 		/// Shows register idx of one axis in text box setP, with a "d" or "h" marker taken from
-		/// that register's base. Index 2 (PRFH) alone is shown signed in decimal. Reg_X, Reg_b,
+		/// that register's base. Index 0 (PRMV) alone is shown signed in decimal. Reg_X, Reg_b,
 		/// RegV_X, Base_X and Keta_XY must be allocated and filled before the first call.
 		/// </summary>
 		public void DispReg(int idx,int setP,int Axis)
 		{
 			
 			string wt;
-			if( idx == 2 ){
+			if( idx == PRMV ){
 				wt = Int2StrS(RegV_X[Axis,idx],Keta_XY[idx],Base_X[Axis,idx],1);
 			}else{
 				wt = Int2Str(RegV_X[Axis,idx],Keta_XY[idx],Base_X[Axis,idx],1);
