@@ -596,6 +596,7 @@ namespace PCL6125_EB
                 case 0xac: oyaIndex = 25; break;      // RIRQ
                 default: oyaIndex = 0; break;   //その他は0
             }
+            gidx = oyaIndex;
             // The selected codes map to DefF entries that have a settings dialog. This result
             // decides whether the menu item is visible, overriding the setting just made above.
             DefNum = DefF[oyaIndex];

@@ -1,9 +1,8 @@
 // Stand-in for FTDI's managed D2XX driver wrapper (FTD2XX_NET.dll) and the USB board behind it.
 // The real wrapper and a board can't be had here: this plain stand-in shows one board that
-// opens, takes every write and answers reads with an idle board's bytes, so that the
+// opens, takes every write and answers reads with an idle board's bytes (Board.cs), so that the
 // project's own code paths run. Only the members the project calls are here.
 using System;
-using System.Collections.Generic;
 
 namespace FTD2XX_NET
 {
@@ -35,16 +34,73 @@ namespace FTD2XX_NET
             NOT_MATCH,
         }
 
-        // Bytes the board has sent back and the host has not read yet.
-        readonly Queue<byte> rx = new Queue<byte>();
+        public class FT_BIT_MODES
+        {
+            public const byte FT_BIT_MODE_RESET = 0x00;
+            public const byte FT_BIT_MODE_MPSSE = 0x02;
+        }
+
+        public class FT_PURGE
+        {
+            public const byte FT_PURGE_RX = 0x01;
+            public const byte FT_PURGE_TX = 0x02;
+        }
+
+        // The one board shown; FTD2XX_BOARD, when set, is the only description it opens under
+        // ("none" shows no board); when not set, it opens under whatever description is asked.
+        Board board;
+        DateTime heldSince;
+
+        public bool IsOpen { get { return board != null; } }
+
+        public FT_STATUS OpenByDescription(string description)
+        {
+            string only = Environment.GetEnvironmentVariable("FTD2XX_BOARD");
+            if (only != null && only != description)
+                return FT_STATUS.FT_DEVICE_NOT_FOUND;
+            board = new Board(description);
+            return FT_STATUS.FT_OK;
+        }
+
+        public FT_STATUS Close()
+        {
+            board = null;
+            return FT_STATUS.FT_OK;
+        }
+
+        public FT_STATUS SetBitMode(byte mask, byte bitMode)
+        {
+            if (board == null) return FT_STATUS.FT_DEVICE_NOT_OPENED;
+            board.Mpsse = (bitMode == FT_BIT_MODES.FT_BIT_MODE_MPSSE);
+            return FT_STATUS.FT_OK;
+        }
+
+        public FT_STATUS SetBaudRate(uint baudRate)
+        {
+            return (board == null) ? FT_STATUS.FT_DEVICE_NOT_OPENED : FT_STATUS.FT_OK;
+        }
+
+        public FT_STATUS SetTimeouts(uint readTimeout, uint writeTimeout)
+        {
+            return (board == null) ? FT_STATUS.FT_DEVICE_NOT_OPENED : FT_STATUS.FT_OK;
+        }
+
+        public FT_STATUS Purge(uint purgeMask)
+        {
+            if (board == null) return FT_STATUS.FT_DEVICE_NOT_OPENED;
+            board.Held.Clear();
+            board.Rx.Clear();
+            return FT_STATUS.FT_OK;
+        }
 
         public FT_STATUS Write(byte[] dataBuffer, int numBytesToWrite, ref uint numBytesWritten)
         {
+            if (board == null) return FT_STATUS.FT_DEVICE_NOT_OPENED;
             if (dataBuffer == null || numBytesToWrite > dataBuffer.Length)
                 return FT_STATUS.FT_INVALID_PARAMETER;
-            // An idle board answers each byte it takes with a zero byte.
-            for (int i = 0; i < numBytesToWrite; i++)
-                rx.Enqueue(0);
+            int held = board.Held.Count;
+            board.Take(dataBuffer, numBytesToWrite);
+            if (held == 0 && board.Held.Count > 0) heldSince = DateTime.Now;
             numBytesWritten = (uint)numBytesToWrite;
             return FT_STATUS.FT_OK;
         }
@@ -52,15 +108,29 @@ namespace FTD2XX_NET
         public FT_STATUS Read(byte[] dataBuffer, uint numBytesToRead, ref uint numBytesRead)
         {
             numBytesRead = 0;
-            while (numBytesRead < numBytesToRead && numBytesRead < dataBuffer.Length && rx.Count > 0)
-                dataBuffer[numBytesRead++] = rx.Dequeue();
+            if (board == null) return FT_STATUS.FT_DEVICE_NOT_OPENED;
+            Latency();
+            while (numBytesRead < numBytesToRead && numBytesRead < dataBuffer.Length && board.Rx.Count > 0)
+                dataBuffer[numBytesRead++] = board.Rx.Dequeue();
             return FT_STATUS.FT_OK;
         }
 
         public FT_STATUS GetRxBytesAvailable(ref uint rxQueue)
         {
-            rxQueue = (uint)rx.Count;
+            if (board == null) return FT_STATUS.FT_DEVICE_NOT_OPENED;
+            Latency();
+            rxQueue = (uint)board.Rx.Count;
             return FT_STATUS.FT_OK;
+        }
+
+        // The chip's latency timer (16 ms) sends held bytes on without a "send immediate".
+        void Latency()
+        {
+            if (board.Held.Count > 0 && (DateTime.Now - heldSince).TotalMilliseconds >= 16)
+            {
+                foreach (byte b in board.Held) board.Rx.Enqueue(b);
+                board.Held.Clear();
+            }
         }
     }
 }

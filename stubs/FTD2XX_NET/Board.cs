@@ -1,0 +1,297 @@
+// Part of the FTD2XX_NET stand-in: the one board behind the stand-in FTDI chip (a device, so a
+// plain stand-in). It is an idle board with one pulse-generator chip at device number 0 and every
+// axis stopped. It reads what the host writes as the FTDI chip's MPSSE engine (SPI when the chip
+// select line is an output, else I2C) or, in the reset bit mode, as a UART, and answers what the
+// bytes ask for: a register read gives back what was written, a status read a stopped axis, an
+// I2C byte an ACK. The chip comes from the product description the board is opened under:
+//   "PCD2112" or "FMC": PCD2112 (SPI [0x02 write / 0x03 read | Ds<<4][reg][data, high byte first])
+//   "PCL61n5", "PCD46n1", "PCL6045" or "_PPC": the PCL-type chips (the same SPI frame with the
+//       axis in bits 2-3 of the first byte; the register code's low six bits name the register)
+//   anything else: PSPC4 (SPI [axes, 0x0F read, 0x1F status or 0x3F port | Ds<<6][reg][data, low
+//       byte first, two bytes an axis]; I2C at address 0x60|Ds<<1 with the same commands)
+// Over the UART it answers the board CPU's frames [len][payload][sum even][sum odd]: each command
+// is echoed with its data; 0xF0 0x41 gives the CPU version, the device mask and the type code
+// (PSPC4 0x40, PCD2112 0xE7, PCL61n5 0xn1, PCD46n1 0xn3); a bad checksum is answered 0xFC.
+using System;
+using System.Collections.Generic;
+
+namespace FTD2XX_NET
+{
+    class Board
+    {
+        const int PSPC4 = 0, PCD2112 = 1, PCL = 2;
+        const byte Stopped = 0x04;      // PSPC4 status: the low three bits read 100b when stopped
+
+        readonly int chip;
+        public readonly byte TypeCode;
+        // Register contents by device, axis and register (the code's low six bits).
+        readonly Dictionary<int, uint> mem = new Dictionary<int, uint>();
+
+        public bool Mpsse;
+        // Bytes the MPSSE engine holds until a "send immediate" (0x87) or its latency timer.
+        public readonly List<byte> Held = new List<byte>();
+        public readonly Queue<byte> Rx = new Queue<byte>();
+
+        byte pins = 0x18, dir = 0x1B;
+        bool selected;                              // SPI select low, or I2C after a start
+        readonly List<byte> frame = new List<byte>();   // bytes since the select or the first start
+        bool addrNext, addrOk, reading;
+        int readIdx;
+
+        public Board(string description)
+        {
+            string d = description ?? "";
+            int n = d.IndexOf("PCL61");
+            int m = d.IndexOf("PCD46");
+            if (d.Contains("PCD2112") || d.Contains("FMC"))
+            {
+                chip = PCD2112;
+                TypeCode = 0xE7;
+            }
+            else if (n >= 0 || m >= 0 || d.Contains("PCL6045") || d.Contains("_PPC"))
+            {
+                chip = PCL;
+                // The axis count is the digit after the family name: PCL6125 gives 0x21.
+                int k = (n >= 0) ? n : m;
+                int axes = (k >= 0 && k + 5 < d.Length && char.IsDigit(d[k + 5])) ? d[k + 5] - '0' : 4;
+                TypeCode = (byte)((axes << 4) | ((n < 0 && m >= 0) ? 3 : 1));
+            }
+            else
+            {
+                chip = PSPC4;
+                TypeCode = 0x40;
+            }
+        }
+
+        uint Get(int axis, int reg)
+        {
+            uint v;
+            mem.TryGetValue((axis << 8) | (reg & 0x3F), out v);
+            return v;
+        }
+
+        void Set(int axis, int reg, uint v)
+        {
+            if (chip == PCD2112) v &= 0x0FFFFFFF;  // its registers are 28 bits at most
+            mem[(axis << 8) | (reg & 0x3F)] = v;
+        }
+
+        // Takes one write from the host.
+        public void Take(byte[] d, int n)
+        {
+            if (!Mpsse)
+            {
+                Uart(d, n);
+                return;
+            }
+            for (int i = 0; i < n;)
+            {
+                byte op = d[i++];
+                int len = (i + 1 < n) ? d[i] + (d[i + 1] << 8) + 1 : 0;
+                switch (op)
+                {
+                    case 0x80: Pins(d[i], d[i + 1]); i += 2; break;
+                    case 0x82: case 0x86: case 0x12: case 0x13: i += 2; break;
+                    case 0x10: case 0x11:                           // bytes out
+                        for (int k = 0; k < len; k++) Clock(d[i + 2 + k]);
+                        i += 2 + len;
+                        break;
+                    case 0x31: case 0x34: case 0x35:                // bytes out and in
+                        int p0 = frame.Count;
+                        for (int k = 0; k < len; k++) Clock(d[i + 2 + k]);
+                        for (int k = 0; k < len; k++) Held.Add(SpiOut(p0 + k));
+                        i += 2 + len;
+                        break;
+                    case 0x20: case 0x24:                           // bytes in
+                        for (int k = 0; k < len; k++) Held.Add(I2cData());
+                        i += 2;
+                        break;
+                    case 0x22: case 0x26:                           // bits in: the ACK bit
+                        Held.Add((byte)((selected && addrOk) ? 0x00 : 0x01));
+                        i += 1;
+                        break;
+                    case 0x87:
+                        foreach (byte b in Held) Rx.Enqueue(b);
+                        Held.Clear();
+                        break;
+                }
+            }
+        }
+
+        // Bit 3 is the SPI chip select (low active); bits 0 and 1 are I2C's SCL and SDA.
+        void Pins(byte v, byte direction)
+        {
+            dir = direction;
+            if ((dir & 0x08) != 0)
+            {
+                if ((pins & 0x08) != 0 && (v & 0x08) == 0)
+                {
+                    selected = true;
+                    frame.Clear();
+                }
+                else if ((pins & 0x08) == 0 && (v & 0x08) != 0)
+                {
+                    SpiEnd();
+                }
+            }
+            else if ((pins & 1) != 0 && (v & 1) != 0 && ((pins ^ v) & 2) != 0)
+            {
+                if ((v & 2) == 0)
+                {
+                    // A start, or a repeated start: an address byte follows.
+                    if (!selected) frame.Clear();
+                    selected = addrNext = true;
+                }
+                else
+                {
+                    I2cStop();
+                }
+            }
+            pins = v;
+        }
+
+        void Clock(byte b)
+        {
+            if (!selected) return;
+            frame.Add(b);
+            if ((dir & 0x08) == 0 && addrNext)
+            {
+                addrNext = false;
+                addrOk = (b & 0xFE) == 0x60;
+                if ((b & 1) != 0)
+                {
+                    reading = true;
+                    readIdx = 0;
+                }
+            }
+        }
+
+        // The byte the chip clocks back at position p of the SPI frame.
+        byte SpiOut(int p)
+        {
+            if (!selected || p < 1) return 0;
+            int ctl = frame[0];
+            if (chip == PSPC4)
+            {
+                int c = ctl & 0x3F;
+                if ((ctl >> 6) != 0) return 0;
+                if (c == 0x1F) return (byte)((p % 2 == 1) ? Stopped : 0);
+                if (c == 0x3F || p < 2 || (frame[1] & 0xC0) != 0xC0) return 0;
+                return (byte)(Get((p - 2) / 2, frame[1]) >> (8 * ((p - 2) % 2)));
+            }
+            if ((ctl >> 4) != 0 || (ctl & 3) != 3 || p < 2) return 0;
+            return (byte)(Get((ctl >> 2) & 3, frame[1]) >> (8 * (frame.Count - 1 - p)));
+        }
+
+        void SpiEnd()
+        {
+            selected = false;
+            if (frame.Count < 3) return;
+            int ctl = frame[0];
+            if (chip == PSPC4)
+            {
+                if ((ctl >> 6) != 0 || (frame[1] & 0xC0) != 0x80 || frame.Count < 4) return;
+                for (int a = 0; a < 4; a++)
+                    if ((ctl & (1 << a)) != 0) Set(a, frame[1], (uint)(frame[2] | (frame[3] << 8)));
+            }
+            else if ((ctl >> 4) == 0 && (ctl & 3) == 2)
+            {
+                uint v = 0;
+                for (int k = 2; k < frame.Count; k++) v = (v << 8) | frame[k];
+                Set((ctl >> 2) & 3, frame[1], v);
+            }
+        }
+
+        // frame: [address][command][register...], then [read address] after a repeated start.
+        byte I2cData()
+        {
+            if (!selected || !addrOk || !reading || frame.Count < 2) return 0xFF;
+            int k = readIdx++;
+            if (frame[1] == 0x0F) return (byte)((k % 2 == 0) ? Stopped : 0);
+            if (frame[1] == 0x1F && frame.Count > 2) return (byte)(Get(k / 2, frame[2]) >> (8 * (k % 2)));
+            return 0;
+        }
+
+        void I2cStop()
+        {
+            // A register write: [address][0x10 | axes][register][low][high].
+            if (addrOk && !reading && frame.Count >= 5 && (frame[1] & 0xF0) == 0x10)
+            {
+                for (int a = 0; a < 4; a++)
+                    if ((frame[1] & (1 << a)) != 0) Set(a, frame[2], (uint)(frame[3] | (frame[4] << 8)));
+            }
+            selected = reading = false;
+        }
+
+        void Uart(byte[] d, int n)
+        {
+            int len = d[0] + 1;
+            byte sumE = 0, sumO = 0;
+            for (int i = 0; i < len - 2 && i < n; i++)
+            {
+                if (i % 2 == 0) sumE += d[i]; else sumO += d[i];
+            }
+            List<byte> r = new List<byte> { 0 };
+            if (len < 3 || len > n || d[len - 2] != sumE || d[len - 1] != sumO)
+            {
+                r.Add(0xFC);            // resend
+            }
+            else
+            {
+                int w = (chip == PSPC4) ? 2 : 4;
+                for (int i = 1; i < len - 2;)
+                {
+                    byte c = d[i++];
+                    r.Add(c);
+                    if (c == 0xF0)                          // CPU version, and with 0x41 the type
+                    {
+                        r.Add(0x01); r.Add(0x00);
+                        if (d[i] == 0x41) { i++; r.Add(0x01); r.Add(TypeCode); }
+                    }
+                    else if (c == 0x01 || c == 0x03)        // status or port, every axis
+                    {
+                        i++;
+                        for (int a = 0; a < 4; a++)
+                        {
+                            r.Add((byte)(c == 0x01 ? Stopped : 0));
+                            if (c == 0x01) r.Add(0);
+                        }
+                    }
+                    else if (c == 0x02)                     // register read
+                    {
+                        int reg = d[i + 1];
+                        bool mine = (d[i] >> 6) == 0;
+                        i += 2;
+                        for (int a = 0; a < 4; a++)
+                            for (int k = 0; k < w; k++) r.Add(mine ? (byte)(Get(a, reg) >> (8 * k)) : (byte)0);
+                    }
+                    else if (c == 0x11)                     // command
+                    {
+                        i += 2;
+                    }
+                    else if (c == 0x12)                     // register write, low byte first
+                    {
+                        uint v = 0;
+                        for (int k = w - 1; k >= 0; k--) v = (v << 8) | d[i + 2 + k];
+                        for (int a = 0; a < 4; a++)
+                            if ((d[i] >> 6) == 0 && (d[i] & (1 << a)) != 0) Set(a, d[i + 1], v);
+                        i += 2 + w;
+                    }
+                    else
+                    {
+                        break;
+                    }
+                }
+            }
+            r[0] = (byte)(r.Count + 1);
+            sumE = sumO = 0;
+            for (int i = 0; i < r.Count; i++)
+            {
+                if (i % 2 == 0) sumE += r[i]; else sumO += r[i];
+            }
+            r.Add(sumE);
+            r.Add(sumO);
+            foreach (byte b in r) Rx.Enqueue(b);
+        }
+    }
+}
