@@ -19,6 +19,7 @@ namespace Tests
 
         readonly string dir = Path.Combine(Path.GetTempPath(), "zenralix_" + Guid.NewGuid().ToString("N"));
         readonly string oldDir = Environment.CurrentDirectory;
+        readonly string[] oldArgs = Environment.GetCommandLineArgs();
 
         public ZenralixTests()
         {
@@ -32,6 +33,7 @@ namespace Tests
         public void Dispose()
         {
             Environment.CurrentDirectory = oldDir;
+            mono_runtime_set_main_args(oldArgs.Length, oldArgs);
             Directory.Delete(dir, true);
         }
 

@@ -344,10 +344,10 @@ namespace BeldeVo
 	//
 	// reg file に　[Language]　情報があったら　このへな
 	        string stf;
-            stf = stCurrentDir.Substring(0,stCurrentDir.LastIndexOf(@"\")+1) + "MP_Builder.ini";
+            stf = stCurrentDir.Substring(0,stCurrentDir.LastIndexOf(Path.DirectorySeparatorChar)+1) + "MP_Builder.ini";
             sp = null;
 	        try{
-		        sp = new StreamReader( SetFileName );
+		        sp = new StreamReader( stf );
 		        ln = sp.ReadLine();
 
 		        if (ln[0] == 'A' ){
@@ -563,12 +563,13 @@ namespace BeldeVo
         {
 	        int j;
 
-            // Grid row j shows REG[j] for j < 10; REG[15] appears in the command boxes instead.
+            // Grid row j shows REG[j], but row 9 (RIOP) shows REG[11]; REG[15] appears in the
+            // command boxes instead.
             for (int X = 0; X < MAX_AXIS; X++)
             {
                 for (j = 0; j < MAX_VEW_REG; j++)
                 {
-                    dgv[X, j].Value = hRegSts[X].REG[j];
+                    dgv[X, j].Value = hRegSts[X].REG[j == 9 ? 11 : j];
                 }
             }
         }
@@ -648,7 +649,8 @@ namespace BeldeVo
 
             //大きさ設定
             ColmnWidth = 100;
-            RowHeight = 17;
+            // Mono draws no cell text in a row under 18 px (its default font is 13 px high).
+            RowHeight = 18;
             ColmnDiff = (  5) - MAX_AXIS;
 
             // Column 0 (X) comes from the designer, so only the Y, Z and U columns are added.
@@ -742,7 +744,7 @@ namespace BeldeVo
             dgv.RowHeadersWidth = RowsHeaderWidth;
             dgv.ColumnHeadersHeight = ColmnHeaderHeight;
             // Example widths: 4 axes 80+101*4-1 = 483, 2 axes 80+103*2-3 = 283, 1 axis 80+104-1 =
-            // 183. Height with 10 rows is 24+17*10-4 = 190.
+            // 183. Height with 10 rows is 24+18*10-4 = 200.
             dgv.Width = RowsHeaderWidth + (ColmnWidth + ColmnDiff) * MAX_AXIS - PCDX;
             dgv.Height = ColmnHeaderHeight + RowHeight * dgv.Rows.Count - 4;
 

@@ -3,6 +3,20 @@ using System.Windows.Forms;
 
 namespace BeldeVo
 {
+    static class Program
+    {
+        /// <summary>
+        /// Entry point. BeldeVo reads the axis count and the ini name from the command line itself.
+        /// </summary>
+        [System.STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new BeldeVo());
+        }
+    }
+
     /// <summary>
     /// Static bit view over one shared byte: set DATA, then read or change single bits through BIT0
     /// (lowest, 0x01) to BIT7 (highest, 0x80). Every caller in the process shares the same byte.

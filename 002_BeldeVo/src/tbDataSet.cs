@@ -7,7 +7,8 @@ namespace BeldeVo
 	{
 		private int KeyCansel = 0;
 
-		private BeldeVo frmOwner;
+		// BeldeVo (002) or frmEsCheck (003) opens this form, so the owner is kept as a Form.
+		private Form frmOwner;
 		private Button bt_cancel;
 		private Button bt_set;
 		public Label l_base;
@@ -23,8 +24,7 @@ namespace BeldeVo
 
 		private void TbDataSet_Load(object sender, EventArgs e)
 		{
-			// Owner must be a BeldeVo form or null; any other owner makes this cast throw.
-			frmOwner = (BeldeVo)(object)Owner;
+			frmOwner = Owner;
 			Left = Cursor.Position.X - 100;
 			Top = Cursor.Position.Y - 50;
 			StartPosition = FormStartPosition.Manual;

@@ -6,6 +6,7 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using System.Globalization;
+using BeldeVo;     /* tbDataSet (002_BeldeVo/src) */
 
 /*  frmEsCheck  »  Hardware settings   »   »  METHOD  */
 
@@ -307,7 +308,8 @@ namespace OBROVIK_PCL6045BL
             /* 読取り */
             try
             {
-                StreamReader sr = new StreamReader(iniFileName, System.Text.Encoding.GetEncoding("shift_jis"));
+                // using: a read that the catch ends closes the file too, as Save writes it again.
+                using StreamReader sr = new StreamReader(iniFileName, System.Text.Encoding.GetEncoding("shift_jis"));
                 // Mode -2 matches no value branch, so value lines before the first known header
                 // are ignored. Modes: 0 radix, 1 register values, 2 command-undo ports, 3 command
                 // ports.
@@ -457,7 +459,7 @@ namespace OBROVIK_PCL6045BL
              * 言語設定だけMP_Builderから持ってくる。
              */
             /* ファイル名を作る */
-            wkIniFile = stCurrentDir.Substring(0, stCurrentDir.LastIndexOf("\\") + 1) + "MP_Builder.ini";
+            wkIniFile = stCurrentDir.Substring(0, stCurrentDir.LastIndexOf(Path.DirectorySeparatorChar) + 1) + "MP_Builder.ini";
             /* 読取り */
             try
             {
@@ -495,7 +497,8 @@ namespace OBROVIK_PCL6045BL
             {
                 // Read after the main ini, so its register and port values replace those loaded
                 // above. It has no radix or language sections.
-                StreamReader sr = new StreamReader(SetFileName);
+                // using: a read that the catch ends closes the file too, as Save writes it again.
+                using StreamReader sr = new StreamReader(SetFileName);
                 Mode = -2;
                 RegNum = 0;
                 Aloop = 0;
@@ -847,12 +850,14 @@ namespace OBROVIK_PCL6045BL
                 ColumnHeight = 24;
                 //行の高さと幅
                 RowHeight = 151;
-                CellWidth = 17;
+                // 17 fits the 9pt font (height 12) with 5 to spare; a taller fallback font needs
+                // more, as Mono draws no cell text whose line does not fit.
+                CellWidth = Math.Max(17, dgv.DefaultCellStyle.Font.Height + 5);
 
                 //一時的な列の余白位置設定。
                 p_toHead_w = 10;
 
-                // RowHeight (151) sets each column's width and CellWidth (17) each row's height.
+                // RowHeight (151) sets each column's width and CellWidth (17 or more) each row's height.
                 dgv.Columns[0].Width = RowHeight;
                 // Column 0 (X軸) comes from the designer. This loop adds Y, Z and U up to MAX_AXIS,
                 // so the column index is the axis index.
@@ -877,7 +882,7 @@ namespace OBROVIK_PCL6045BL
                 dgv.RowHeadersWidth = ColumnWidth;
                 dgv.ColumnHeadersHeight = ColumnHeight;
                 // Width is 70 + 152 per axis: 678 for 4 axes, 374 for 2. Height is 24 + 17 × 18
-                // rows + 4 = 334.
+                // rows + 4 = 334 (370 with 19-pixel rows).
                 dgv.Width = ColumnWidth + (RowHeight + 1) * MAX_AXIS;
                 dgv.Height = ColumnHeight + CellWidth * dgv.Rows.Count + 4;
                 dgv.Location = new Point(p_toHead_w, 27);
@@ -996,6 +1001,7 @@ namespace OBROVIK_PCL6045BL
                 {
                     /* 「いいえ」が選択された時 */
                     e.Cancel = true;
+                    this.tmrComm.Start();   /* 表示更新を続ける */
                 }
             }
         }
