@@ -494,7 +494,7 @@ namespace SampleGenerater
                 LoLim = fm1.LinitDefo_s;
                 nSel = "";
                 // 上限と下限の速度をﾁｪｯｸして、指定値とﾌｧｲﾙに記録された値が一致するかを確認する。
-                while (s !="#  EXAMPLE DEVICES Corp.")
+                while (s !="#  ELROVEX Co., Ltd.")
 				{
 					if (s.Contains("Target name      = "))
 					{
@@ -1335,6 +1335,113 @@ namespace SampleGenerater
             return (st);
         }
 
+
+        /******************************************************************
+        *   サンプル（レジスタ書き込みデータ）の出力
+        ******************************************************************/
+        public virtual int SaveFile(Form1 fm1, StreamWriter wt, StreamWriter wte, string KeyWord, string FileCmt)
+        {
+            // Rtb の順 (PCL_REG_D の 0..7) に書き込むレジスタの名前
+            string[] RegN = new string[] { "PRMV", "RFL", "PRFH", "PRUR", "PRDR", "RMG", "PRDP", "PRMD" };
+            bool Separat = (fm1.bt_genelate.Text == "サンプル出力\nスタートコマンドを 分離");
+            // 1バイト目の上位2ビットがデバイス選択番号、下位4ビットが軸選択
+            int Dsel = DevSelNumNow * Pow(6);
+            string st, sd = "";
+
+            // キーワードは配列名と ID になるので、空や他のファイルとの重複は出力しない
+            if (KeyWord == "" || Array.IndexOf(FuncN, KeyWord, 0, FuncCnt) >= 0)
+            {
+                wte.WriteLine("*** ERROR ***");
+                wte.WriteLine("      キーワード [" + KeyWord + "] が空か、他のファイルと重複しています。");
+                wte.WriteLine("");
+                fm1.SampleError++;
+                return (-1);
+            }
+
+            for (int k = 0; k < 4; k++)
+            {
+                Prmd_def[k] = true;
+                SelSig[k] = 0;
+                SigLebel[k] = 0;
+            }
+
+            wt.WriteLine(bk1 + "//==========================================================");
+            wt.WriteLine(bk1 + "//  [" + KeyWord + "] " + FileCmt);
+            wt.WriteLine(bk1 + "//    デバイス選択番号 = " + DevSelNumNow);
+            wt.WriteLine(bk1 + "//    { 軸選択 + デバイス選択番号 * 0x40, レジスタ書き込みコマンド, データ下位, データ上位 }");
+            wt.WriteLine(bk1 + "//    { 軸選択 + デバイス選択番号 * 0x40, スタートコマンド }");
+            wt.WriteLine(bk1 + "//==========================================================");
+            wt.WriteLine(bk1 + "const unsigned char " + KeyWord + "[][4] = {");
+
+            for (int tag = 0; tag < TabNum; tag++)
+            {
+                if (Ignore[tag]) { continue; }
+
+                if (ToolSel[tag] == 4)
+                {
+                    // 入力信号の選択：これ以降の動作の PRMD を書き換える（条件 0 か軸なしで元に戻す）
+                    // COMM の値は 1 大きい。0 (-1) はそのビットを変えない
+                    for (int k = 0; k < 4; k++)
+                    {
+                        bool sel = (COMM[tag, 0] & 0xff) != 0 && (COMM[tag, 1] & Pow(k)) != 0;
+                        Prmd_def[k] = !sel;
+                        SelSig[k] = sel ? COMM[tag, 2] - 1 : 0;
+                        SigLebel[k] = sel ? COMM[tag, 3] - 1 : 0;
+                    }
+                }
+                if (ToolSel[tag] != 3) { continue; }
+
+                wt.WriteLine(bk1 + tb + "// フロー番号 = " + (tag + 1) + " : " + Comnt[tag]);
+                for (int ax = 0; ax < 4; ax++)
+                {
+                    if ((AxisUse[tag] & Pow(ax)) == 0) { continue; }
+                    for (int u = 0; u < UsePatternMake; u++)
+                    {
+                        uint dat = PCL_REG_D[tag, ax, u];
+                        if (u == PRMD && Prmd_def[ax] == false)
+                        {
+                            if (SelSig[ax] >= 0) { dat = (dat & ~0x30u) | (uint)((SelSig[ax] & 3) << 4); }
+                            if (SigLebel[ax] >= 0) { dat = (dat & ~0x40u) | (uint)((SigLebel[ax] & 1) << 6); }
+                        }
+                        SetRegData(ref sd, dat);
+                        st = "{0x" + (Dsel | Pow(ax)).ToString("X02") + ", 0x" + RegW[Rtb[u]].ToString("X02") + sd + "},";
+                        wt.WriteLine(bk1 + tb + st + SetTab(32, st.Length, tb, TabC) + "// " + stAx[ax] + " " + RegN[u]);
+                    }
+                }
+
+                // スタートコマンド：合体なら同じコマンドの軸をまとめて一度に、分離なら軸ごとに書く
+                int done = 0;
+                for (int ax = 0; ax < 4; ax++)
+                {
+                    if ((AxisUse[tag] & Pow(ax)) == 0 || (done & Pow(ax)) != 0) { continue; }
+                    uint sta = PCL_REG_D[tag, ax, START];
+                    int axs = Pow(ax);
+                    string nm = stAx[ax];
+                    for (int a2 = ax + 1; a2 < 4 && !Separat; a2++)
+                    {
+                        if ((AxisUse[tag] & Pow(a2)) != 0 && PCL_REG_D[tag, a2, START] == sta)
+                        {
+                            axs |= Pow(a2);
+                            nm += stAx[a2];
+                        }
+                    }
+                    done |= axs;
+                    st = "{0x" + (Dsel | axs).ToString("X02") + ", 0x" + sta.ToString("X02") + "},";
+                    wt.WriteLine(bk1 + tb + st + SetTab(32, st.Length, tb, TabC) + "// " + nm + " START");
+                }
+            }
+            wt.WriteLine(bk1 + "};");
+            wt.WriteLine("");
+
+            FuncN[FuncCnt] = KeyWord;
+            FuncC[FuncCnt] = "// " + FileCmt;
+            FuncID[FuncCnt] = ",ID_" + KeyWord;
+            FuncCnt++;
+            // ファイルの区切り。DATA2 では空行になり、最後の区切りは出力されない（FuncCnt - 1 まで）
+            FuncN[FuncCnt++] = "";
+
+            return (0);
+        }
 
         /******************************************************************
         *   関数定義テーブルの出力
