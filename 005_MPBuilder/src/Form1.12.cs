@@ -1,4 +1,3 @@
-using PCLFUNC;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -7,7 +6,6 @@ using System.IO;
 using System.Threading;
 using System.Text;
 using System.Diagnostics;
-using PclInterface;
 using System.Linq;
 using FTD2XX_NET;
 
@@ -45,62 +43,6 @@ namespace MP_Builder
         public ToolStripMenuItem stepExeToolStripMenuItem;
         private System.Windows.Forms.Timer timer1;
         private Label l_DevSelNum;
-        private string OTH_hard;
-        private string BLE_PSPC4;
-        private int NowTab;
-        public int TimerFlag;
-        public int FStopCnt;
-        public int ModifyF;
-        private bool FlowStop;
-        private int AxisUse_set;
-        public uint[,,] PCL_SET_D;
-        public int[,] PTMODE;
-        public int[,] pulse_cw;
-        public int[,] OPMODE;
-        public int[] ErrorType;
-        public int[] AxisUse;
-        public uint[,,] PCL_REG_D;
-        public ushort[,] COMM;
-        public string[] LABEL_S;
-        public string[] LABEL_J;
-        public string[] Comnt;
-        public bool[] Ignore;
-        public int[] Debug;
-        private bool[] UseTagNumber;
-        public int[] ToolSel;
-        public int SelTag;
-        private bool NextStepActive;
-        public string[,] butt_str;                                       //ボタン
-        public string[,] mess_str;                                       //メッセージ
-        string PclFileName;
-        public string[] HARD_NAME;
-        public int HardNum;
-        int WaitCounts;
-        public bool ThreadRunning;
-        public bool AloneExe;
-        public bool OrgAnalysisFlag;
-        public int ErrOrgNum;
-        int Pre_seltag;
-        public bool PortOutputChangeFlag;
-        public int PureWaitOnly;
-        public bool Wifi_on;
-        public int WifiStart;
-        public int StartFrowWifi;
-        public byte BreakWifi;
-        public int BLE_Stage;
-        bool LogWriterF;
-        bool Log4ExcelWriterF;
-        public int[,] InBlockCnt;
-        private bool[] UseBlockNumber;
-        public int[] UseAxis_D;
-        public int[] UseAxisInfo_D;
-        public int[] MaxTime_D;
-        public int[,,,] PointValue;
-        private bool MultipleOperationsAlone;
-        public bool OneSetExeFirst;
-        public int demon;
-
-        public int DataPoint;
         //プログラムを実行する
         private void StartSequence(int StartFrow)
         {

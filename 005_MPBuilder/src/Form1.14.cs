@@ -51,7 +51,7 @@ namespace MP_Builder
 				bool flag = HardNum > -1;
 				if (flag)
 				{
-					text = "#  Motion Pattern Builder   ( for " + Form1.HARD_NAME[HardNum] + " )";
+					text = "#  Motion Pattern Builder   ( for " + this.HARD_NAME[HardNum] + " )";
 				}
 				else
 				{
@@ -69,12 +69,12 @@ namespace MP_Builder
 				streamWriter.WriteLine(text);
 				// This indexes HARD_NAME with HardNum even when HardNum is -1, unlike the header
 				// line above it, which checks that case.
-				bool flag2 = cb_SelHardWare.Text != Form1.HARD_NAME[HardNum];
+				bool flag2 = cb_SelHardWare.Text != this.HARD_NAME[HardNum];
 				if (flag2)
 				{
 					streamWriter.WriteLine("#                           ( " + cb_SelHardWare.Text + " )");
 				}
-				streamWriter.WriteLine("#  Version = " + Form1.Ver);
+				streamWriter.WriteLine("#  Version = " + this.Ver);
 				streamWriter.WriteLine("#  " + now.ToString());
 				streamWriter.WriteLine("#");
 				bool flag3 = this.LPsel != this.LinitDefo;
@@ -118,7 +118,7 @@ namespace MP_Builder
 					text5 += " NoStep";
 				}
 				streamWriter.WriteLine(text5);
-				bool flag5 = Form1.AcDcType == 0;
+				bool flag5 = this.AcDcType == 0;
 				if (flag5)
 				{
 					text5 = "Designation of Accel/Decel is Milli second";
@@ -212,7 +212,7 @@ namespace MP_Builder
 							streamWriter.WriteLine("# ToolSel,PTMODE,cw,OPMODE");
 							// FMC32 files get an extra line before the axis rows. It is P when the
 							// step uses one axis or has a nonzero COMM[.,0], and S otherwise.
-							bool flag12 = Form1.HARD_NAME[HardNum].Contains("FMC32");
+							bool flag12 = this.HARD_NAME[HardNum].Contains("FMC32");
 							if (flag12)
 							{
 								bool flag13 = this.AxisUse[num7] == 1 || this.COMM[num7, 0] != 0;
@@ -401,11 +401,11 @@ namespace MP_Builder
 						array2[i] = "    " + array[i] + "軸 = 動作していません";
 					}
 				}
-				bool flag3 = Form1.HardNum > -1;
+				bool flag3 = this.HardNum > -1;
 				string text2;
 				if (flag3)
 				{
-					text2 = "#  Motion Pattern Builder   ( for " + Form1.HARD_NAME[Form1.HardNum] + " )";
+					text2 = "#  Motion Pattern Builder   ( for " + this.HARD_NAME[this.HardNum] + " )";
 				}
 				else
 				{
@@ -414,7 +414,7 @@ namespace MP_Builder
 				streamWriter.WriteLine("#########################################################");
 				streamWriter.WriteLine("#");
 				streamWriter.WriteLine(text2);
-				streamWriter.WriteLine("#  Version = " + Form1.Ver);
+				streamWriter.WriteLine("#  Version = " + this.Ver);
 				streamWriter.WriteLine("#");
 				streamWriter.WriteLine("#    Time information.");
 				streamWriter.WriteLine("#");
@@ -1092,7 +1092,7 @@ namespace MP_Builder
 			this.t_comnt.Text = "";
 			// Preregister is allowed, and turned on, only when the hardware name does not contain
 			// PCD.
-			bool flag2 = !Form1.HARD_NAME[this.HardNum].Contains("PCD");
+			bool flag2 = !this.HARD_NAME[this.HardNum].Contains("PCD");
 			if (flag2)
 			{
 				this.UsePreregister.Checked = true;
@@ -1127,7 +1127,7 @@ namespace MP_Builder
 				else
 				{
 					text = this.mess_str[this.Lng, 103];
-					bool flag4 = Form1.HARD_NAME[this.HardNum].Contains("PSPC4");
+					bool flag4 = this.HARD_NAME[this.HardNum].Contains("PSPC4");
 					if (flag4)
 					{
 						bool flag5 = this.Lng == 0;

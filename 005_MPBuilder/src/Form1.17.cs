@@ -434,6 +434,7 @@ namespace MP_Builder {
             ((System.ComponentModel.ISupportInitialize)(this.bindingSource1)).BeginInit();
             this.p_DevSelNum.SuspendLayout();
             this.SuspendLayout();
+            this.FlowChart.AllowUserToAddRows = false;
             this.FlowChart.BackgroundColor = System.Drawing.Color.White;
             this.FlowChart.CellBorderStyle = System.Windows.Forms.DataGridViewCellBorderStyle.None;
             dataGridViewCellStyle1.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
@@ -3098,6 +3099,7 @@ namespace MP_Builder {
             this.bt_exit.MouseEnter += new System.EventHandler(this.bt_exit_MouseEnter);
             this.bt_exit.MouseLeave += new System.EventHandler(this.bt_exit_MouseLeave);
             this.dg_cur.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.dg_cur.AllowUserToAddRows = false;
             this.dg_cur.ColumnHeadersVisible = false;
             this.dg_cur.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.cur,

@@ -826,8 +826,9 @@ namespace MP_Builder
             FlowChart.Rows.Clear();
             FlowChart.Rows.Add();
             FlowChart.Rows.Add();
+            FlowChart.Rows.Add();
 
-            // Row 2 is addressed below, so the grid must hold three rows after the two Adds.
+            // The grid holds the start marker, the connector and the end marker (rows 0 to 2).
             FlowChart.Rows[0].Height = MarkerH;
             FlowChart.Rows[1].Height = 14;
             FlowChart.Rows[2].Height = MarkerH;

@@ -906,6 +906,11 @@ namespace MP_Builder
                             ViewKatamuki.Checked = true;
                         }
                     }
+                    if(RV.StartsWith("WI-FI ADDRESS") && line.Contains("="))
+                    {
+                        // The Wi-Fi board's address, e.g. "Wi-Fi address = 192.168.1.10".
+                        WifiAddress = line.Substring(line.IndexOf('=') + 1).Trim();
+                    }
                     if(RV.Contains("BLE_DEBUG"))
                     {
                         if(RV.Contains("ON"))

@@ -1,4 +1,3 @@
-using CommunicationManager;
 using FTD2XX_NET;
 using System;
 using System.Diagnostics;
@@ -87,6 +86,10 @@ namespace MP_Builder
             else
             {
                 sw.WriteLine("Slope display/Off");
+            }
+            if (WifiAddress != WifiAddressDefo)
+            {
+                sw.WriteLine("Wi-Fi address = " + WifiAddress);
             }
             if (BleDebug == false)
             {
@@ -484,8 +487,8 @@ namespace MP_Builder
             CR_WAT = new Cursor(new System.IO.MemoryStream(Properties.Resources.CUR_WAT));
             CR_OTH = new Cursor(new System.IO.MemoryStream(Properties.Resources.CUR_OTH));
 
-            // Only four rows are added, yet five rows (0 to 4) are used below. This relies on the
-            // grid already having one row, such as the new-row placeholder.
+            // One row per tool (rows 0 to 4).
+            dg_cur.Rows.Add();
             dg_cur.Rows.Add();
             dg_cur.Rows.Add();
             dg_cur.Rows.Add();

@@ -1,12 +1,9 @@
 using FTD2XX_NET;
-using BRILANIX_CAMERA_BURSH_JS;
 using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Markup;
-using Windows.Data.Xml.Dom;
-using static Mysoft.MyClass;
 namespace MP_Builder
 {
     public partial class Form1 : Form

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using FTD2XX_NET;
 using Culc_PCL;
-using Windows.UI.Popups;
 
 namespace MP_Builder
 { 
@@ -1051,9 +1050,11 @@ namespace MP_Builder
             else
             {
                 ErrorType[SelTag] = 0;
+                label_work = LabelChange;
             }
-            // LabelChange is always reset, so the same pending edit is applied at most once.
-            LabelChange = "";
+            // LabelChange goes back to the label in use, so the same edit is applied at most once
+            // and a later check without an edit changes nothing.
+            LabelChange = label_work;
         }
 
         private int CheckLabel(string LabelSt)

@@ -1212,7 +1212,7 @@ namespace MP_Builder
                     OrgChkJkUse[OrgChkJk] = true;
                     // Measured home value: the axis register minus AnalysisPositioning. Result2 is
                     // the deviation from OrgAnaValue.
-                    Result1 = (Int32)PCL_REG_D[SelTag, OrgChkJk, 0] - AnalysisPositioning;         // 計測原点値
+                    Result1 = (Int32)PCL_REG_D[SelTag, OrgChkJk, 0] - (int)AnalysisPositioning;         // 計測原点値
 
                     Result2 = Result1 - OrgAnaValue;
                     // 0xffff in OrgAnaValue means no measured value, so only an error message is

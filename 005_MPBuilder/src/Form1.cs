@@ -304,10 +304,10 @@ namespace MP_Builder
 
         string[,] prop_str = new string[3, 10];
         string[,] rpro_str = new string[3, 9];
-        string[,] jpro_str = new string[3, 12];
+        string[,] jpro_str = new string[3, 20];
         string[,] wpro_str = new string[3, 31];
-        string[,] mpro_str = new string[3, 24];
-        string[,] pepr_str = new string[3, 12];
+        string[,] mpro_str = new string[3, 26];
+        string[,] pepr_str = new string[3, 20];
         string[,] opro_str = new string[3, 2];
         public string[,] mess_str = new string[3, 176];
         string[,] mess_sav = new string[3, 3];
@@ -930,13 +930,13 @@ namespace MP_Builder
                                     ret = SerachWifi(hFTDI.SetProfile);
                                     if (ret == 0)
                                     {
-                                        string targetIp = "192.168.1.10";
+                                        string targetIp = WifiAddress;
                                         HardNum = i;
                                         ftStatus = FTDI.FT_STATUS.FT_OK;
                                         FTDI_on = true;
                                         // The board is reached over UDP with local port 49153 and
-                                        // remote port 49152. Connect is tried up to 10 times
-                                        // before the result is set to 6.
+                                        // remote port 49152 at the address set in MP_Builder.ini.
+                                        // Connect is tried up to 10 times before the open fails.
                                         hFTDI.Wifi_udp = new UdpClient(49153);
                                         int connectCnt = 0;
                                         while (true)
@@ -952,7 +952,7 @@ namespace MP_Builder
                                                 {
                                                     continue;
                                                 }
-                                                ret = 6;
+                                                ftStatus = FTDI.FT_STATUS.FT_DEVICE_NOT_FOUND;
                                             }
                                             break;
                                         }

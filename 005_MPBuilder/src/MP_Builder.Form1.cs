@@ -628,7 +628,7 @@ namespace MP_Builder
             }
             catch
             {
-                hGeneralPurpose.Close();
+                if (hGeneralPurpose != null) hGeneralPurpose.Close();
                 str_buf = "";
                 Directory.SetCurrentDirectory(path_buf);
                 string err_str = "Not found initial file [ " + LoadFileName + "]";

@@ -2075,8 +2075,8 @@ namespace MP_Builder
             fts = SendUsb();
             if (fts == FTD2XX_NET.FTDI.FT_STATUS.FT_OK)
             {
-                // The reply length is taken from the BLE counter even when the transfer used FTDI.
-                if (clsBLE.TXcnt >= 6)
+                // The reply length is its byte 0 + 1, over FTDI and BLE alike.
+                if (ReadBuffer[0] + 1 >= 6)
                 {
                     fm1.CpuVer = (ushort)((ReadBuffer[2] * MAX_REG) + ReadBuffer[3]);
                     BaudRate = ReadBuffer[4];

@@ -674,7 +674,7 @@ namespace MP_Builder
             {
                 if ((Rbuff[i] & 0x01) != 0)
                 {
-                    tmpadd = i;							// Check ADD
+                    tmpadd = i + 1;						// Check ADD (1 = first byte; 0 = all ACK)
                     break;
                 }
             }

@@ -8,7 +8,7 @@ namespace MP_Builder
     /// PileUpBuffer at index, then SendUsb writes them in one transfer. BusType 0 builds SPI frames
     /// and any other value builds I2C sequences.
     /// </summary>
-    public class accessPulseGenelator_PSPC4_I2C : accessPulseGenelator
+    public partial class accessPulseGenelator_PSPC4_I2C : accessPulseGenelator
     {
         const int MAX_TAG = 0x10000;
         const int MAX_REG = 256;

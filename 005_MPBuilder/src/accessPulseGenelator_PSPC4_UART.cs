@@ -2148,7 +2148,7 @@ namespace MP_Builder
     /// <summary>
     /// Asks the device for its identity. CpuVer is built from bytes 2–3 (high byte first), byte 4
     /// is a device-presence mask and byte 5 is returned. The first device present is selected. The
-    /// length check reads the Bluetooth count on both transports.
+    /// length check reads the reply's own length byte, on both transports.
     /// </summary>
     public override int CheckHardType()
     {
@@ -2168,7 +2168,7 @@ namespace MP_Builder
 
       if (ftStatus == FTDI.FT_STATUS.FT_OK)
       {
-        if (clsBLE.TXcnt >= 6)
+        if (ReadBuffer[0] + 1 >= 6)
         {
           fm1.CpuVer = (ushort)(ReadBuffer[2] * MAX_REG + ReadBuffer[3]);
           ret = ReadBuffer[4];
@@ -2221,8 +2221,8 @@ namespace MP_Builder
       return ret;
     }
     /// <summary>
-    /// Writes 0x1234 to register 0, reads it back and writes 0 again to check the link. The final
-    /// assignment replaces the mismatch error set above with the send status.
+    /// Writes 0x1234 to register 0, reads it back and writes 0 again to check the link. The result
+    /// is the send status, or FT_OTHER_ERROR when the reply is short or the value does not match.
     /// </summary>
     public override void CheckHard(ref FTDI.FT_STATUS fts)
     {
@@ -2242,9 +2242,10 @@ namespace MP_Builder
       Write_REG_PileUp(0x0000, 0x01, (byte)RegW[0]);
       ftStatus = SendUsb();
 
+      fts = ftStatus;
       if (ftStatus == FTDI.FT_STATUS.FT_OK)
       {
-        if (clsBLE.TXcnt >= 7 + 0xA)
+        if (ReadBuffer[0] + 1 >= 7 + 0xA)
         {
           fm1.CpuVer = (ushort)(ReadBuffer[2] * MAX_REG + ReadBuffer[3]);
           int test = ReadBuffer[7] * MAX_REG + ReadBuffer[6];
@@ -2255,9 +2256,6 @@ namespace MP_Builder
         }
         else fts = FTDI.FT_STATUS.FT_OTHER_ERROR;
       }
-
-
-      fts = ftStatus;
 
       return;
     }
