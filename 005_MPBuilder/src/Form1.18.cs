@@ -332,7 +332,7 @@ namespace MP_Builder
         // 傾き (加速・減速 1ms あたりの速度変化 pps) の表示
         private void SetSlop(Label up, Label dw)
         {
-            up.Visible = dw.Visible = ViewKatamuki.Checked && cb_use.Checked;
+            up.Visible = dw.Visible = ViewKatamuki.Checked && !cb_use.Checked;
             if (SelTag < 0 || !up.Visible) return;
             double d = (double)PCL_SET_D[SelTag, hPulGen.SelAxis, PRFH] - PCL_SET_D[SelTag, hPulGen.SelAxis, PRFL];
             double t;
@@ -340,12 +340,12 @@ namespace MP_Builder
             dw.Text = double.TryParse(l_DwTime.Text, out t) && t > 0 ? (d / t).ToString("0.00") : "-";
         }
 
-        // 選択軸を使わないときはパターンの入力を止める
-        private void ChangeBool(bool notUse)
+        // 選択軸を使うときだけパターンを入力できる (cb_use は「使わない」のチェック)
+        private void ChangeBool(bool use)
         {
             bool multi = Check_MultipleOperation(SelTag);
-            t_PRMV.Enabled = t_PRFH.Enabled = t_PRFL.Enabled = t_UpTime.Enabled = t_DwTime.Enabled = cb_OpeMode.Enabled = !notUse;
-            cb_cw.Enabled = cb_PatMode.Enabled = !notUse && !multi;
+            t_PRMV.Enabled = t_PRFH.Enabled = t_PRFL.Enabled = t_UpTime.Enabled = t_DwTime.Enabled = cb_OpeMode.Enabled = use;
+            cb_cw.Enabled = cb_PatMode.Enabled = use && !multi;
             SetSlop(l_UpKatamuki, l_DwKatamuki);
         }
 

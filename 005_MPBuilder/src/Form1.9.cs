@@ -1525,6 +1525,9 @@ namespace MP_Builder
                     {
                         ThreadRunningStatus = false;
                     }
+                    // While idle the thread sleeps, so the runtime can suspend it (garbage
+                    // collection) and the idle wait does not take a whole CPU.
+                    System.Threading.Thread.Sleep(1);
                 }
 
                 if (ThreadRunning == false)

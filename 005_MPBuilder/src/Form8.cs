@@ -28,7 +28,7 @@ namespace MP_Builder
         public Label label3 = new Label { Size = new Size(290, 18) };
 
         public Panel p_status = new Panel { Size = new Size(320, 240) };
-        public Label l_status = new Label { Location = new Point(4, 4), Size = new Size(312, 232), Font = new Font(FontFamily.GenericMonospace, 9f) };
+        public TextBox l_status = new TextBox { Location = new Point(4, 4), Size = new Size(312, 232), Font = new Font(FontFamily.GenericMonospace, 9f), Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical };
 
         public Panel p_FileManagement = new Panel();
         public Panel p_exp = new Panel { Size = new Size(200, 180) };
@@ -91,6 +91,7 @@ namespace MP_Builder
             l_exp.Text = jp ? "ハードウェア設定" : "Hardware settings";
             l_inp.Text = jp ? "インポートするファイル" : "Files to import";
             bt_Inport.Visible = type == 4;
+            if (type == 4) p_exp_bt.Visible = false;
             if (type >= 3 && type <= 5)
             {
                 bt_close.Text = jp ? "閉じる" : "Close";

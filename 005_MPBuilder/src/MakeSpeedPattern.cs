@@ -38,7 +38,7 @@ namespace MP_Builder
             DispPointInfo = new ToolStripMenuItem { Checked = true }, DispMoveInfo = new ToolStripMenuItem(), DispAnalisysInfo = new ToolStripMenuItem();
         public Label label2 = new Label { Location = new Point(8, 28), Size = new Size(400, 18), Font = new Font(SystemFonts.DefaultFont, FontStyle.Bold) };
         PictureBox pb = new PictureBox { Location = new Point(8, 74), Size = new Size(480, 320), BackColor = Color.White, BorderStyle = BorderStyle.FixedSingle };
-        DataGridView dg = new DataGridView { Location = new Point(496, 50), Size = new Size(300, 344), AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false };
+        DataGridView dg = new DataGridView { Location = new Point(496, 50), Size = new Size(300, 344), AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
         RadioButton[] rb_ax = new RadioButton[4];
         int ViewMode = 0;       // 0: 移動量 (点)、1: 移動軌跡、2: 解析結果
         int DragPoint = -1;
@@ -91,6 +91,10 @@ namespace MP_Builder
         //-----------------------------------------------
         public void MakeSpeedPattern_Load(object sender, EventArgs e)
         {
+            // 表示文字 (Form1 の言語切り替えでも書き換わる)
+            ToolStripMenuItem[] mi = { SetPointPps, ChangeTime, ChangeAllTime, SetZero, InsertPoint, AddPoint, DeletPoint, DispPointInfo, DispMoveInfo, DispAnalisysInfo };
+            label2.Text = fm1.mess_str[Lng, 104];
+            for (int i = 0; i < mi.Length; i++) mi[i].Text = fm1.mess_str[Lng, 105 + i];
             if (Target < 0) return;
             UseAxisInfo = fm1.UseAxisInfo_D[Target];
             UseAxis = fm1.UseAxis_D[Target] & 3;
@@ -263,7 +267,8 @@ namespace MP_Builder
 
         /// <summary>
         /// 加減速時間の変更 (点の時間を動かす)。0: 選択した点の移動の減速時間を加速時間と同じにする、
-        /// 1: 全ての移動の加減速時間を選択した移動の加速時間にする、2: 選択した点の移動の加減速時間を 0 にする
+        /// 1: 全ての移動の加減速時間を選択した移動の加速時間にする、2: 選択した点の移動の加減速時間を 0 にする。
+        /// 加速・一定速・減速が 1 段ずつの移動 (点 s, s+1, e-1, e) だけを変える
         /// </summary>
         private void ChangeRamp(int op)
         {
@@ -272,16 +277,17 @@ namespace MP_Builder
             for (int m = 0; m < PcNum[ax]; m++)
                 if (LinePoint[ax, m, 0] <= p && p <= LinePoint[ax, m, 1]) sel = m;
             if (sel < 0) return;
-            int time = op == 2 ? 0 : RampTimes(ax, sel)[0];
+            int time = RampTimes(ax, sel)[0];
             for (int m = 0; m < PcNum[ax]; m++)
             {
-                if (op != 1 && m != sel) continue;
                 int s = LinePoint[ax, m, 0], e = LinePoint[ax, m, 1];
                 int[] r = RampTimes(ax, m);
-                int len = PV[ax, r[3], 0] - PV[ax, r[2], 0];
-                int t = Math.Min(time, (PV[ax, e, 0] - PV[ax, s, 0] - Math.Max(len, 0)) / 2);
-                if (r[2] > s) fm1.PointValue[Target, ax, r[2], 0] = PV[ax, s, 0] + (op == 0 ? r[0] : t);
-                if (r[3] < e && r[3] > r[2]) fm1.PointValue[Target, ax, r[3], 0] = PV[ax, e, 0] - t;
+                if ((op != 1 && m != sel) || r[2] != s + 1 || r[3] != e - 1 || r[3] <= r[2]) continue;
+                int total = PV[ax, e, 0] - PV[ax, s, 0];
+                int up = op == 0 ? r[0] : op == 1 ? Math.Min(time, total / 2) : 0;
+                int dw = op == 0 ? Math.Min(r[0], total - r[0]) : up;
+                fm1.PointValue[Target, ax, r[2], 0] = PV[ax, s, 0] + up;
+                fm1.PointValue[Target, ax, r[3], 0] = PV[ax, e, 0] - dw;
             }
             Store();
         }

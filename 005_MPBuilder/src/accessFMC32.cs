@@ -60,7 +60,7 @@ namespace MP_Builder
                         pat[(int)v[0]] = v.Skip(1).ToArray();
                 }
 
-                List<string[]> steps = new List<string[]>();      // label, command, comment
+                List<string[]> steps = new List<string[]>();      // label, command, comment, line
                 HashSet<string> labels = new HashSet<string>();
                 string label = "";
                 lines = File.ReadAllLines(FMC32_prog_file, sjis);
@@ -92,7 +92,7 @@ namespace MP_Builder
                 pcl.AppendLine("#");
                 pcl.AppendLine("#########################################################");
                 pcl.AppendLine("#");
-                pcl.AppendLine("NotPreRegister Hspeed NoStep");
+                pcl.AppendLine("UsePreRegister Hspeed NoStep");
                 pcl.AppendLine("Designation of Accel/Decel is Milli second");
                 pcl.AppendLine("Slope display/Off");
                 for (int n = 0; n < steps.Count && err == ""; n++)
@@ -244,7 +244,7 @@ namespace MP_Builder
                 if (cmd == null)
                 {
                     if (errs < ErrStr.Length)
-                        ErrStr[errs++] = "Flow " + flow + " : not available on FMC32 (" + fm1.Comnt[tag] + ")";
+                        ErrStr[errs++] = "Flow " + flow + " : not available on FMC32" + (!string.IsNullOrEmpty(fm1.Comnt[tag]) ? " (" + fm1.Comnt[tag] + ")" : "");
                     continue;
                 }
                 cmds.Add(cmd);

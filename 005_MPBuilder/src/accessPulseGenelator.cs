@@ -7,16 +7,15 @@ namespace MP_Builder
     /// <summary>
     /// Base of the board drivers (Form1.hPulGen) and itself the driver of the PCL61x5 family
     /// (PCL6115, PCL6125, PCL6145). BusType 100 selects the board CPU's framed UART/BLE protocol;
-    /// any other value sends SPI frames through the FTDI chip's MPSSE engine, one frame per axis:
-    /// [0x02 write / 0x03 read | axis &lt;&lt; 2 | Ds &lt;&lt; 4][register code][data, high byte
-    /// first]. Register writes use the codes 0x80 and up, reads the same code with bit 6 set, and
-    /// codes below 0x80 are commands. The register tables are indexed so that table index t is
-    /// also column t of the hardware-setting rows (RegDat) that the ini files carry.
+    /// any other value sends SPI frames through the FTDI chip's MPSSE engine, as PCL6125_EB does:
+    /// [Ds &lt;&lt; 6 | kind &lt;&lt; 4 | axis bits][code][data, high byte first], kind 0 being a
+    /// register or a command and kind 1 the status. Register writes use the codes 0x80-0xBF, reads
+    /// the same code + 0x40, and codes below 0x80 are commands. The register tables are indexed so
+    /// that table index t is also column t of the hardware-setting rows (RegDat) of the ini files.
     /// </summary>
     public class accessPulseGenelator
     {
         public const int CONTS = 4;
-        const int MAX_TAG = 65536;
         const int MAX_BUFF = 4096;
         const int FRAME = 6;            // bytes of one SPI register frame: control, code, 4 data
 
@@ -199,8 +198,8 @@ namespace MP_Builder
             PileUpBuffer[SendCnt++] = sumOdd;
         }
 
-        /// <summary>One SPI frame for one axis; data is sent high byte first, dataBytes of it.</summary>
-        void SPI_Frame(int op, int axis, byte comm, uint data, int dataBytes, bool read)
+        /// <summary>One SPI frame (chip select low ... high); data goes high byte first, dataBytes of it.</summary>
+        void SPI_Frame(int sel, byte comm, uint data, int dataBytes, bool read)
         {
             PileUpBuffer[index++] = 0x80;               // chip select low
             PileUpBuffer[index++] = 0x00;
@@ -208,7 +207,7 @@ namespace MP_Builder
             PileUpBuffer[index++] = (byte)(read ? 0x35 : 0x11);
             PileUpBuffer[index++] = (byte)(dataBytes + 1);
             PileUpBuffer[index++] = 0x00;
-            PileUpBuffer[index++] = (byte)(op | (axis << 2) | (Ds << 4));
+            PileUpBuffer[index++] = (byte)(sel | (Ds << 6));
             PileUpBuffer[index++] = comm;
             for (int i = dataBytes - 1; i >= 0; i--)
             {
@@ -223,10 +222,7 @@ namespace MP_Builder
         {
             if (BusType != 100)
             {
-                for (int a = 0; a < 4; a++)
-                {
-                    if ((Jsc & (1 << a)) != 0) SPI_Frame(0x02, a, comm, RegD, 4, false);
-                }
+                SPI_Frame(Jsc & 0x0F, comm, RegD, 4, false);
             }
             else
             {
@@ -241,10 +237,7 @@ namespace MP_Builder
         {
             if (BusType != 100)
             {
-                for (int a = 0; a < 4; a++)
-                {
-                    if ((Jsc & (1 << a)) != 0) SPI_Frame(0x02, a, comm, 0, 0, false);
-                }
+                SPI_Frame(Jsc & 0x0F, comm, 0, 0, false);
             }
             else
             {
@@ -259,7 +252,7 @@ namespace MP_Builder
         {
             if (BusType != 100)
             {
-                for (int a = 0; a < AxisConts; a++) SPI_Frame(0x03, a, (byte)comm, 0, 4, true);
+                for (int a = 0; a < AxisConts; a++) SPI_Frame(1 << a, (byte)comm, 0, 4, true);
                 PileUpBuffer[index++] = 0x87;           // send the answers at once
             }
             else
@@ -274,7 +267,8 @@ namespace MP_Builder
         {
             if (BusType != 100)
             {
-                Read_REG_PileUp(RegR[StatusReg]);
+                for (int a = 0; a < AxisConts; a++) SPI_Frame(0x10 | (1 << a), 0x00, 0, 4, true);
+                PileUpBuffer[index++] = 0x87;
             }
             else
             {

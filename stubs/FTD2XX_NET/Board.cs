@@ -5,10 +5,13 @@
 // bytes ask for: a register read gives back what was written, a status read a stopped axis, an
 // I2C byte an ACK. The chip comes from the product description the board is opened under:
 //   "PCD2112" or "FMC": PCD2112 (SPI [0x02 write / 0x03 read | Ds<<4][reg][data, high byte first])
-//   "PCL61n5", "PCD46n1", "PCL6045" or "_PPC": the PCL-type chips (the same SPI frame with the
-//       axis in bits 2-3 of the first byte; the register code's low six bits name the register)
+//   "PCL61n5", "PCD46n1", "PCL6045" or "_PPC": the PCL-type chips (SPI [Ds<<6 | kind<<4 | axis
+//       bits][code][data, high byte first]; kind 0: write 0x80-0xBF, read the code + 0x40 or a
+//       command below 0x80; kind 1 and 3: status; the code's low six bits name the register)
 //   anything else: PSPC4 (SPI [axes, 0x0F read, 0x1F status or 0x3F port | Ds<<6][reg][data, low
 //       byte first, two bytes an axis]; I2C at address 0x60|Ds<<1 with the same commands)
+// An FMC32 board ("FMC") also carries its program ROM, an SPI EEPROM selected by ADBUS5 (write
+// enable 0x06, status 0x05, write 0x02 and read 0x03 with a 16-bit address).
 // Over the UART it answers the board CPU's frames [len][payload][sum even][sum odd]: each command
 // is echoed with its data; 0xF0 0x41 gives the CPU version, the device mask and the type code
 // (PSPC4 0x40, PCD2112 0xE7, PCL61n5 0xn1, PCD46n1 0xn3); a bad checksum is answered 0xFC.
@@ -24,7 +27,7 @@ namespace FTD2XX_NET
 
         readonly int chip;
         public readonly byte TypeCode;
-        // Register contents by device, axis and register (the code's low six bits).
+        // Register contents of device 0 by axis and register (the code's low six bits).
         readonly Dictionary<int, uint> mem = new Dictionary<int, uint>();
 
         public bool Mpsse;
@@ -37,12 +40,16 @@ namespace FTD2XX_NET
         readonly List<byte> frame = new List<byte>();   // bytes since the select or the first start
         bool addrNext, addrOk, reading;
         int readIdx;
+        readonly byte[] rom;
+        readonly List<byte> romFrame = new List<byte>();
+        bool romSel, wel;
 
         public Board(string description)
         {
             string d = description ?? "";
             int n = d.IndexOf("PCL61");
             int m = d.IndexOf("PCD46");
+            if (d.Contains("FMC")) rom = new byte[65536];
             if (d.Contains("PCD2112") || d.Contains("FMC"))
             {
                 chip = PCD2112;
@@ -97,9 +104,9 @@ namespace FTD2XX_NET
                         i += 2 + len;
                         break;
                     case 0x31: case 0x34: case 0x35:                // bytes out and in
-                        int p0 = frame.Count;
+                        int p0 = romSel ? romFrame.Count : frame.Count;
                         for (int k = 0; k < len; k++) Clock(d[i + 2 + k]);
-                        for (int k = 0; k < len; k++) Held.Add(SpiOut(p0 + k));
+                        for (int k = 0; k < len; k++) Held.Add(romSel ? RomOut(p0 + k) : SpiOut(p0 + k));
                         i += 2 + len;
                         break;
                     case 0x20: case 0x24:                           // bytes in
@@ -122,6 +129,11 @@ namespace FTD2XX_NET
         void Pins(byte v, byte direction)
         {
             dir = direction;
+            if (rom != null && (dir & 0x20) != 0 && ((pins ^ v) & 0x20) != 0)
+            {
+                if ((v & 0x20) == 0) romFrame.Clear(); else RomEnd();
+                romSel = (v & 0x20) == 0;
+            }
             if ((dir & 0x08) != 0)
             {
                 if ((pins & 0x08) != 0 && (v & 0x08) == 0)
@@ -152,6 +164,7 @@ namespace FTD2XX_NET
 
         void Clock(byte b)
         {
+            if (romSel) romFrame.Add(b);
             if (!selected) return;
             frame.Add(b);
             if ((dir & 0x08) == 0 && addrNext)
@@ -179,8 +192,16 @@ namespace FTD2XX_NET
                 if (c == 0x3F || p < 2 || (frame[1] & 0xC0) != 0xC0) return 0;
                 return (byte)(Get((p - 2) / 2, frame[1]) >> (8 * ((p - 2) % 2)));
             }
-            if ((ctl >> 4) != 0 || (ctl & 3) != 3 || p < 2) return 0;
-            return (byte)(Get((ctl >> 2) & 3, frame[1]) >> (8 * (frame.Count - 1 - p)));
+            if (chip == PCD2112)
+            {
+                if ((ctl >> 4) != 0 || (ctl & 3) != 3 || p < 2) return 0;
+                return (byte)(Get(0, frame[1]) >> (8 * (frame.Count - 1 - p)));
+            }
+            // PCL: a stopped axis has status 0; a register read names one axis.
+            if ((ctl >> 4) != 0 || p < 2 || frame[1] < 0xC0) return 0;
+            int axis = 0;
+            while (axis < 3 && (ctl & (1 << axis)) == 0) axis++;
+            return (byte)(Get(axis, frame[1]) >> (8 * (frame.Count - 1 - p)));
         }
 
         void SpiEnd()
@@ -194,11 +215,31 @@ namespace FTD2XX_NET
                 for (int a = 0; a < 4; a++)
                     if ((ctl & (1 << a)) != 0) Set(a, frame[1], (uint)(frame[2] | (frame[3] << 8)));
             }
-            else if ((ctl >> 4) == 0 && (ctl & 3) == 2)
+            else
             {
                 uint v = 0;
                 for (int k = 2; k < frame.Count; k++) v = (v << 8) | frame[k];
-                Set((ctl >> 2) & 3, frame[1], v);
+                if (chip == PCD2112 && ctl == 0x02) Set(0, frame[1], v);
+                for (int a = 0; a < 4; a++)
+                    if (chip == PCL && (ctl >> 4) == 0 && (ctl & (1 << a)) != 0 && (frame[1] & 0xC0) == 0x80) Set(a, frame[1], v);
+            }
+        }
+
+        byte RomOut(int p)
+        {
+            if (romFrame[0] == 0x05) return (byte)((p >= 1 && wel) ? 0x02 : 0);   // never busy
+            if (romFrame[0] == 0x03 && p >= 3) return rom[((romFrame[1] << 8) + romFrame[2] + p - 3) & 0xFFFF];
+            return 0;
+        }
+
+        void RomEnd()
+        {
+            if (romFrame.Count == 0) return;
+            if (romFrame[0] == 0x06) wel = true;
+            if (romFrame[0] == 0x02 && wel)
+            {
+                for (int k = 3; k < romFrame.Count; k++) rom[((romFrame[1] << 8) + romFrame[2] + k - 3) & 0xFFFF] = romFrame[k];
+                wel = false;
             }
         }
 
