@@ -2496,7 +2496,7 @@ namespace MP_Builder
                         {
                             string space = "            ";
                             StrOutLabelComment(sw_flow, fm1.LABEL_S[tool], fm1.Comnt[tool], cnt, space, space);
-                            string srcStr = "REG[" + fm1.COMM[tool, 1].ToString() + "]";
+                            string srcStr = "fm1.hFlow.REG[" + fm1.COMM[tool, 1].ToString() + "]";
                             switch (jyouken)
                             {
                                 case 0: //Non_condition
