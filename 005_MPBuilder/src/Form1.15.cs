@@ -886,8 +886,8 @@ namespace MP_Builder
 				string msg;
 				// Lng 0 shows the Japanese message, and every other language shows the English
 				// one.
-				if (Lng == 0) msg = "「" + SettingExeSpl + "」が見つかりません。";
-				else msg = "\"" + SettingExeSpl + "\" not found.";
+				if (Lng == 0) msg = "「" + exe_name + "」が見つかりません。";
+				else msg = "\"" + exe_name + "\" not found.";
 				CustomMessageBox.Show(this, msg, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
 

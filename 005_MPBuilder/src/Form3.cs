@@ -93,7 +93,7 @@ namespace MP_Builder
             else
             {
                 // 0 番は基本設定、以降はハードウェア設定ファイル
-                for (int i = 0; i < fm1.HardSetNameCnt; i++)
+                for (int i = MenuTop; i < fm1.HardSetNameCnt; i++)
                     lb_FileList.Items.Add(i == 0 ? fm1.HardSetName[0] : Path.GetFileNameWithoutExtension(fm1.HardSetName[i]));
             }
         }
