@@ -1,10 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
+using static Tests.FormHelpers;
 
 namespace Tests
 {
@@ -12,11 +11,6 @@ namespace Tests
     // with MP_Builder.ini one folder up (run under Mono with MONO_IOMAP=all, as the program is).
     public class BeldeVoTests : IDisposable
     {
-        // The form reads Environment.GetCommandLineArgs(); the test host's own (--port ...) would
-        // stop its int.Parse, so the process gets the arguments MP_Builder passes (Mono runtime).
-        [DllImport("__Internal")]
-        static extern int mono_runtime_set_main_args(int argc, string[] argv);
-
         const string Ini = "OBROVIK_PCD46x1_SPC.ini";
         static readonly BeldeVo.RegSts[] Reg = BeldeVo.BeldeVo.hRegSts;
         readonly string root = Path.Combine(Path.GetTempPath(), "beldevo_" + Guid.NewGuid().ToString("N"));
@@ -140,35 +134,5 @@ namespace Tests
         }
 
         static DataGridView Grid(Form f) => Find<DataGridView>(f, "dgvMonitor");
-
-        static T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true)[0];
-
-        static void DoubleClick(DataGridView g, int col, int row)
-        {
-            g.CurrentCell = g[col, row];
-            var r = g.GetCellDisplayRectangle(col, row, false);
-            var m = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
-            Raise(g, "OnMouseDown", m);
-            Raise(g, "OnMouseUp", m);
-            Raise(g, "OnDoubleClick", EventArgs.Empty);
-        }
-
-        static void Raise(Control c, string on, EventArgs e) =>
-            c.GetType().GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
-
-        // Runs act on the modal dialog that open shows, from inside its modal loop.
-        static void OnDialog(Action open, Action<Form> act)
-        {
-            using (var t = new Timer { Interval = 100 })
-            {
-                t.Tick += (s, e) =>
-                {
-                    Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal);
-                    if (d != null) { t.Stop(); act(d); }
-                };
-                t.Start();
-                open();
-            }
-        }
     }
 }

@@ -11,11 +11,11 @@ namespace Tests
 {
     // MP_Builder's Hardware setup (Bt_HardSet_Click) with the shipped OBROVIK\*.hard files, in a
     // program folder laid out as the build lays it out. The board's setup program runs here
-    // in-process, as it runs when MP_Builder starts it from OBROVIK with "<axes> <ini>" (Mono
-    // runtime, MONO_IOMAP=all, under xvfb-run). No board is attached (FTD2XX_BOARD=none).
+    // in-process, as it runs when MP_Builder starts it from OBROVIK with "<axes> <ini>". No
+    // board is attached (FTD2XX_BOARD=none).
     public class HardSetupTests : IDisposable
     {
-        // The setup programs read Environment.GetCommandLineArgs() (Mono runtime).
+        // The setup programs read Environment.GetCommandLineArgs(), which the runtime takes from here.
         [DllImport("__Internal")]
         static extern int mono_runtime_set_main_args(int argc, string[] argv);
 

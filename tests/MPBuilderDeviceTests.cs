@@ -12,7 +12,7 @@ namespace Tests
     // MP_Builder's device layer (Form1.hPulGen and its board classes) as the program joins them:
     // MP_Builder starts from a program folder holding board entries (OBROVIK\*.hard written here,
     // with the board ini files that the setup programs ship) and connects over USB to the board
-    // of the FTDI stand-in that FTD2XX_BOARD names. Runs under xvfb-run.
+    // of the FTDI stand-in that FTD2XX_BOARD names. Needs a display.
     [Collection("MP_Builder window")]
     public class MPBuilderDeviceTests : IDisposable
     {

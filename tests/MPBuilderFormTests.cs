@@ -13,7 +13,7 @@ namespace Tests
     // MP_Builder's main window (Form1) and its dialogs, one job each, started as the user starts
     // it: from a program folder holding the shipped menu text and a board entry (OBROVIK\*.hard
     // written here, with the board ini that 004_ZENRALIX ships). No board is attached
-    // (FTD2XX_BOARD=none). Runs under xvfb-run.
+    // (FTD2XX_BOARD=none). Needs a display.
     [Collection("MP_Builder window")]
     public class MPBuilderFormTests
     {

@@ -13,8 +13,8 @@ namespace Tests
 {
     // MP_Builder's report jobs: the origin-analysis report, the source exports and the FMC32
     // import and ROM write, started from a program folder as the user starts MP_Builder, with a
-    // board entry written here. Message boxes are answered and their captions kept. Runs under
-    // xvfb-run.
+    // board entry written here. Message boxes are answered and their captions kept. Needs a
+    // display.
     [Collection("MP_Builder window")]
     public class MPBuilderReportTests
     {
@@ -104,7 +104,7 @@ namespace Tests
             Set(f, "LogFileCounts", 1);
             f.ToleranceValue = 5;
             Assert.Equal(new[] { "Information" }, Answering(() => Call(f, "OutPut_Org_Excel")));
-            // Under Mono no Excel can be started: the report is the CSV, one row an axis.
+            // No Excel can be started here: the report is the CSV, one row an axis.
             string[] csv = File.ReadAllLines(Path.Combine(log, "org_0000.csv"), Sjis);
             Assert.Contains("\"1\",\"X\",\"1000\",\"998\",\"-2\",\"合格範囲 ＝ ± 5 パルス\",\"first\"", csv);
             Assert.Contains("\"\",\"Z\",\"500\",\"480\",\"-20\",\"目標より近い(不足)\",\"\"", csv);

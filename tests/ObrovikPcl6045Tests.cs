@@ -2,11 +2,10 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using OBROVIK_PCL6045BL;
 using Xunit;
+using static Tests.FormHelpers;
 
 namespace Tests
 {
@@ -14,11 +13,6 @@ namespace Tests
     // "<axes> OBROVIK_PCL6045BL_PPC.ini", with MP_Builder.ini one folder up.
     public class ObrovikPcl6045Tests : IDisposable
     {
-        // The form reads Environment.GetCommandLineArgs(); the test host's own (--port ...) would
-        // stop its int.Parse, so the process gets the arguments MP_Builder passes (Mono runtime).
-        [DllImport("__Internal")]
-        static extern int mono_runtime_set_main_args(int argc, string[] argv);
-
         readonly string oldDir = Environment.CurrentDirectory;
         readonly string[] oldArgs = Environment.GetCommandLineArgs();
         string root;
@@ -43,9 +37,9 @@ namespace Tests
             frmEsCheck.hMonitor[ax].PreRegister[1] = 123;       // PRFL, row 1
             frmEsCheck.hMonitor[ax].Register[28] = 0x8001;      // RIRQ, row 17
             f.dgvRegisterMonitor[ax, 1].Tag = 16;
-            Click(Find(f, "l_use_" + a + "3"));                 // port 3 in use ...
-            Click(Find(f, "l_init_" + a + "3"));                // ... with its command inverted
-            ((Button)Find(f, "bt_save")).PerformClick();
+            Click(Find<Control>(f, "l_use_" + a + "3"));       // port 3 in use ...
+            Click(Find<Control>(f, "l_init_" + a + "3"));      // ... with its command inverted
+            Find<Button>(f, "bt_save").PerformClick();
             Assert.Equal(0, f.modify);
             f.Close();
             Assert.True(File.Exists(Path.Combine(dir, "set_file.ini")));
@@ -60,10 +54,10 @@ namespace Tests
                 Assert.Equal(2000u, frmEsCheck.hMonitor[0].PreRegister[0]);
                 Assert.Equal(16, f.dgvRegisterMonitor[ax, 1].Tag);
                 Assert.Equal(10, f.dgvRegisterMonitor[ax, 0].Tag);
-                Assert.Equal(Color.Tomato, Find(f, "l_use_" + a + "3").ForeColor);
-                Assert.Equal(Color.Red, Find(f, "l_init_" + a + "3").ForeColor);
-                Assert.Equal(Color.Blue, Find(f, "l_undo_" + a + "3").ForeColor);
-                Assert.Equal(Color.Gray, Find(f, "l_use_" + a + "2").ForeColor);
+                Assert.Equal(Color.Tomato, Find<Control>(f, "l_use_" + a + "3").ForeColor);
+                Assert.Equal(Color.Red, Find<Control>(f, "l_init_" + a + "3").ForeColor);
+                Assert.Equal(Color.Blue, Find<Control>(f, "l_undo_" + a + "3").ForeColor);
+                Assert.Equal(Color.Gray, Find<Control>(f, "l_use_" + a + "2").ForeColor);
                 f.Close();
             }
         }
@@ -99,8 +93,8 @@ namespace Tests
             string opened = null;
             OnDialog(() => DoubleClick(g, 0, 1, MouseButtons.Left), d =>
             {
-                var data = Find(d, "tb_data");
-                opened = d.Name + " " + Find(d, "l_base").Text + data.Text;
+                var data = Find<Control>(d, "tb_data");
+                opened = d.Name + " " + Find<Control>(d, "l_base").Text + data.Text;
                 var set = d.Controls.OfType<Button>().First(b => b.Text == "Set");
                 data.Text = "1F4";
                 set.PerformClick();
@@ -137,35 +131,6 @@ namespace Tests
             return f;
         }
 
-        static Control Find(Control c, string name) => c.Controls.Find(name, true)[0];
-
         static void Click(Control c) => Raise(c, "OnClick", EventArgs.Empty);
-
-        static void DoubleClick(DataGridView g, int col, int row, MouseButtons button)
-        {
-            Rectangle r = g.GetCellDisplayRectangle(col, row, false);
-            var m = new MouseEventArgs(button, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
-            Raise(g, "OnMouseDown", m);
-            Raise(g, "OnMouseUp", m);
-            Raise(g, "OnDoubleClick", EventArgs.Empty);
-        }
-
-        static void Raise(Control c, string on, EventArgs e) =>
-            c.GetType().GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
-
-        // Runs act on the modal dialog that open shows, from inside its modal loop.
-        static void OnDialog(Action open, Action<Form> act)
-        {
-            using (var t = new Timer { Interval = 100 })
-            {
-                t.Tick += (s, e) =>
-                {
-                    Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal);
-                    if (d != null) { t.Stop(); act(d); }
-                };
-                t.Start();
-                open();
-            }
-        }
     }
 }

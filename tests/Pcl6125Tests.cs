@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using PCL6125_EB;
 using Xunit;
+using static Tests.FormHelpers;
 
 namespace Tests
 {
@@ -41,13 +42,11 @@ namespace Tests
         }
 
         static T F<T>(object o, string name) => (T)o.GetType().GetField(name, Any).GetValue(o);
-        static void On(object c, string method, EventArgs e) =>
-            c.GetType().GetMethod(method, Any, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
-        static void Tick(formMain fm) => On(F<Timer>(fm, "timer1"), "OnTick", EventArgs.Empty);
+        static void Tick(formMain fm) => Raise(F<Timer>(fm, "timer1"), "OnTick", EventArgs.Empty);
         static Label Adr(formMain fm, string tag) => fm.Controls.OfType<Label>().First(l => (string)l.Tag == tag);
-        static void DoubleClick(formMain fm, string tag) => On(Adr(fm, tag), "OnDoubleClick", EventArgs.Empty);
+        static void DoubleClick(formMain fm, string tag) => Raise(Adr(fm, tag), "OnDoubleClick", EventArgs.Empty);
         static void RightClick(formMain fm, string tag) =>
-            On(Adr(fm, tag), "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
+            Raise(Adr(fm, tag), "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0));
         static void Menu(formMain fm, string name) => F<ToolStripMenuItem>(fm, name).PerformClick();
 
         [Fact]
@@ -120,7 +119,7 @@ namespace Tests
         {
             var fm = Open();
             RightClick(fm, "3");
-            On(Adr(fm, "3"), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            Raise(Adr(fm, "3"), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
             DoubleClick(fm, "3");
             var tx = F<TextBox>(fm, "data_tx");
             Assert.Equal("d", F<Label>(fm, "base_lx").Text);
@@ -128,9 +127,9 @@ namespace Tests
             {
                 tx.Text = "214748364";
                 tx.SelectionStart = 9;
-                On(tx, "OnKeyDown", new KeyEventArgs(key));
+                Raise(tx, "OnKeyDown", new KeyEventArgs(key));
                 var press = new KeyPressEventArgs((char)key);
-                On(tx, "OnKeyPress", press);
+                Raise(tx, "OnKeyPress", press);
                 Assert.Equal(key == Keys.D8, press.Handled);   // 2147483648 does not fit, 2147483647 does
             }
             fm.Close();
@@ -167,7 +166,7 @@ namespace Tests
             fm.Close();
         }
 
-        // com_t_TextChanged used to leave gidx at the register chosen before.
+        // The bit-setting dialog follows the code typed in com_t, not the register chosen before.
         [Fact]
         public void BitSettingOpensTheDialogOfTheCodeTypedLast()
         {

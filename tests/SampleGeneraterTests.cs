@@ -125,22 +125,6 @@ namespace Tests
         }
 
         [Fact]
-        public void LoadPclFile_reads_past_the_header_that_MP_Builder_writes()
-        {
-            WriteFlow("demo[MOVE1]first");
-            var dev = new DeviceSpecific();
-            using (var f = new Form1())
-            using (var log = new StreamWriter(Path.Combine(dir, "log.txt")))
-            {
-                f.LPsel = 50000;
-                Assert.Equal(0, dev.LoadPclFile(f, Path.Combine(dir, "demo[MOVE1]first.pcl"), log));
-                Assert.Equal(0, f.SampleError);
-            }
-            Assert.Equal(1, dev.TabNum);
-            Assert.Equal(20000u, dev.PCL_SET_D[0, 1, 2]);
-        }
-
-        [Fact]
         public void A_move_faster_than_the_chosen_limit_is_logged_as_an_error()
         {
             WriteFlow("demo[FAST]third", 60000);

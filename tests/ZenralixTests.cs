@@ -1,10 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
 using ZENRALIX;
+using static Tests.FormHelpers;
 
 namespace Tests
 {
@@ -12,11 +12,6 @@ namespace Tests
     // that holds the ini files (run under Mono with MONO_IOMAP=all, as the program is).
     public class ZenralixTests : IDisposable
     {
-        // formMain reads Environment.GetCommandLineArgs(); the test host's own (--port ...) would
-        // stop its int.Parse, so the process gets the arguments MP_Builder passes (Mono runtime).
-        [DllImport("__Internal")]
-        static extern int mono_runtime_set_main_args(int argc, string[] argv);
-
         readonly string dir = Path.Combine(Path.GetTempPath(), "zenralix_" + Guid.NewGuid().ToString("N"));
         readonly string oldDir = Environment.CurrentDirectory;
         readonly string[] oldArgs = Environment.GetCommandLineArgs();
@@ -43,8 +38,6 @@ namespace Tests
             f.Show();   // Load reads the ini, then set_file.ini
             return f;
         }
-
-        static T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true)[0];
 
         [Fact]
         public void SavedIniAndSetFileReadBackTheSameValues()

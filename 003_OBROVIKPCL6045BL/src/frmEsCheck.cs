@@ -308,8 +308,7 @@ namespace OBROVIK_PCL6045BL
             /* 読取り */
             try
             {
-                // using: a read that the catch ends closes the file too, as Save writes it again.
-                using StreamReader sr = new StreamReader(iniFileName, System.Text.Encoding.GetEncoding("shift_jis"));
+                StreamReader sr = new StreamReader(iniFileName, System.Text.Encoding.GetEncoding("shift_jis"));
                 // Mode -2 matches no value branch, so value lines before the first known header
                 // are ignored. Modes: 0 radix, 1 register values, 2 command-undo ports, 3 command
                 // ports.
@@ -497,8 +496,7 @@ namespace OBROVIK_PCL6045BL
             {
                 // Read after the main ini, so its register and port values replace those loaded
                 // above. It has no radix or language sections.
-                // using: a read that the catch ends closes the file too, as Save writes it again.
-                using StreamReader sr = new StreamReader(SetFileName);
+                StreamReader sr = new StreamReader(SetFileName);
                 Mode = -2;
                 RegNum = 0;
                 Aloop = 0;

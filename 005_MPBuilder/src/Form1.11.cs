@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using static MP_Builder.accessPulseGenelator_PSPC4_I2C;
 
 namespace MP_Builder
 {

@@ -70,16 +70,6 @@ namespace MP_Builder
             }
         }
 
-        [StructLayout(LayoutKind.Explicit)]
-        public struct TBytes
-        {
-            [FieldOffset(0)] public byte Byte0;
-            [FieldOffset(1)] public byte Byte1;
-            [FieldOffset(2)] public byte Byte2;
-            [FieldOffset(3)] public byte Byte3;
-            [FieldOffset(0)] public uint Word;
-        }
-
         public static class STGF2
         {
             public const int DICONNECT = 11;        // BLE 接続済み (再接続が必要)

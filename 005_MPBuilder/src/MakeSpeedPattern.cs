@@ -361,7 +361,7 @@ namespace MP_Builder
             else
             {
                 dg.Columns.Add("No", "No");
-                dg.Columns.Add("T", ViewMode == 1 ? (jp ? "時間 ms" : "Time ms") : (jp ? "時間 ms" : "Time ms"));
+                dg.Columns.Add("T", jp ? "時間 ms" : "Time ms");
                 dg.Columns.Add("V", ViewMode == 1 ? (jp ? "位置 pulse" : "Position pulse") : (jp ? "速度 pps" : "Speed pps"));
                 if (SetPointPps.Checked) dg.Columns.Add("P", "pulse");
                 int pos = 0;

@@ -10,7 +10,6 @@ namespace MP_Builder
     {
         public accessPulseGenelator_PCD46x1(Form1 f) : base(f)
         {
-            SetInitial_datas();
         }
 
         public override void SetInitial_datas()

@@ -10,7 +10,6 @@ namespace MP_Builder
     {
         public accessPulseGenelator_PCL6045BL(Form1 f) : base(f)
         {
-            DeviceType = "PCL6045BL";
         }
 
         public override void SetInitial_datas()

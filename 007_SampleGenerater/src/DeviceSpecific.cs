@@ -1358,13 +1358,6 @@ namespace SampleGenerater
                 return (-1);
             }
 
-            for (int k = 0; k < 4; k++)
-            {
-                Prmd_def[k] = true;
-                SelSig[k] = 0;
-                SigLebel[k] = 0;
-            }
-
             wt.WriteLine(bk1 + "//==========================================================");
             wt.WriteLine(bk1 + "//  [" + KeyWord + "] " + FileCmt);
             wt.WriteLine(bk1 + "//    デバイス選択番号 = " + DevSelNumNow);

@@ -185,11 +185,6 @@ namespace Microsoft.Office.Interop.Excel
         // any other value goes into every cell of the range.
         public object Value2
         {
-            get
-            {
-                ws.cells.TryGetValue(top, out SortedDictionary<int, object> line);
-                return line != null && line.TryGetValue(left, out object v) ? v : null;
-            }
             set
             {
                 Array arr = value as Array;

@@ -1,4 +1,4 @@
-// Stand-in for FTDI's managed D2XX driver wrapper (FTD2XX_NET.dll) and the USB board behind it.
+// Stand-in for FTDI's managed driver wrapper (FTD2XX_NET.dll) and the USB board behind it.
 // The real wrapper and a board can't be had here: this plain stand-in shows one board that
 // opens, takes every write and answers reads with an idle board's bytes (Board.cs), so that the
 // project's own code paths run. Only the members the project calls are here.

@@ -1,5 +1,5 @@
-// Stand-in for the WinRT Bluetooth LE types (Windows.winmd and System.Runtime.WindowsRuntime)
-// that MP_Builder's clsBLE.cs and Form1 use. There is no WinRT Bluetooth stack here: this plain
+// Stand-in for the Windows Runtime Bluetooth LE types (Windows.* and System.Runtime.InteropServices.WindowsRuntime)
+// that MP_Builder's clsBLE.cs and Form1 use. There is no Bluetooth stack here: this plain
 // stand-in is a device stack that finds no device. The watcher starts and stops but never
 // reports an advertisement, so a scan ends with nothing found. Only the members the project
 // calls are here.
@@ -120,7 +120,6 @@ namespace Windows.Devices.Bluetooth.Advertisement
 {
     public enum BluetoothLEScanningMode
     {
-        Passive = 0,
         Active = 1,
     }
 
@@ -150,31 +149,22 @@ namespace Windows.Devices.Bluetooth.GenericAttributeProfile
     [Flags]
     public enum GattCharacteristicProperties : uint
     {
-        None = 0,
-        Broadcast = 1,
-        Read = 2,
-        WriteWithoutResponse = 4,
         Write = 8,
         Notify = 16,
-        Indicate = 32,
     }
 
     public enum GattClientCharacteristicConfigurationDescriptorValue
     {
-        None = 0,
         Notify = 1,
-        Indicate = 2,
     }
 
     public enum GattWriteOption
     {
-        WriteWithResponse = 0,
         WriteWithoutResponse = 1,
     }
 
     public enum GattCommunicationStatus
     {
-        Success = 0,
         Unreachable = 1,
     }
 
