@@ -6,10 +6,10 @@ namespace Tests
 {
     public class CulcPclTests
     {
-        // Card types with the common pulse formula (4 has its own ramp formula).
+        // Card types, linear and S ramp (4 has its own ramp formula).
         [Theory]
-        [InlineData(0, 0)] [InlineData(0, 1)] [InlineData(2, 1)] [InlineData(3, 1)]
-        [InlineData(5, 0)] [InlineData(5, 1)] [InlineData(10, 1)]
+        [InlineData(0, 0)] [InlineData(0, 1)] [InlineData(2, 1)] [InlineData(3, 1)] [InlineData(4, 0)]
+        [InlineData(4, 1)] [InlineData(5, 0)] [InlineData(5, 1)] [InlineData(10, 1)]
         public void RateTimePulsesAndStartSpeedUndoEachOther(int type, int accel)
         {
             double rmg = 0, clk = 0, clk2 = 0; int cpu = 0, updw = 0, maxUp = 0, maxDw = 0;
@@ -19,8 +19,7 @@ namespace Tests
             int ed = 2000, st = 200;
             int ur = Culc_PCL_dll.culc_UR(type, clk2, 1000, ed, st, accel);
             double time = Culc_PCL_dll.culc_TIME(type, ed, st, ur, clk2, accel);
-            if (type != 10 || accel == 0)
-                Assert.InRange(time, 990, 1010);
+            Assert.InRange(time, 990, 1010);
 
             int pls = Culc_PCL_dll.culc_PLS(type, ur, rmg, ed, st, accel);
             double rate = Culc_PCL_dll.culc_AccRate(type, rmg, pls, ed, st, accel);

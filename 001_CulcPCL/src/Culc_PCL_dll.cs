@@ -258,9 +258,7 @@ namespace Culc_PCL
             }
             else if (PCL_TYPE == 10)
             {	// PCLS-2320(DIFF)(1048576) , 20482002(0x13420492)  1ch
-                // Type 10 uses a factor of 1 whatever the ramp type, because AccelerationType is
-                // not applied in this branch.
-                temp_ai = 1;
+                temp_ai = AccelerationType;
             }
 
             // Example with the culc_UR numbers: 900 * 546 * 4 / 19660.8 = 99.98. The shortfall
@@ -371,8 +369,6 @@ namespace Culc_PCL
 
             if (AccelerationType != 0) di = 2;	// 台形加速度の場合は2倍する
 
-            // Type 4 has no branch here. It gets Gain 65536 with no doubling, unlike culc_PLS and
-            // culc_FL.
             if (PCL_TYPE == 0 || PCL_TYPE == 1)
             {  // PCLS-2320  , 20482002(0x13420492)  1ch,2ch & PCL-2310 , 20474011(0x134116DB)	1ch
                 Gain = 32768;
@@ -388,6 +384,11 @@ namespace Culc_PCL
                 Gain = 16384;
                 ch2_up = ch2_up * di;	// 台形加速度の場合は2倍
                 temp_di = 0;
+            }
+            else if (PCL_TYPE == 4)
+            {   // PCL-6620 , 66202000(0x12000492)
+                Gain = 8192;
+                ch2_up = ch2_up * di;
             }
             else if (PCL_TYPE == 5)
             {   // PCL-7300A , 73001001(0x12C00211)
