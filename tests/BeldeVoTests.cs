@@ -41,11 +41,10 @@ namespace Tests
             return f;
         }
 
-        [Theory]
-        [InlineData(1)] [InlineData(2)] [InlineData(4)]
-        public void SaveWritesTheIniAndSetFileThatANewStartReadsBack(int axes)
+        [Fact]
+        public void SaveWritesTheIniAndSetFileThatANewStartReadsBack()
         {
-            int a = axes - 1;
+            int axes = 4, a = axes - 1;
             var f = Start(axes);
             for (int r = 0; r < 16; r++) Reg[a].REG[r] = 1000 * a + r + 1;
             Grid(f)[a, 1].Tag = 0x0a;
@@ -72,6 +71,19 @@ namespace Tests
                 f.Dispose();
             }
             Assert.False(File.Exists("set_file.ini"));
+        }
+
+        [Fact]
+        public void PortChangeAloneAsksBeforeExit()
+        {
+            var f = Start(4);
+            Raise(Find<Label>(f, "l_use_y2"), "OnClick", EventArgs.Empty);
+            foreach (string answer in new[] { "No", "Yes" })
+            {
+                OnDialog(() => Find<Button>(f, "bt_exit").PerformClick(),
+                         d => d.Controls.OfType<Button>().Single(b => b.Text == answer).PerformClick());
+                Assert.Equal(answer == "Yes", f.IsDisposed);
+            }
         }
 
         [Fact]

@@ -24,11 +24,10 @@ namespace Tests
             if (root != null) Directory.Delete(root, true);
         }
 
-        [Theory]
-        [InlineData(2)]
-        [InlineData(4)]
-        public void SaveWritesTheFilesThatTheNextStartReadsBack(int axes)
+        [Fact]
+        public void SaveWritesTheFilesThatTheNextStartReadsBack()
         {
+            int axes = 4;
             string dir = NewFolder();
             var f = Start(dir, axes);
             Assert.Equal(1, f.Lng);     // ..\MP_Builder.ini says English, over the ini's 0

@@ -1019,10 +1019,9 @@ namespace BeldeVo
         //---
         private void BeldeVo_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // modify is recomputed from register values alone, so the prompt appears only when a
-            // register differs from the last snapshot. Answering No keeps the form open; Yes
-            // closes without saving.
-            modify = CompValue();
+            // The prompt appears when a port label was changed or a register differs from the last
+            // snapshot. Answering No keeps the form open; Yes closes without saving.
+            modify |= CompValue();
             if (modify == 1)
             {
                 if (MessageBox.Show(FormMenu[Lng, 0, 0], FormMenu[Lng, 0, 1], MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
