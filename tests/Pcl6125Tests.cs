@@ -53,9 +53,12 @@ namespace Tests
         public void MonitorReadsBothAxesAndShowsEachInItsRadix()
         {
             var fm = Open();
-            fm.RegV_X[4] = 0x1234; fm.RegV_Y[4] = 0x1234; fm.Base_X[4] = 1;
+            DoubleClick(fm, "4");                            // RFL of X, written as 4D2h
+            F<TextBox>(fm, "data_tx").Text = "4D2";
+            F<Button>(fm, "MM30_00").PerformClick();
+            fm.RegV_Y[4] = 0x1234; fm.Base_X[4] = 1;
             Tick(fm);
-            Assert.Equal("0", F<Control[]>(fm, "Reg_X")[4].Text);
+            Assert.Equal("1234", F<Control[]>(fm, "Reg_X")[4].Text);
             Assert.Equal("0000", F<Control[]>(fm, "Reg_Y")[4].Text);
             fm.Close();
         }
@@ -220,6 +223,28 @@ namespace Tests
             Assert.Equal((1, 0x4a, 2), (fm.CommFlag, (int)fm.RCom, fm.JSel & 3));
             Tick(fm);
             Assert.Equal(0, fm.CommFlag);
+            fm.Close();
+        }
+
+        [Fact]
+        public void LinearInterpolationStartsBothAxesOnEachPoint()
+        {
+            var fm = Open();
+            Menu(fm, "MM01_15");
+            var li = fm.hLinerI;
+            li.t_x.Text = "1000"; li.t_y.Text = "500";
+            li.bt_add.PerformClick();
+            li.t_x.Text = "-200"; li.t_y.Text = "300";
+            li.bt_add.PerformClick();
+            li.bt_exe.PerformClick();
+            Assert.Equal(4, fm.CommFlag);
+            Tick(fm);                                        // the board reads back what was written
+            Assert.Equal((1000u, 500u, 0x63u, 0x63u, 1000u, 1000u), (fm.RegV_X[3], fm.RegV_Y[3], fm.RegV_X[17], fm.RegV_Y[17], fm.RegV_X[19], fm.RegV_Y[19]));
+            li.bt_next.PerformClick();
+            Tick(fm);
+            Assert.Equal((0, unchecked((uint)-200), 300u, 300u), (fm.CommFlag, fm.RegV_X[3], fm.RegV_Y[3], fm.RegV_X[19]));
+            Assert.Contains("PRMV = -200\r\n", li.tb_code.Text);
+            Assert.Equal(2, li.tb_code.Text.Split(new[] { "STAUD (53h)" }, StringSplitOptions.None).Length - 1);
             fm.Close();
         }
 

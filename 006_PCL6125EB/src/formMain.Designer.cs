@@ -41,6 +41,8 @@ namespace PCL6125_EB
             this.MM01_14 = new System.Windows.Forms.ToolStripMenuItem();
             this.MM01_14X = new System.Windows.Forms.ToolStripMenuItem();
             this.MM01_14Y = new System.Windows.Forms.ToolStripMenuItem();
+            this.MM01_15 = new System.Windows.Forms.ToolStripMenuItem();
+            this.MM01_16 = new System.Windows.Forms.ToolStripMenuItem();
             this.l_sel = new System.Windows.Forms.Label();
             this.sel_t = new System.Windows.Forms.TextBox();
             this.l_com = new System.Windows.Forms.Label();
@@ -87,7 +89,10 @@ namespace PCL6125_EB
             new System.Windows.Forms.ToolStripSeparator(),
             this.MM01_14,
             this.MM01_14X,
-            this.MM01_14Y});
+            this.MM01_14Y,
+            this.MM01_15,
+            new System.Windows.Forms.ToolStripSeparator(),
+            this.MM01_16});
             this.MM01_00.Name = "MM01_00";
             this.MM01_00.Text = "View";
             this.MM01_01.Name = "MM01_01";
@@ -135,6 +140,12 @@ namespace PCL6125_EB
             this.MM01_14Y.Name = "MM01_14Y";
             this.MM01_14Y.Text = "Speed control Y";
             this.MM01_14Y.Click += new System.EventHandler(this.MM01_14Y_Click);
+            this.MM01_15.Name = "MM01_15";
+            this.MM01_15.Text = "Linear interpolation";
+            this.MM01_15.Click += new System.EventHandler(this.MM01_15_Click);
+            this.MM01_16.Name = "MM01_16";
+            this.MM01_16.Text = "Version";
+            this.MM01_16.Click += new System.EventHandler(this.MM01_16_Click);
             // 
             // l_sel
             // 
@@ -334,6 +345,8 @@ namespace PCL6125_EB
         private System.Windows.Forms.ToolStripMenuItem MM01_14;
         private System.Windows.Forms.ToolStripMenuItem MM01_14X;
         private System.Windows.Forms.ToolStripMenuItem MM01_14Y;
+        private System.Windows.Forms.ToolStripMenuItem MM01_15;
+        private System.Windows.Forms.ToolStripMenuItem MM01_16;
         private System.Windows.Forms.Label l_sel;
         private System.Windows.Forms.TextBox sel_t;
         private System.Windows.Forms.Label l_com;
