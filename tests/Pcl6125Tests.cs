@@ -10,7 +10,7 @@ using static Tests.FormHelpers;
 
 namespace Tests
 {
-    // PCL6125_EB.exe's register monitor, started on the FTDI stand-in (an idle board that reads 0).
+    // PCL6125_EB.exe's register monitor, started on the FTDI stand-in (an idle board that reads back what was written).
     public class Pcl6125Tests : IDisposable
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
