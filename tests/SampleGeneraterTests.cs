@@ -29,13 +29,13 @@ namespace Tests
         }
 
         // A flow as MP_Builder saves it (005 Form1.14.cs SaveFile, Form1.15.cs SaveFile_hst) for a
-        // PSPC4 board, made with a 50000 pps limit: one X+Y move of 10000 pulses from 1000 pps
-        // to topSpeed with 100 ms ramps.
-        void WriteFlow(string name, int topSpeed = 20000)
+        // PSPC4 board, made with a 50000 pps limit (or high / low): one X+Y move of 10000 pulses
+        // from 1000 pps to topSpeed with 100 ms ramps.
+        void WriteFlow(string name, int topSpeed = 20000, int high = 50000, string low = "Not set")
         {
             var pcl = new List<string> { "#########################################################", "#",
                 "#  Motion Pattern Builder   ( for PSPC4_I2C )", "#  Version = 3.00", "#  2024/01/01 0:00:00", "#",
-                "#  Target name      = DEMO", "#  High speed limit = 50000", "#  Low speed limit  = Not set", "#",
+                "#  Target name      = DEMO", "#  High speed limit = " + high, "#  Low speed limit  = " + low, "#",
                 "#  ELROVEX Co., Ltd.", "#", "#########################################################", "#",
                 "UsePreRegister Hspeed NoStep", "Designation of Accel/Decel is Milli second", "Slope display/Off",
                 "Tolerance range for origin analysis = 0", "Timeup value for origin analysis = 10",
@@ -97,7 +97,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Generate_writes_the_flows_register_writes_into_the_three_include_files()
+        public void GenerateWritesTheFlowsRegisterWritesIntoTheThreeIncludeFiles()
         {
             WriteFlow("demo[MOVE1]first");
             var outs = Generate("サンプル出力\nスタートコマンドを 合体");
@@ -114,7 +114,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Separated_start_command_mode_starts_each_axis_on_its_own()
+        public void SeparatedStartCommandModeStartsEachAxisOnItsOwn()
         {
             WriteFlow("demo[MOVE1]first");
             string data1 = Generate("サンプル出力\nスタートコマンドを 分離")["Definition_DATA1.inc"];
@@ -125,7 +125,7 @@ namespace Tests
         }
 
         [Fact]
-        public void A_move_faster_than_the_chosen_limit_is_logged_as_an_error()
+        public void AMoveFasterThanTheChosenLimitIsLoggedAsAnError()
         {
             WriteFlow("demo[FAST]third", 60000);
             var dev = new DeviceSpecific();
@@ -142,6 +142,26 @@ namespace Tests
                 Assert.Equal(1, f.SampleError);
             }
             Assert.Contains("最高速度が設定された上限値を超えている", File.ReadAllText(logFile, sjis));
+        }
+
+        [Fact]
+        public void ALoadedSettingBringsBackTheLowSpeedOfItsLimit()
+        {
+            WriteFlow("demo[SLOW]first", 5000, 5000, "100");
+            string set = Path.Combine(dir, "Setting");
+            Directory.CreateDirectory(set);
+            File.WriteAllLines(Path.Combine(set, "LimitSetting.ini"), new[] { "#Start Limit definition",
+                "#Target", "Slow axis", "#H-pps", "5000", "#L-pps", "100", "#End Limit definition" });
+            File.WriteAllLines(Path.Combine(set, "slow.stt"), new[] { "# Limit information", "Slow axis", "5000" });
+            using (var f = new Form1())
+            {
+                f.CurDir = dir;
+                f.SetDir = set;
+                Call(f, "LoadSetting", "slow");
+                using (var log = new StreamWriter(Path.Combine(dir, "log.txt"), false, sjis))
+                    Assert.Equal(0, new DeviceSpecific().LoadPclFile(f, Path.Combine(dir, "demo[SLOW]first.pcl"), log));
+                Assert.Equal(0, f.SampleError + f.SampleWarning);
+            }
         }
     }
 }

@@ -4416,7 +4416,7 @@ namespace MP_Builder
         private void Run_SampleGenerater(Form1 fm1)
         {
             fm1.TimerEnable = false;
-            string execFile = fm1.CurDir + "\\SampleGenerater.exe";
+            string execFile = System.IO.Path.Combine(fm1.CurDir, "SampleGenerater.exe");
             if (System.IO.File.Exists(execFile))// 同じディレクトリにあるかどうかを調べる
             {
                 fm1.ExecProcess(execFile, "", "");

@@ -559,7 +559,7 @@ namespace MP_Builder
             // shown, then switched back on in both cases.
             fm1.TimerEnable = false;
 
-            string exefs = fm1.CurDir + @"\SampleGenerater.exe";
+            string exefs = Path.Combine(fm1.CurDir, "SampleGenerater.exe");
             if (File.Exists(exefs))
             {
                 fm1.ExecProcess(exefs, "", "");

@@ -4281,7 +4281,7 @@ namespace MP_Builder
     {
       fm1.TimerEnable = false;
 
-      string fname = fm1.CurDir + @"\SampleGenerater.exe";
+      string fname = Path.Combine(fm1.CurDir, "SampleGenerater.exe");
       if (File.Exists(fname))
       {
         fm1.ExecProcess(fname, "", "");

@@ -3844,7 +3844,7 @@ namespace MP_Builder
         void Run_SampleGenerater(Form1 fm1)
         {
             fm1.TimerEnable = false;
-            string SimulatorName = fm1.CurDir + "\\SampleGenerater.exe";
+            string SimulatorName = Path.Combine(fm1.CurDir, "SampleGenerater.exe");
 
             if (System.IO.File.Exists(SimulatorName))
             {

@@ -850,10 +850,11 @@ namespace SampleGenerater
                             else if (Index_L > 0 && comment == "#Target")
                             {
                                 Index_L = 2;
-                                // Each "#Target" opens a new entry, and its high limit starts as
-                                // no limit.
+                                // Each "#Target" opens a new entry, and its high and low limits
+                                // start as no limit.
                                 LimitCnt++;
                                 LimitPps[LimitCnt] = LinitDefo;
+                                LimiLow[LimitCnt] = LinitDefo;
                             }
                             else if (Index_L > 0 && comment == "#H-pps")
                             {
@@ -1007,6 +1008,7 @@ namespace SampleGenerater
                     tb_LimitValue.Text = hGenFileSel.SelectFileName;
                     LNsel = LimitName[hGenFileSel.lb_FileList.SelectedIndex];
                     LPsel = LimitPps[hGenFileSel.lb_FileList.SelectedIndex];
+                    LLsel = LimiLow[hGenFileSel.lb_FileList.SelectedIndex];
 
                     if (Old != tb_LimitValue.Text)
                     {
@@ -1228,6 +1230,14 @@ namespace SampleGenerater
                             // line that follows is ignored.
                             LNsel = comment;
                             mode++;
+                            // The low limit comes back from LimitSetting.ini's entry of that
+                            // name, read as the limit picker reads it.
+                            LLsel = LinitDefo;
+                            using (hGenFileSel = new Form2())
+                            {
+                                int i = LNsel != LNselDefo && SetForm2_SelLimit() ? Array.IndexOf(LimitName, LNsel, 0, LimitCnt) : -1;
+                                if (i >= 0) LLsel = LimiLow[i];
+                            }
 
                             if (LNsel == LNselDefo)
                             {
