@@ -2,10 +2,10 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using MP_Builder;
 using Xunit;
+using static Tests.FormHelpers;
 
 namespace Tests
 {
@@ -15,10 +15,6 @@ namespace Tests
     // board is attached (FTD2XX_BOARD=none).
     public class HardSetupTests : IDisposable
     {
-        // The setup programs read Environment.GetCommandLineArgs(), which the runtime takes from here.
-        [DllImport("__Internal")]
-        static extern int mono_runtime_set_main_args(int argc, string[] argv);
-
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
         readonly string dir = Path.Combine(Path.GetTempPath(), "hardset_" + Guid.NewGuid().ToString("N"));
         readonly string oldDir = Environment.CurrentDirectory;

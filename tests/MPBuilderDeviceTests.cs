@@ -148,6 +148,26 @@ namespace Tests
             Stop(f);
         }
 
+        // The FMC32's device number is found by CheckHard alone: the run is not refused as if no
+        // device were attached.
+        [Fact]
+        public void RunsTheFlowOnTheFmc32Board()
+        {
+            Form1 f = Start(Folder(new[] { "FMC32", "-", "OBROVIK_PCD2112.ini", "FMC32 board", "1" }), "FMC32 board");
+            Assert.Equal("accessPulseGenelator_PCD2112", f.hPulGen.GetType().Name);
+            AddPattern(f);
+            f.bt_start.Focus();
+            string refused = null;
+            FormHelpers.OnDialog(() =>
+            {
+                f.bt_start.PerformClick();
+                for (int i = 0; i < 5000 && !f.bt_start.Enabled; i++) Application.DoEvents();
+            }, d => { refused = d.Text; d.Close(); });
+            Assert.Null(refused);
+            Assert.True(Logged(f, "STOP !!"));
+            Stop(f);
+        }
+
         [Fact]
         public void WorksOutTheRegistersFromSpeedsAndTimes()
         {

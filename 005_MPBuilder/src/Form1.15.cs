@@ -351,6 +351,7 @@ namespace MP_Builder
 			else
 			{
 				CustomMessageBox.Show(this, mess_str[Lng, ScrolW], "Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				chk = false;
 			}
 
 			opt = 0;

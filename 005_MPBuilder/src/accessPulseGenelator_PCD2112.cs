@@ -2156,6 +2156,7 @@ namespace MP_Builder
             {
                 fts = FTD2XX_NET.FTDI.FT_STATUS.FT_OK;
                 fm1.cb_DevSelNum.SelectedIndex = iii;
+                fm1.CheckConected(false);
             }
             else
             {
