@@ -179,6 +179,23 @@ namespace Tests
             });
         }
 
+        // Held on a step until the drag starts, released over the separator below the next step.
+        [Fact]
+        public void DragsAStepBelowTheNext()
+        {
+            Run(Folder(), f =>
+            {
+                int wait = AddStep(f, 3, 1), pat = AddStep(f, 2, 3);
+                DataGridView g = f.FlowChart;
+                var from = g.GetCellDisplayRectangle(1, 2, false);
+                var to = g.GetCellDisplayRectangle(1, 5, false);
+                FormHelpers.Raise(g, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, from.X + 5, from.Y + 5, 0));
+                for (int i = 0; i < 3000 && Get<int>(f, "DragMode") != 2; i++) { Application.DoEvents(); Thread.Sleep(1); }
+                FormHelpers.Raise(g, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, to.X + 5, to.Y + 5, 0));
+                Assert.Equal(new[] { pat, wait }, new[] { Convert.ToInt32(g[0, 2].Tag), Convert.ToInt32(g[0, 4].Tag) });
+            });
+        }
+
         [Fact]
         public void SavesAFlowAndLoadsItBack()
         {

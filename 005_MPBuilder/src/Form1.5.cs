@@ -865,7 +865,9 @@ namespace MP_Builder
         private void FlowChart_MouseUp(object sender, MouseEventArgs e)
         {
             FlowChart.ClearSelection();
-            if (DragMode > 0)
+            // Released over a cell, the drag is left to FlowChart_CellMouseUp (Mono raises it
+            // after this handler, .NET before).
+            if (DragMode > 0 && FlowChart.HitTest(e.X, e.Y).RowIndex < 0)
             {
                 DragMode = 0;
                 this.Cursor = Cursors.Default;
