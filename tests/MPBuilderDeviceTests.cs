@@ -249,6 +249,24 @@ namespace Tests
             Stop(f);
         }
 
+        // The forced-excitation window's "-" of X: one pulse, positioning, the other direction.
+        [Fact]
+        public void ForcedExcitationInchesOnePulse()
+        {
+            Form1 f = Start(Folder(PCL6125), "PCL6125-EB");
+            accessPulseGenelator pg = f.hPulGen;
+            typeof(Form1).GetMethod("ForcedExcitationControlToolStripMenuItem_Click", Any).Invoke(f, new object[] { f, EventArgs.Empty });
+            Form6 x = Get<Form6>(f, "hExcitation");
+            x.Controls.OfType<Button>().First(b => b.Text == "-").PerformClick();
+            Pump(f);
+            Assert.Equal(FTD2XX_NET.FTDI.FT_STATUS.FT_OK, pg.Read_REG(pg.CT[0]));
+            Assert.Equal(1u, pg.REGD[0, pg.CT[0]]);                             // RMV
+            Assert.Equal(FTD2XX_NET.FTDI.FT_STATUS.FT_OK, pg.Read_REG(pg.CT[7]));
+            Assert.Equal(0x49u, pg.REGD[0, pg.CT[7]]);                          // RMD
+            x.Close();
+            Stop(f);
+        }
+
         [Fact]
         public void ShowsTheStatusOfTheLSI()
         {

@@ -1020,7 +1020,7 @@ namespace MP_Builder
             }
         }
 
-        /// <summary>F6 jog of axis Inchi (10 and up: the other direction) at 100 pps until it stops.</summary>
+        /// <summary>F6 inching of axis Inchi (10 and up: the other direction): one pulse at 100 pps, waited for until it stops.</summary>
         public virtual void Inching_F6(Form1 fm1, int Inchi)
         {
             fm1.TimerFlag = 0;
@@ -1033,9 +1033,10 @@ namespace MP_Builder
             if (Inchi < 0 || Inchi >= AxisConts) return;
             byte bit = (byte)(1 << Inchi);
             index = 0;
+            Write_REG_PileUp(1, bit, (byte)RegW[CT[0]]);
             Write_REG_PileUp(100, bit, (byte)RegW[CT[1]]);
             Write_REG_PileUp(299, bit, (byte)RegW[CT[5]]);
-            Write_REG_PileUp(0x00 | dir, bit, (byte)RegW[CT[7]]);   // continuous
+            Write_REG_PileUp(0x41 | dir, bit, (byte)RegW[CT[7]]);   // positioning
             Write_COM_PileUp(bit, CMD_STAFL);
             if (SendUsb() != FTDI.FT_STATUS.FT_OK) return;
             while (Moving(bit))
