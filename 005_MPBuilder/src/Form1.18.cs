@@ -82,27 +82,6 @@ namespace MP_Builder
         enum TabLabel { pauseTab = 5 }
         enum MP_Builder_Mode { Origin_M = 6, Origin_2 = 11 }
 
-        //-----------------------------------------------
-        // user32 の代わり
-        //-----------------------------------------------
-        // 入力待ちを調べる手段が無いため、常に「入力あり」として WaitMAx+1 回ごとにメッセージを処理させる
-        static int GetInputState()
-        {
-            return 1;
-        }
-
-        // WM_SETREDRAW (11) だけを扱う: 0 で再配置を止め、1 で再開する (EndControlUpdate が Invalidate する)
-        static IntPtr SendMessage(HandleRef hWnd, int msg, IntPtr wParam, IntPtr lParam)
-        {
-            Control c = hWnd.Wrapper as Control;
-            if (msg == 11 && c != null)
-            {
-                if (wParam == IntPtr.Zero) c.SuspendLayout();
-                else c.ResumeLayout();
-            }
-            return IntPtr.Zero;
-        }
-
         // ミリ秒の時刻
         uint GetTime()
         {
