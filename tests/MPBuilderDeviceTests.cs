@@ -148,6 +148,26 @@ namespace Tests
             Stop(f);
         }
 
+        // The FMC32's device number is found by CheckHard alone: the run is not refused as if no
+        // device were attached.
+        [Fact]
+        public void RunsTheFlowOnTheFmc32Board()
+        {
+            Form1 f = Start(Folder(new[] { "FMC32", "-", "OBROVIK_PCD2112.ini", "FMC32 board", "1" }), "FMC32 board");
+            Assert.Equal("accessPulseGenelator_PCD2112", f.hPulGen.GetType().Name);
+            AddPattern(f);
+            f.bt_start.Focus();
+            string refused = null;
+            FormHelpers.OnDialog(() =>
+            {
+                f.bt_start.PerformClick();
+                for (int i = 0; i < 5000 && !f.bt_start.Enabled; i++) Application.DoEvents();
+            }, d => { refused = d.Text; d.Close(); });
+            Assert.Null(refused);
+            Assert.True(Logged(f, "STOP !!"));
+            Stop(f);
+        }
+
         [Fact]
         public void WorksOutTheRegistersFromSpeedsAndTimes()
         {
@@ -226,6 +246,24 @@ namespace Tests
             Assert.Equal(FTD2XX_NET.FTDI.FT_STATUS.FT_OK, pg.Read_REG(pg.CT[0]));
             Assert.Equal(50u, pg.REGD[0, pg.CT[0]]);                            // the step went out
             c.Close();
+            Stop(f);
+        }
+
+        // The forced-excitation window's "-" of X: one pulse, positioning, the other direction.
+        [Fact]
+        public void ForcedExcitationInchesOnePulse()
+        {
+            Form1 f = Start(Folder(PCL6125), "PCL6125-EB");
+            accessPulseGenelator pg = f.hPulGen;
+            typeof(Form1).GetMethod("ForcedExcitationControlToolStripMenuItem_Click", Any).Invoke(f, new object[] { f, EventArgs.Empty });
+            Form6 x = Get<Form6>(f, "hExcitation");
+            x.Controls.OfType<Button>().First(b => b.Text == "-").PerformClick();
+            Pump(f);
+            Assert.Equal(FTD2XX_NET.FTDI.FT_STATUS.FT_OK, pg.Read_REG(pg.CT[0]));
+            Assert.Equal(1u, pg.REGD[0, pg.CT[0]]);                             // RMV
+            Assert.Equal(FTD2XX_NET.FTDI.FT_STATUS.FT_OK, pg.Read_REG(pg.CT[7]));
+            Assert.Equal(0x49u, pg.REGD[0, pg.CT[7]]);                          // RMD
+            x.Close();
             Stop(f);
         }
 
