@@ -128,7 +128,7 @@ namespace Tests
         {
             Form1 f = Start(Folder(PCL6125), "PCL6125-EB");
             accessPulseGenelator pg = f.hPulGen;
-            int tag = AddPattern(f);
+            int tag = AddStep(f);
             Get<TextBox>(f, "t_PRMV").Text = "1234";
             Assert.Equal(0, f.ErrorType[tag]);
             Assert.Equal(1234u, f.PCL_REG_D[tag, 0, f.PRMV_s]);
@@ -152,7 +152,7 @@ namespace Tests
         public void WorksOutTheRegistersFromSpeedsAndTimes()
         {
             Form1 f = Start(Folder(PCL6125), "PCL6125-EB");
-            int tag = AddPattern(f);
+            int tag = AddStep(f);
             Get<ComboBox>(f, "cb_PatMode").SelectedIndex = 2;                   // linear ramps
             Get<TextBox>(f, "t_PRMV").Text = "10000";
             Get<TextBox>(f, "t_PRFL").Text = "200";
@@ -175,19 +175,107 @@ namespace Tests
             Stop(f);
         }
 
-        // Drops a pattern step on the flow and selects it (as the tool box does).
-        static int AddPattern(Form1 f)
+        // Drops tool (0 register, 2 pattern, 4 other) on the separator row and selects the new
+        // step (as the tool box does); returns its tag.
+        static int AddStep(Form1 f, int tool = 2, int row = 1)
         {
             Type t = typeof(Form1);
             t.GetField("dg_mouse", Any).SetValue(f, 10);
-            t.GetField("cusel", Any).SetValue(f, 2);
-            var args = new DataGridViewCellMouseEventArgs(1, 1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            t.GetField("cusel", Any).SetValue(f, tool);
+            var args = new DataGridViewCellMouseEventArgs(1, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
             t.GetMethod("FlowChart_CellMouseUp", Any).Invoke(f, new object[] { f.FlowChart, args });
             t.GetField("dg_mouse", Any).SetValue(f, 1);
-            t.GetField("RowIndexWork", Any).SetValue(f, 2);
-            args = new DataGridViewCellMouseEventArgs(1, 2, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            t.GetField("RowIndexWork", Any).SetValue(f, row + 1);
+            args = new DataGridViewCellMouseEventArgs(1, row + 1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
             t.GetMethod("FlowChart_CellMouseClick", Any).Invoke(f, new object[] { f.FlowChart, args });
-            return Convert.ToInt32(f.FlowChart[0, 2].Tag);
+            return Convert.ToInt32(f.FlowChart[0, row + 1].Tag);
+        }
+
+        // Issue 21: the two moves of a multiple-operations step (X: 0-2000-0 pps over 0-400 ms,
+        // 0-3000-0 over 500-1000 ms) each reach the board with their own registers. The run goes
+        // step by step, and at each pause the board's X registers (PRMV, PRFH) are read.
+        [Theory]
+        [InlineData("PCL6045BL_PPC")]
+        [InlineData("PCL6125-EB")]
+        public void RunsEachMoveOfAMultipleOperationsStepWithItsOwnRegisters(string board)
+        {
+            Form1 f = Start(Folder(board == "PCL6125-EB" ? PCL6125 : PCL6045), board);
+            accessPulseGenelator pg = f.hPulGen;
+            int tag = AddStep(f);
+            ComboBox mode = Get<ComboBox>(f, "cb_OpeMode");
+            foreach (Form1.CmbObject o in mode.Items)
+                if ((int)o.Key == 9) mode.SelectedItem = o;                 // multiple operations
+            int block = f.COMM[tag, 3] - 1;
+            int[] ms = { 0, 100, 300, 400, 500, 600, 800, 1000 }, pps = { 0, 2000, 2000, 0, 0, 3000, 3000, 0 };
+            for (int i = 0; i < ms.Length; i++)
+            {
+                f.PointValue[block, 0, i, 0] = ms[i];
+                f.PointValue[block, 0, i, 1] = pps[i];
+            }
+            f.InBlockCnt[block, 0] = ms.Length;
+            AddStep(f, 0, 3);                                                   // a step after it to pause at
+            var seen = new System.Collections.Generic.SortedDictionary<int, string>();   // by the step paused at
+            f.stepExeToolStripMenuItem.PerformClick();
+            using (var t = new Timer { Interval = 50 })
+            {
+                t.Tick += (s, e) =>
+                {
+                    int row = Get<int>(f, "BreakRow");
+                    if (!f.bt_start.Enabled || row < 0) return;                 // not paused
+                    pg.Read_REG(pg.CT[0]);
+                    pg.Read_REG(pg.CT[2]);
+                    seen[row] = pg.REGD[0, pg.CT[0]] + "/" + pg.REGD[0, pg.CT[2]];
+                    f.bt_start.PerformClick();                                  // next step
+                };
+                t.Start();
+                f.bt_start.Focus();
+                f.bt_start.PerformClick();
+            }
+            Assert.Equal(3, seen.Count);
+            Assert.Equal(new[] { "600/2000", "1050/3000" }, seen.Values.Skip(1));
+            Stop(f);
+        }
+
+        // Issue 21: a PSPC4 flow whose steps use no axis (output ports X0 High, X1 Low, Y2 High,
+        // then REG3 = 40, REG3 = REG3 + 25) runs to its end. The hardware setting makes ports 0
+        // and 1 outputs as well (RENV1 0xD502). A run still going after 5 s is stopped as a user
+        // would.
+        [Fact]
+        public void RunsAPspc4FlowWithoutMotionToItsEnd()
+        {
+            string dir = Folder(PSPC4), ini = Path.Combine(dir, "OBROVIK", "ZENRALIX_USER_EV.ini");
+            var latin = System.Text.Encoding.GetEncoding(28591);
+            File.WriteAllText(ini, File.ReadAllText(ini, latin).Replace("\n53250\n", "\n54530\n"), latin);
+            Form1 f = Start(dir, "GARVIRIO PSPC4-USER-EV SPI");
+            AddStep(f, 4);
+            ComboBox oth = Get<ComboBox>(f, "cb_oth");
+            foreach (Form1.CmbObject o in oth.Items)
+                if ((int)o.Key == 4) oth.SelectedItem = o;                      // change the output port
+            foreach (Control c in new Control[] { f.ck_X_use_0, f.l_X_level_0, f.ck_X_use_1, f.ck_Y_use_2, f.l_Y_level_2 })
+            {
+                Assert.True(c.Enabled);
+                FormHelpers.Raise(c, "OnClick", EventArgs.Empty);
+            }
+            Assert.Equal(0x4431, f.COMM[Convert.ToInt32(f.FlowChart[0, 2].Tag), 1]);
+            AddStep(f, 0, 3);
+            Get<TextBox>(f, "t_RegNum").Text = "3";
+            Get<TextBox>(f, "t_SubVal").Text = "40";                            // REG3 = 40
+            AddStep(f, 0, 5);
+            Get<ComboBox>(f, "cb_AddSub").SelectedIndex = 3;
+            Get<TextBox>(f, "t_RegNum").Text = "3";
+            Get<TextBox>(f, "t_subv").Text = "25";                              // REG3 = REG3 + 25
+            bool stopped = false;
+            using (var t = new Timer { Interval = 5000 })
+            {
+                t.Tick += (s, e) => { stopped = true; f.bt_FStop_sub(); };
+                t.Start();
+                f.bt_start.Focus();
+                f.bt_start.PerformClick();
+            }
+            Assert.False(stopped);
+            Assert.Equal(65, Get<ushort[]>(f, "REG")[3]);
+            Assert.True(Logged(f, "STOP !!"));
+            Stop(f);
         }
 
         [Fact]

@@ -408,12 +408,12 @@ namespace MP_Builder
             return -1;
         }
 
-        // 複数運転の展開で使う、フローでも展開でも使っていない処理番号
+        // 複数運転の展開で使う、フローでも展開でも使っていない処理番号 (NextTagNumber は実行の最後の命令 AddCOMMr_last が使う)
         private int GetNextTagNumberSub()
         {
             for (int i = 0; i < MAX_TAG; i++)
             {
-                if (!UseTagNumberSub[i]) return i;
+                if (!UseTagNumberSub[i] && i != NextTagNumber) return i;
             }
             return 0;
         }

@@ -582,7 +582,8 @@ namespace MP_Builder
 
             sw = new Stopwatch();
             sw.Start();
-            ftStatus = SendUsb();
+            // A step with no axis (the closing step of a flow without motion) has nothing to send.
+            if (index > 0) ftStatus = SendUsb();
 
             WaitCom = WaitFlag ? 1 : 0;
 
