@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using MP_Builder;
 
 namespace Tests
 {
@@ -41,6 +42,23 @@ namespace Tests
                 t.Start();
                 open();
             }
+        }
+
+        // Drops tool (0 register, 1 branch, 2 pattern, 3 wait, 4 other) of MP_Builder's tool box on
+        // the separator row and selects the new step; returns its tag.
+        public static int AddStep(Form1 f, int tool = 2, int row = 1)
+        {
+            const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic;
+            Type t = typeof(Form1);
+            t.GetField("dg_mouse", Any).SetValue(f, 10);
+            t.GetField("cusel", Any).SetValue(f, tool);
+            var args = new DataGridViewCellMouseEventArgs(1, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            t.GetMethod("FlowChart_CellMouseUp", Any).Invoke(f, new object[] { f.FlowChart, args });
+            t.GetField("dg_mouse", Any).SetValue(f, 1);
+            t.GetField("RowIndexWork", Any).SetValue(f, row + 1);
+            args = new DataGridViewCellMouseEventArgs(1, row + 1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            t.GetMethod("FlowChart_CellMouseClick", Any).Invoke(f, new object[] { f.FlowChart, args });
+            return Convert.ToInt32(f.FlowChart[0, row + 1].Tag);
         }
     }
 }

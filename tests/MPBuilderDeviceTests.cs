@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using MP_Builder;
 using Xunit;
+using static Tests.FormHelpers;
 
 namespace Tests
 {
@@ -155,7 +156,7 @@ namespace Tests
         {
             Form1 f = Start(Folder(new[] { "FMC32", "-", "OBROVIK_PCD2112.ini", "FMC32 board", "1" }), "FMC32 board");
             Assert.Equal("accessPulseGenelator_PCD2112", f.hPulGen.GetType().Name);
-            AddPattern(f);
+            AddStep(f);
             f.bt_start.Focus();
             string refused = null;
             FormHelpers.OnDialog(() =>
@@ -193,22 +194,6 @@ namespace Tests
             Assert.Equal(1000 + (int)ERROR.too_much, f.ErrorType[tag]);
             Assert.False(f.b_go.Enabled);
             Stop(f);
-        }
-
-        // Drops tool (0 register, 2 pattern, 4 other) on the separator row and selects the new
-        // step (as the tool box does); returns its tag.
-        static int AddStep(Form1 f, int tool = 2, int row = 1)
-        {
-            Type t = typeof(Form1);
-            t.GetField("dg_mouse", Any).SetValue(f, 10);
-            t.GetField("cusel", Any).SetValue(f, tool);
-            var args = new DataGridViewCellMouseEventArgs(1, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-            t.GetMethod("FlowChart_CellMouseUp", Any).Invoke(f, new object[] { f.FlowChart, args });
-            t.GetField("dg_mouse", Any).SetValue(f, 1);
-            t.GetField("RowIndexWork", Any).SetValue(f, row + 1);
-            args = new DataGridViewCellMouseEventArgs(1, row + 1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-            t.GetMethod("FlowChart_CellMouseClick", Any).Invoke(f, new object[] { f.FlowChart, args });
-            return Convert.ToInt32(f.FlowChart[0, row + 1].Tag);
         }
 
         // Issue 21: the two moves of a multiple-operations step (X: 0-2000-0 pps over 0-400 ms,

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using MP_Builder;
 using Xunit;
+using static Tests.FormHelpers;
 
 namespace Tests
 {
@@ -79,18 +80,6 @@ namespace Tests
                     if (d is T && d.Visible) { t.Stop(); act((T)d); return; }
             };
             t.Start();
-        }
-
-        // Drops tool (0 register, 1 branch, 2 pattern, 3 wait, 4 other) on the separator row and
-        // selects the new step; returns its tag.
-        static int AddStep(Form1 f, int tool, int row)
-        {
-            Set(f, "dg_mouse", 10);
-            Set(f, "cusel", tool);
-            Call(f, "FlowChart_CellMouseUp", f.FlowChart, new DataGridViewCellMouseEventArgs(1, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
-            Set(f, "dg_mouse", 1);
-            Select(f, row + 1);
-            return Convert.ToInt32(f.FlowChart[0, row + 1].Tag);
         }
 
         static void Select(Form1 f, int row)

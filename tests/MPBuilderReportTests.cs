@@ -8,6 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using MP_Builder;
 using Xunit;
+using static Tests.FormHelpers;
 
 namespace Tests
 {
@@ -180,23 +181,11 @@ namespace Tests
             Stop(f);
         }
 
-        // Drops a pattern step on the flow and selects it (as the tool box does).
-        static void AddPattern(Form1 f)
-        {
-            Set(f, "dg_mouse", 10);
-            Set(f, "cusel", 2);                                     // a pattern step
-            DataGridViewCellMouseEventArgs at = new DataGridViewCellMouseEventArgs(1, 1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
-            Call(f, "FlowChart_CellMouseUp", f.FlowChart, at);
-            Set(f, "dg_mouse", 1);
-            Set(f, "RowIndexWork", 2);
-            Call(f, "FlowChart_CellMouseClick", f.FlowChart, new DataGridViewCellMouseEventArgs(1, 2, 5, 5, at));
-        }
-
         [Fact]
         public void SourceExportRefusesAFlowThatFailsTheCheck()
         {
             Form1 f = Start(true);
-            AddPattern(f);
+            AddStep(f);
             ((TextBox)Get(f, "t_PRFH")).Text = "99999999";          // past the chip's range
             bool written = true;
             Assert.Equal(new[] { "Error" }, Answering(() => written = (bool)Call(f, "MakeSourceCode", 0)));
@@ -228,7 +217,7 @@ namespace Tests
 
             // The register-setting example (PSPC4 only), beside the saved flow.
             f = Start(false);
-            AddPattern(f);
+            AddStep(f);
             ((TextBox)Get(f, "t_PRMV")).Text = "1234";
             string pcl = Path.Combine(f.CurDir, "flow.pcl");
             Assert.Equal(0, Call(f, "SaveFile", pcl));
