@@ -175,19 +175,30 @@ namespace Tests
             Stop(f);
         }
 
-        // Drops a pattern step on the flow and selects it (as the tool box does).
-        static int AddPattern(Form1 f)
+        // Drops a pattern step on the flow's separator row and selects it (as the tool box does).
+        static int AddPattern(Form1 f, int row = 1)
         {
             Type t = typeof(Form1);
             t.GetField("dg_mouse", Any).SetValue(f, 10);
             t.GetField("cusel", Any).SetValue(f, 2);
-            var args = new DataGridViewCellMouseEventArgs(1, 1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            var args = new DataGridViewCellMouseEventArgs(1, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
             t.GetMethod("FlowChart_CellMouseUp", Any).Invoke(f, new object[] { f.FlowChart, args });
             t.GetField("dg_mouse", Any).SetValue(f, 1);
-            t.GetField("RowIndexWork", Any).SetValue(f, 2);
-            args = new DataGridViewCellMouseEventArgs(1, 2, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            t.GetField("RowIndexWork", Any).SetValue(f, row + 1);
+            args = new DataGridViewCellMouseEventArgs(1, row + 1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
             t.GetMethod("FlowChart_CellMouseClick", Any).Invoke(f, new object[] { f.FlowChart, args });
-            return Convert.ToInt32(f.FlowChart[0, 2].Tag);
+            return Convert.ToInt32(f.FlowChart[0, row + 1].Tag);
+        }
+
+        // Runs a flow of two pattern steps to its end.
+        static void RunTwoSteps(Form1 f)
+        {
+            AddPattern(f);
+            AddPattern(f, 3);
+            f.bt_start.Focus();
+            f.bt_start.PerformClick();
+            for (int i = 0; i < 20000 && !f.bt_start.Enabled; i++) Application.DoEvents();
+            Assert.True(f.bt_start.Enabled);
         }
 
         [Fact]
@@ -239,6 +250,78 @@ namespace Tests
             Assert.Contains("RSTS = 00000000h", s);
             Assert.Contains("Stop", s);
             Stop(f);
+        }
+
+        // With no USB unit attached, the UART unit's entry scans for it over Bluetooth LE from the
+        // start: the unit is listed, chosen, connected and names its chip. With no unit in range,
+        // choosing the entry and connecting ends in the code's own not-found messages.
+        [Theory]
+        [InlineData(null)]
+        [InlineData("none")]
+        public void ReachesTheUartUnitOverBluetooth(string unit)
+        {
+            Environment.SetEnvironmentVariable("BLE_UNIT", unit);
+            string shown = "";
+            Form1 f = null;
+            var t = new Timer { Interval = 50 };
+            t.Tick += (s, e) =>
+            {
+                Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal);
+                if (d is Form8 list)
+                {
+                    list.lb_sel.SelectedIndex = 0;
+                    shown += list.lb_sel.Text;
+                    list.bt_select.PerformClick();
+                }
+                else if (d != null && d.GetType().Name == "MessageBoxForm")
+                {
+                    shown += (string)d.GetType().GetField("msgbox_text", Any).GetValue(d);
+                    d.Close();
+                }
+            };
+            t.Start();
+            try
+            {
+                f = Start(Folder(new[] { "よせる君-A", "ZENRALIX_I2C.exe", "ZENRALIX_USER_EV.ini", "よせる君", "4" }), "none");
+                Settle(f);
+                if (unit == "none")
+                {
+                    Get<ComboBox>(f, "cb_SelHardWare").SelectedIndex = 0;
+                    typeof(Form1).GetMethod("p_UsbState_Click", Any).Invoke(f, new object[] { f, EventArgs.Empty });
+                    Settle(f);
+                }
+            }
+            finally
+            {
+                t.Dispose();
+                Environment.SetEnvironmentVariable("BLE_UNIT", null);
+            }
+            if (unit == "none")
+            {
+                Assert.Contains("Bluetooth", shown);
+                Assert.Contains("「よせる君」が見つかりません。", shown);
+                Assert.False(f.FTDI_on);
+            }
+            else
+            {
+                Assert.Equal("よせる君_01", shown);
+                Assert.Equal(11, f.BLE_Stage);
+                Assert.True(f.FTDI_on);
+                Assert.Equal("accessPulseGenelator_PSPC4_UART", f.hPulGen.GetType().Name);
+                Assert.Equal(FTD2XX_NET.FTDI.FT_STATUS.FT_OK, f.hPulGen.Read_STATUS());
+                Assert.Equal(4u, f.hPulGen.MSTS[0] & 7);                        // stopped
+            }
+            Stop(f);
+        }
+
+        // Lets a Bluetooth scan run until it is connected or over.
+        static void Settle(Form1 f)
+        {
+            for (int i = 0; i < 3000 && f.BLE_Stage != 11 && f.BLE_Stage != 0; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(1);
+            }
         }
 
         // Over the UART (the custom-order unit) the board CPU names its chip; MP_Builder then

@@ -1,11 +1,15 @@
 // Stand-in for the Windows Runtime Bluetooth LE types (Windows.* and System.Runtime.InteropServices.WindowsRuntime)
 // that MP_Builder's clsBLE.cs and Form1 use. There is no Bluetooth stack here: this plain
-// stand-in is a device stack that finds no device. The watcher starts and stops but never
-// reports an advertisement, so a scan ends with nothing found. Only the members the project
-// calls are here.
+// stand-in is a device stack that hears one UART unit (Unit below). While started, the watcher
+// reports the unit's advertisement every 100 ms; the unit's GATT service has a TX characteristic
+// that takes writes and an RX characteristic that notifies. What is written to TX goes to the
+// same stand-in UART unit as the USB path (FTD2XX_NET's Board), and its answer comes back
+// through RX's ValueChanged. BLE_UNIT=<name> names the unit, BLE_UNIT=none attaches none.
+// Only the members the project calls are here.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Threading.Tasks;
 using Windows.Devices.Bluetooth.GenericAttributeProfile;
 using Windows.Foundation;
@@ -97,21 +101,59 @@ namespace Windows.Devices.Bluetooth
         Connected = 1,
     }
 
+    // The one UART unit in range: its address, name, GATT table and the board behind it. Its
+    // service and characteristic IDs are those of clsBLE.UuidList's row 0 {service, TX, RX}.
+    static class Unit
+    {
+        public const ulong Address = 0x00A0B0C0D0E1;
+        public static readonly Guid Service = new Guid("05BE7856-0BFE-11EE-BE56-0242AC120002");
+        public static readonly Guid Tx = new Guid("05BE7BA8-0BFE-11EE-BE56-0242AC120002");
+        public static readonly Guid Rx = new Guid("05BE7D42-0BFE-11EE-BE56-0242AC120002");
+        static FTD2XX_NET.Board board;
+
+        // The unit's name, or null when BLE_UNIT=none; read when a scan starts.
+        public static string Name { get; private set; }
+
+        public static void Attach()
+        {
+            string n = Environment.GetEnvironmentVariable("BLE_UNIT") ?? "よせる君_01";
+            if (n != Name && n != "none") board = new FTD2XX_NET.Board(n);
+            Name = (n == "none") ? null : n;
+        }
+
+        // A frame written to TX: the board's answer, or nothing.
+        public static byte[] Take(byte[] frame)
+        {
+            board.Take(frame, frame.Length);
+            byte[] r = board.Rx.ToArray();
+            board.Rx.Clear();
+            return r;
+        }
+    }
+
     public class BluetoothLEDevice
     {
         public string Name { get; private set; }
-        public BluetoothConnectionStatus ConnectionStatus { get { return BluetoothConnectionStatus.Disconnected; } }
+        public BluetoothConnectionStatus ConnectionStatus { get; private set; }
         public event TypedEventHandler<BluetoothLEDevice, object> ConnectionStatusChanged { add { } remove { } }
 
-        // No device answers at any address.
+        // Only the unit answers, at its own address.
         public static IAsyncOperation<BluetoothLEDevice> FromBluetoothAddressAsync(ulong bluetoothAddress)
         {
-            return new DoneOperation<BluetoothLEDevice>(null);
+            BluetoothLEDevice d = (Unit.Name != null && bluetoothAddress == Unit.Address) ? new BluetoothLEDevice { Name = Unit.Name } : null;
+            return new DoneOperation<BluetoothLEDevice>(d);
         }
 
+        // Asking for the unit's service connects to it.
         public IAsyncOperation<GattDeviceServicesResult> GetGattServicesForUuidAsync(Guid serviceUuid)
         {
-            return new DoneOperation<GattDeviceServicesResult>(new GattDeviceServicesResult());
+            GattDeviceServicesResult r = new GattDeviceServicesResult();
+            if (serviceUuid == Unit.Service)
+            {
+                ConnectionStatus = BluetoothConnectionStatus.Connected;
+                r.Services = new[] { new GattDeviceService() };
+            }
+            return new DoneOperation<GattDeviceServicesResult>(r);
         }
     }
 }
@@ -130,17 +172,41 @@ namespace Windows.Devices.Bluetooth.Advertisement
 
     public class BluetoothLEAdvertisementReceivedEventArgs
     {
-        public ulong BluetoothAddress { get; private set; }
+        public ulong BluetoothAddress { get; internal set; }
         public BluetoothLEAdvertisement Advertisement { get; } = new BluetoothLEAdvertisement();
     }
 
-    // Scans nothing: with no radio, Received is never raised.
+    // While started, hears the unit's advertisement every 100 ms on a pool thread, as the radio
+    // does; with no unit attached, hears nothing.
     public class BluetoothLEAdvertisementWatcher
     {
+        Timer timer;
         public BluetoothLEScanningMode ScanningMode { get; set; }
-        public event TypedEventHandler<BluetoothLEAdvertisementWatcher, BluetoothLEAdvertisementReceivedEventArgs> Received { add { } remove { } }
-        public void Start() { }
-        public void Stop() { }
+        public event TypedEventHandler<BluetoothLEAdvertisementWatcher, BluetoothLEAdvertisementReceivedEventArgs> Received;
+
+        public void Start()
+        {
+            Unit.Attach();
+            if (Unit.Name == null || timer != null) return;
+            timer = new Timer(Hear);
+            timer.Change(0, Timeout.Infinite);
+        }
+
+        public void Stop()
+        {
+            Timer t = timer;
+            timer = null;
+            if (t != null) t.Dispose();
+        }
+
+        void Hear(object state)
+        {
+            BluetoothLEAdvertisementReceivedEventArgs args = new BluetoothLEAdvertisementReceivedEventArgs { BluetoothAddress = Unit.Address };
+            args.Advertisement.ServiceUuids.Add(Unit.Service);
+            if (Received != null) Received(this, args);
+            Timer t = timer;
+            if (t != null) t.Change(100, Timeout.Infinite);
+        }
     }
 }
 
@@ -165,19 +231,32 @@ namespace Windows.Devices.Bluetooth.GenericAttributeProfile
 
     public enum GattCommunicationStatus
     {
+        Success = 0,
         Unreachable = 1,
     }
 
     public class GattValueChangedEventArgs
     {
-        public IBuffer CharacteristicValue { get; private set; }
+        public IBuffer CharacteristicValue { get; internal set; }
     }
 
+    // The unit's service: TX takes writes, RX notifies the answers.
     public class GattDeviceService : IDisposable
     {
+        readonly GattCharacteristic tx, rx;
+
+        internal GattDeviceService()
+        {
+            rx = new GattCharacteristic(this, GattCharacteristicProperties.Notify, null);
+            tx = new GattCharacteristic(this, GattCharacteristicProperties.Write, rx);
+        }
+
         public IAsyncOperation<GattCharacteristicsResult> GetCharacteristicsForUuidAsync(Guid characteristicUuid)
         {
-            return new DoneOperation<GattCharacteristicsResult>(new GattCharacteristicsResult());
+            GattCharacteristicsResult r = new GattCharacteristicsResult();
+            if (characteristicUuid == Unit.Tx) r.Characteristics = new[] { tx };
+            if (characteristicUuid == Unit.Rx) r.Characteristics = new[] { rx };
+            return new DoneOperation<GattCharacteristicsResult>(r);
         }
 
         public void Dispose() { }
@@ -185,28 +264,42 @@ namespace Windows.Devices.Bluetooth.GenericAttributeProfile
 
     public class GattDeviceServicesResult
     {
-        public IReadOnlyList<GattDeviceService> Services { get; } = new GattDeviceService[0];
+        public IReadOnlyList<GattDeviceService> Services { get; internal set; } = new GattDeviceService[0];
     }
 
     public class GattCharacteristicsResult
     {
-        public IReadOnlyList<GattCharacteristic> Characteristics { get; } = new GattCharacteristic[0];
+        public IReadOnlyList<GattCharacteristic> Characteristics { get; internal set; } = new GattCharacteristic[0];
     }
 
     public class GattCharacteristic
     {
+        readonly GattCharacteristic answers;      // TX: the characteristic that notifies the answer
+
+        internal GattCharacteristic(GattDeviceService service, GattCharacteristicProperties properties, GattCharacteristic answers)
+        {
+            Service = service;
+            CharacteristicProperties = properties;
+            this.answers = answers;
+        }
+
         public GattCharacteristicProperties CharacteristicProperties { get; private set; }
-        public GattDeviceService Service { get; } = new GattDeviceService();
-        public event TypedEventHandler<GattCharacteristic, GattValueChangedEventArgs> ValueChanged { add { } remove { } }
+        public GattDeviceService Service { get; private set; }
+        public event TypedEventHandler<GattCharacteristic, GattValueChangedEventArgs> ValueChanged;
 
         public IAsyncOperation<GattCommunicationStatus> WriteClientCharacteristicConfigurationDescriptorAsync(GattClientCharacteristicConfigurationDescriptorValue clientCharacteristicConfigurationDescriptorValue)
         {
-            return new DoneOperation<GattCommunicationStatus>(GattCommunicationStatus.Unreachable);
+            return new DoneOperation<GattCommunicationStatus>(GattCommunicationStatus.Success);
         }
 
+        // A write to TX is one frame for the unit; its answer is notified on RX.
         public IAsyncOperation<GattCommunicationStatus> WriteValueAsync(IBuffer value, GattWriteOption writeOption)
         {
-            return new DoneOperation<GattCommunicationStatus>(GattCommunicationStatus.Unreachable);
+            if (answers == null) return new DoneOperation<GattCommunicationStatus>(GattCommunicationStatus.Unreachable);
+            byte[] r = Unit.Take(((ByteBuffer)value).Data);
+            if (r.Length > 0 && answers.ValueChanged != null)
+                answers.ValueChanged(answers, new GattValueChangedEventArgs { CharacteristicValue = new ByteBuffer(r) });
+            return new DoneOperation<GattCommunicationStatus>(GattCommunicationStatus.Success);
         }
     }
 }
