@@ -263,23 +263,7 @@ namespace Tests
             Environment.SetEnvironmentVariable("BLE_UNIT", unit);
             string shown = "";
             Form1 f = null;
-            var t = new Timer { Interval = 50 };
-            t.Tick += (s, e) =>
-            {
-                Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal);
-                if (d is Form8 list)
-                {
-                    list.lb_sel.SelectedIndex = 0;
-                    shown += list.lb_sel.Text;
-                    list.bt_select.PerformClick();
-                }
-                else if (d != null && d.GetType().Name == "MessageBoxForm")
-                {
-                    shown += (string)d.GetType().GetField("msgbox_text", Any).GetValue(d);
-                    d.Close();
-                }
-            };
-            t.Start();
+            Timer t = Answer(text => shown += text);
             try
             {
                 f = Start(Folder(new[] { "よせる君-A", "ZENRALIX_I2C.exe", "ZENRALIX_USER_EV.ini", "よせる君", "4" }), "none");
@@ -312,6 +296,84 @@ namespace Tests
                 Assert.Equal(4u, f.hPulGen.MSTS[0] & 7);                        // stopped
             }
             Stop(f);
+        }
+
+        // Answers what the code asks while it runs: the first unit of a device list is chosen, a
+        // message is read and closed (No where it asks).
+        static Timer Answer(Action<string> seen)
+        {
+            var t = new Timer { Interval = 50 };
+            t.Tick += (s, e) =>
+            {
+                Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal);
+                if (d is Form8 list)
+                {
+                    list.lb_sel.SelectedIndex = 0;
+                    seen(list.lb_sel.Text);
+                    list.bt_select.PerformClick();
+                }
+                else if (d != null && d.GetType().Name == "MessageBoxForm")
+                {
+                    seen((string)d.GetType().GetField("msgbox_text", Any).GetValue(d));
+                    d.DialogResult = DialogResult.No;
+                    d.Close();
+                }
+            };
+            t.Start();
+            return t;
+        }
+
+        // Behind the WIFI edition flag (set here), with no USB board, the PSPC4_Wifi entry looks for
+        // its network through netsh wlan (the stand-in, put first on the PATH here), connects over
+        // UDP to the Wi-Fi board stand-in started here on this machine, reads its version and runs
+        // a flow; closing puts the PC back on its earlier network. With the network not in sight
+        // the code says that the target is not found.
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ReachesTheWifiBoardThroughItsNetwork(bool inSight)
+        {
+            string dir = Folder(new[] { "PSPC4_Wifi", "ZENRALIX_I2C.exe", "ZENRALIX_USER_EV.ini", "PSPC4_Wifi_01", "4" });
+            File.WriteAllText(Path.Combine(dir, "MP_Builder.ini"), "B\r\nH\r\n1\r\n1\r\n1\r\n1\r\n100\r\n100\r\n100\r\n100\r\nWi-Fi address = 127.0.0.1\r\n");
+            string wlan = Path.Combine(dir, "wlan");
+            File.WriteAllText(wlan, "network HomeNet\n" + (inSight ? "network PSPC4_Wifi_01\n" : "") + "profile HomeNet\nprofile PSPC4_Wifi_01\nconnected HomeNet\n");
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", Path.Combine(Repo(), "stubs", "netsh") + Path.PathSeparator + path);
+            Environment.SetEnvironmentVariable("NETSH_WLAN", wlan);
+            var board = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", "\"" + Path.Combine(Repo(), "bin", "WifiBoard.exe") + "\" 60") { UseShellExecute = false, RedirectStandardOutput = true });
+            string shown = "";
+            Timer t = Answer(text => shown += text);
+            try
+            {
+                board.StandardOutput.ReadLine();                                    // listening
+                Form1 f = Start(dir, "none");
+                f.Wifi_Version = true;
+                Get<ComboBox>(f, "cb_SelHardWare").SelectedIndex = 0;
+                typeof(Form1).GetMethod("p_UsbState_Click", Any).Invoke(f, new object[] { f, EventArgs.Empty });
+                Assert.Equal(inSight, f.Wifi_on);
+                if (inSight)
+                {
+                    Assert.Equal(0x0100, f.WifiVer);
+                    Assert.Contains("connected PSPC4_Wifi_01", File.ReadAllText(wlan));
+                    RunTwoSteps(f);
+                    Assert.True(Logged(f, "STOP !!"));
+                    typeof(Form1).GetMethod("p_UsbState_Click", Any).Invoke(f, new object[] { f, EventArgs.Empty });
+                    Assert.False(f.Wifi_on);
+                }
+                else
+                {
+                    Assert.Contains("ターゲットが見つかりません。", shown);
+                }
+                Assert.Contains("connected HomeNet", File.ReadAllText(wlan));
+                Stop(f);
+            }
+            finally
+            {
+                t.Dispose();
+                board.Kill();
+                Environment.SetEnvironmentVariable("PATH", path);
+                Environment.SetEnvironmentVariable("NETSH_WLAN", null);
+            }
         }
 
         // Lets a Bluetooth scan run until it is connected or over.

@@ -500,20 +500,43 @@ namespace MP_Builder
         }
 
         /// <summary>
-        /// Wi-Fi 基板の検索: 0 見つかった、-10 Wi-Fi のアダプタが無い、-30 接続中の無線が無い。
-        /// 接続中のネットワーク名 (プロファイル) は OS に問い合わせられないため、-20 は返さない。
+        /// Wi-Fi 基板のネットワーク (profile と同名) を OS の無線コマンド netsh wlan で探して接続する:
+        /// 0 接続した、1 名前が無い、-10 無線機能が無い (取得に失敗)、-20 ネットワークは見えるが
+        /// 同名のプロファイルが無い、-30 ネットワークが見えない。接続中のネットワークは hFTDI.PreProfile
+        /// に覚える (閉じる時にそこへ戻す)。
         /// </summary>
         private int SerachWifi(string profile)
         {
             if (profile == null) return 1;
-            bool any = false;
-            foreach (NetworkInterface ni in NetworkInterface.GetAllNetworkInterfaces())
+            string[] ifs = Netsh("show interfaces");
+            if (ifs == null || !Array.Exists(ifs, l => l.Trim().StartsWith("GUID"))) return -10;
+            string now = Array.Find(ifs, l => l.Trim().StartsWith("SSID"));
+            now = (now == null) ? "" : now.Substring(now.IndexOf(':') + 1).Trim();
+            if (now != profile) hFTDI.PreProfile = now;
+            Predicate<string> named = l => l.Contains(":") && l.Substring(l.IndexOf(':') + 1).Trim() == profile;
+            if (!Array.Exists(Netsh("show networks") ?? new string[0], l => l.Trim().StartsWith("SSID") && named(l))) return -30;
+            if (!Array.Exists(Netsh("show profiles") ?? new string[0], named)) return -20;
+            if (now != profile) Netsh("connect name=\"" + profile + "\"");
+            return 0;
+        }
+
+        // netsh wlan の出力 (行ごと)。起動できなければ null。
+        private static string[] Netsh(string args)
+        {
+            try
             {
-                if (ni.NetworkInterfaceType != NetworkInterfaceType.Wireless80211) continue;
-                any = true;
-                if (ni.OperationalStatus == OperationalStatus.Up) return 0;
+                var psi = new System.Diagnostics.ProcessStartInfo("netsh", "wlan " + args) { UseShellExecute = false, RedirectStandardOutput = true, CreateNoWindow = true };
+                using (var p = System.Diagnostics.Process.Start(psi))
+                {
+                    string o = p.StandardOutput.ReadToEnd();
+                    p.WaitForExit();
+                    return o.Split('\n');
+                }
             }
-            return any ? -30 : -10;
+            catch
+            {
+                return null;
+            }
         }
 
         /// <summary>

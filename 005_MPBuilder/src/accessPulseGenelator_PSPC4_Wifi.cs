@@ -1898,6 +1898,10 @@ namespace MP_Builder
                                     // 0x05 gives 261. -1 marks a failed read.
                                     fm1.WifiVer = (int)(ReadBuffer[3] * MAX_REG + ReadBuffer[4]);
                                 }
+                                // The device that read back is the one in use, as over USB.
+                                fm1.UseDevNo[Ds] = true;
+                                fm1.cb_DevSelNum.SelectedIndex = Ds;
+                                fm1.CheckConected(false);
                                 fm1.Wifi_on = true;
                             } else {
                                 PileUpBuffer[0] = 0;
