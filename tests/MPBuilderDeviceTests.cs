@@ -283,6 +283,17 @@ namespace Tests
             Stop(f);
         }
 
+        // Runs a flow of two pattern steps to its end.
+        static void RunTwoSteps(Form1 f)
+        {
+            AddStep(f);
+            AddStep(f, 2, 3);
+            f.bt_start.Focus();
+            f.bt_start.PerformClick();
+            for (int i = 0; i < 20000 && !f.bt_start.Enabled; i++) Application.DoEvents();
+            Assert.True(f.bt_start.Enabled);
+        }
+
         [Fact]
         public void InitialisesAndUndoesTheHardwareSetting()
         {
@@ -350,6 +361,140 @@ namespace Tests
             Assert.Contains("RSTS = 00000000h", s);
             Assert.Contains("Stop", s);
             Stop(f);
+        }
+
+        // With no USB unit attached, the UART unit's entry scans for it over Bluetooth LE from the
+        // start: the unit is listed, chosen, connected and names its chip. With no unit in range,
+        // choosing the entry and connecting ends in the code's own not-found messages.
+        [Theory]
+        [InlineData(null)]
+        [InlineData("none")]
+        public void ReachesTheUartUnitOverBluetooth(string unit)
+        {
+            Environment.SetEnvironmentVariable("BLE_UNIT", unit);
+            string shown = "";
+            Form1 f = null;
+            Timer t = Answer(text => shown += text);
+            try
+            {
+                f = Start(Folder(new[] { "よせる君-A", "ZENRALIX_I2C.exe", "ZENRALIX_USER_EV.ini", "よせる君", "4" }), "none");
+                Settle(f);
+                if (unit == "none")
+                {
+                    Get<ComboBox>(f, "cb_SelHardWare").SelectedIndex = 0;
+                    typeof(Form1).GetMethod("p_UsbState_Click", Any).Invoke(f, new object[] { f, EventArgs.Empty });
+                    Settle(f);
+                }
+            }
+            finally
+            {
+                t.Dispose();
+                Environment.SetEnvironmentVariable("BLE_UNIT", null);
+            }
+            if (unit == "none")
+            {
+                Assert.Contains("Bluetooth", shown);
+                Assert.Contains("「よせる君」が見つかりません。", shown);
+                Assert.False(f.FTDI_on);
+            }
+            else
+            {
+                Assert.Equal("よせる君_01", shown);
+                Assert.Equal(11, f.BLE_Stage);
+                Assert.True(f.FTDI_on);
+                Assert.Equal("accessPulseGenelator_PSPC4_UART", f.hPulGen.GetType().Name);
+                Assert.Equal(FTD2XX_NET.FTDI.FT_STATUS.FT_OK, f.hPulGen.Read_STATUS());
+                Assert.Equal(4u, f.hPulGen.MSTS[0] & 7);                        // stopped
+            }
+            Stop(f);
+        }
+
+        // Answers what the code asks while it runs: the first unit of a device list is chosen, a
+        // message is read and closed (No where it asks).
+        static Timer Answer(Action<string> seen)
+        {
+            var t = new Timer { Interval = 50 };
+            t.Tick += (s, e) =>
+            {
+                Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal);
+                if (d is Form8 list)
+                {
+                    list.lb_sel.SelectedIndex = 0;
+                    seen(list.lb_sel.Text);
+                    list.bt_select.PerformClick();
+                }
+                else if (d != null && d.GetType().Name == "MessageBoxForm")
+                {
+                    seen((string)d.GetType().GetField("msgbox_text", Any).GetValue(d));
+                    d.DialogResult = DialogResult.No;
+                    d.Close();
+                }
+            };
+            t.Start();
+            return t;
+        }
+
+        // Behind the WIFI edition flag (set here), with no USB board, the PSPC4_Wifi entry looks for
+        // its network through netsh wlan (the stand-in, put first on the PATH here), connects over
+        // UDP to the Wi-Fi board stand-in started here on this machine, reads its version and runs
+        // a flow; closing puts the PC back on its earlier network. With the network not in sight
+        // the code says that the target is not found.
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ReachesTheWifiBoardThroughItsNetwork(bool inSight)
+        {
+            string dir = Folder(new[] { "PSPC4_Wifi", "ZENRALIX_I2C.exe", "ZENRALIX_USER_EV.ini", "PSPC4_Wifi_01", "4" });
+            File.WriteAllText(Path.Combine(dir, "MP_Builder.ini"), "B\r\nH\r\n1\r\n1\r\n1\r\n1\r\n100\r\n100\r\n100\r\n100\r\nWi-Fi address = 127.0.0.1\r\n");
+            string wlan = Path.Combine(dir, "wlan");
+            File.WriteAllText(wlan, "network HomeNet\n" + (inSight ? "network PSPC4_Wifi_01\n" : "") + "profile HomeNet\nprofile PSPC4_Wifi_01\nconnected HomeNet\n");
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", Path.Combine(Repo(), "stubs", "netsh") + Path.PathSeparator + path);
+            Environment.SetEnvironmentVariable("NETSH_WLAN", wlan);
+            var board = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", "\"" + Path.Combine(Repo(), "bin", "WifiBoard.exe") + "\" 60") { UseShellExecute = false, RedirectStandardOutput = true });
+            string shown = "";
+            Timer t = Answer(text => shown += text);
+            try
+            {
+                board.StandardOutput.ReadLine();                                    // listening
+                Form1 f = Start(dir, "none");
+                f.Wifi_Version = true;
+                Get<ComboBox>(f, "cb_SelHardWare").SelectedIndex = 0;
+                typeof(Form1).GetMethod("p_UsbState_Click", Any).Invoke(f, new object[] { f, EventArgs.Empty });
+                Assert.Equal(inSight, f.Wifi_on);
+                if (inSight)
+                {
+                    Assert.Equal(0x0100, f.WifiVer);
+                    Assert.Contains("connected PSPC4_Wifi_01", File.ReadAllText(wlan));
+                    RunTwoSteps(f);
+                    Assert.True(Logged(f, "STOP !!"));
+                    typeof(Form1).GetMethod("p_UsbState_Click", Any).Invoke(f, new object[] { f, EventArgs.Empty });
+                    Assert.False(f.Wifi_on);
+                }
+                else
+                {
+                    Assert.Contains("ターゲットが見つかりません。", shown);
+                }
+                Assert.Contains("connected HomeNet", File.ReadAllText(wlan));
+                Stop(f);
+            }
+            finally
+            {
+                t.Dispose();
+                board.Kill();
+                Environment.SetEnvironmentVariable("PATH", path);
+                Environment.SetEnvironmentVariable("NETSH_WLAN", null);
+            }
+        }
+
+        // Lets a Bluetooth scan run until it is connected or over.
+        static void Settle(Form1 f)
+        {
+            for (int i = 0; i < 3000 && f.BLE_Stage != 11 && f.BLE_Stage != 0; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(1);
+            }
         }
 
         // Over the UART (the custom-order unit) the board CPU names its chip; MP_Builder then
