@@ -175,19 +175,19 @@ namespace Tests
             Stop(f);
         }
 
-        // Drops a pattern step on the flow and selects it (as the tool box does).
-        static int AddPattern(Form1 f)
+        // Drops a pattern step on the flow's separator row and selects it (as the tool box does).
+        static int AddPattern(Form1 f, int row = 1)
         {
             Type t = typeof(Form1);
             t.GetField("dg_mouse", Any).SetValue(f, 10);
             t.GetField("cusel", Any).SetValue(f, 2);
-            var args = new DataGridViewCellMouseEventArgs(1, 1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            var args = new DataGridViewCellMouseEventArgs(1, row, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
             t.GetMethod("FlowChart_CellMouseUp", Any).Invoke(f, new object[] { f.FlowChart, args });
             t.GetField("dg_mouse", Any).SetValue(f, 1);
-            t.GetField("RowIndexWork", Any).SetValue(f, 2);
-            args = new DataGridViewCellMouseEventArgs(1, 2, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            t.GetField("RowIndexWork", Any).SetValue(f, row + 1);
+            args = new DataGridViewCellMouseEventArgs(1, row + 1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
             t.GetMethod("FlowChart_CellMouseClick", Any).Invoke(f, new object[] { f.FlowChart, args });
-            return Convert.ToInt32(f.FlowChart[0, 2].Tag);
+            return Convert.ToInt32(f.FlowChart[0, row + 1].Tag);
         }
 
         [Fact]
@@ -261,6 +261,40 @@ namespace Tests
             f.hFTDI.LSI_Write(new byte[] { 3, 1, 2, 3 }, 4);
             Assert.Equal(FTD2XX_NET.FTDI.FT_STATUS.FT_OK, f.hPulGen.Read_STATUS());
             Assert.Equal(4u, f.hPulGen.MSTS[0] & 7);
+            Stop(f);
+        }
+
+        // On the UART unit the flow is downloaded to its CPU and run there; a breakpoint holds the
+        // run until the stop button ends it.
+        [Theory]
+        [InlineData("よせる君 PCL6145")]
+        [InlineData("よせる君 PCD4641")]
+        [InlineData("よせる君")]
+        public void RunsAFlowOnTheUartUnit(string board)
+        {
+            Form1 f = Start(Folder(new[] { "よせる君-A", "ZENRALIX_I2C.exe", "ZENRALIX_USER_EV.ini", board, "4" }), board);
+            AddPattern(f);
+            Get<TextBox>(f, "t_PRMV").Text = "1234";
+            int tag = AddPattern(f, 3);
+            Get<TextBox>(f, "t_PRMV").Text = "100";
+            Assert.Equal(0, f.ErrorType[tag]);
+            f.bt_start.PerformClick();                                          // returns when the run has ended
+            Assert.True(f.bt_start.Enabled);
+            Assert.Equal(1334, f.hPulGen.Counter[0]);                          // both steps ran
+            f.Debug[tag] = 1;                                                   // a breakpoint on the second step
+            bool held = false;
+            var t = new Timer { Interval = 50 };
+            t.Tick += (s, e) =>
+            {
+                held = f.BreakWifi == 1;
+                if (held) { t.Stop(); Get<Button>(f, "bt_FStop").PerformClick(); }     // the unit shows no Stop button, only this one
+            };
+            t.Start();
+            f.bt_start.PerformClick();
+            t.Dispose();
+            Assert.True(held);
+            Assert.Equal(-1, f.WifiStart);
+            Assert.Equal(1334 + 1234, f.hPulGen.Counter[0]);                   // the first step ran, not the second
             Stop(f);
         }
     }

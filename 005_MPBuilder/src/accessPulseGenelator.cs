@@ -1108,17 +1108,182 @@ namespace MP_Builder
             return 0;
         }
 
-        /// <summary>Flows run step by step from the host; there is no flow to download.</summary>
+        /// <summary>
+        /// SPI: flows run step by step from the host; there is no flow to download (-1). UART: the
+        /// unit's CPU takes the flow that Form1.CollectData built, in the PSPC4 unit's frames: the
+        /// operating conditions (24h: the axes, then RMG, RENV1 and RENV2 of each axis in this
+        /// family's four bytes, low byte first, then the time-out in s), the on and off commands
+        /// (25h), the flow rows (20h, then 21h; four words a row, low byte first) and the data
+        /// bytes (22h, then 23h). 0 when all went; -1, -2, -3 when a part failed; -100 / -200 when
+        /// the flow or its data is too long.
+        /// </summary>
         public virtual int SendDatas(Form1 fm1)
         {
-            return -1;
+            if (BusType != 100) return -1;
+            fm1.TimerEnable = false;
+            int ret = -1;
+            index = 0;
+            PileUpBuffer[index++] = 0x24;
+            PileUpBuffer[index++] = (byte)(Ds << 6);
+            PileUpBuffer[index++] = (byte)(InitAxis & 0x0F);
+            foreach (uint[] reg in new uint[][] { c_prmg, c_renv1, c_renv2 })
+            {
+                for (int a = 0; a < 4; a++)
+                {
+                    for (int k = 0; k < 4; k++) PileUpBuffer[index++] = (byte)(reg[a] >> (8 * k));
+                }
+            }
+            PileUpBuffer[index++] = (byte)(fm1.OrgTimeUp_ms / 1000);
+            if (SendUsb() == FTDI.FT_STATUS.FT_OK)
+            {
+                PileUpBuffer[index++] = 0x25;
+                for (int a = 0; a < 4; a++)
+                {
+                    for (int j = 0; j < 4; j++) PileUpBuffer[index++] = (byte)c_scom[a, j];
+                }
+                for (int a = 0; a < 4; a++)
+                {
+                    for (int j = 0; j < 4; j++) PileUpBuffer[index++] = (byte)c_ucom[a, j];
+                }
+                ret = (SendUsb() == FTDI.FT_STATUS.FT_OK) ? SendFlow(fm1) : -1;
+            }
+            fm1.TimerEnable = true;
+            return ret;
         }
 
+        int SendFlow(Form1 f)
+        {
+            int rows = 0;
+            while (f.COMMr[rows, 0] != 0xFFFF) rows++;
+            if (rows > MAX_BUFF / 4) return -100;
+            if (f.DataPoint >= 0x10000) return -200;
+            byte[] flow = new byte[rows * 8];
+            for (int i = 0; i < rows; i++)
+            {
+                for (int j = 0; j < 4; j++)
+                {
+                    uint w = f.COMMr[i, j];
+                    // The first word's high byte keeps its low four bits (FFh stays): 20h marks
+                    // step mode, 10h a breakpoint.
+                    if (j == 0 && (w >> 8) != 0xFF)
+                    {
+                        w &= 0x0FFF;
+                        if (f.stepExeToolStripMenuItem.Checked) w |= 0x2000;
+                        else if (!f.DisableBreakpoints.Checked && (f.Debug_r[i] & 0x01) != 0) w |= 0x1000;
+                    }
+                    flow[i * 8 + j * 2] = (byte)w;
+                    flow[i * 8 + j * 2 + 1] = (byte)(w >> 8);
+                }
+            }
+            if (!SendParts(0x20, flow, flow.Length, 31 * 8)) return -2;
+            if (!SendParts(0x22, f.REG_DS, f.DataPoint, 126 * 2)) return -3;
+            return 0;
+        }
+
+        /// <summary>count bytes of data, part bytes a frame: the first frame starts with code, the others with code + 1.</summary>
+        bool SendParts(byte code, byte[] data, int count, int part)
+        {
+            for (int p = 0; p == 0 || p < count; p += part)
+            {
+                index = 0;
+                PileUpBuffer[index++] = (byte)((p == 0) ? code : code + 1);
+                for (int k = p; k < count && k < p + part; k++) PileUpBuffer[index++] = data[k];
+                if (SendUsb() != FTDI.FT_STATUS.FT_OK) return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// SPI: no flow runs on the board (100, ended). UART: start 1 starts the downloaded flow
+        /// at step fm1.StartFrowWifi (30h, then start 101), 2 stops it (38h, then 0), 3 goes on
+        /// after a break (39h, then 103), 4 clears an alarm (26h), 1000 does nothing; any other
+        /// value asks where the run stands (32h). The answer holds the step running, the step
+        /// last run and the origin-check step (two bytes each, high first; bit 15: none), a flag
+        /// byte (bit 0 stopped at a break, bit 1 a register changed, bit 2 an origin analysis),
+        /// the wait time (4 bytes, high first), a port byte an axis, each axis's counter (4
+        /// bytes, low first), then the changed register's number and value (4 bytes, high
+        /// first). Six FFh and a zero flag byte: the run has ended, and 100 is returned.
+        /// </summary>
         public virtual int CheckExe(Form1 fm1, ref int NowReal, ref int NowFlow, ref int ExeFlow, ref int start, ref uint Wtime)
         {
-            NowReal = NowFlow = ExeFlow = -1;
-            start = 0;
-            return 100;
+            if (BusType != 100)
+            {
+                NowReal = NowFlow = ExeFlow = -1;
+                start = 0;
+                return 100;
+            }
+            if (start == 1000) return 0;
+            if (start >= 1 && start <= 4)
+            {
+                byte c = new byte[] { 0x30, 0x38, 0x39, 0x26 }[start - 1];
+                for (int n = 0; ; n++)
+                {
+                    index = 0;
+                    PileUpBuffer[index++] = c;
+                    if (c == 0x30)
+                    {
+                        PileUpBuffer[index++] = (byte)fm1.StartFrowWifi;
+                        PileUpBuffer[index++] = (byte)(fm1.StartFrowWifi >> 8);
+                    }
+                    if ((SendUsb() == FTDI.FT_STATUS.FT_OK && ReadBuffer[1] == c) || c == 0x26) break;
+                    if (n >= 10) return -1;
+                }
+                if (start == 1)
+                {
+                    // Flow rows are two apart from row 2 on, so step n is row (n + 1) x 2.
+                    NowFlow = ExeFlow = (fm1.StartFrowWifi + 1) * 2;
+                    NowReal = 0;
+                }
+                start = (start == 2) ? 0 : (start == 4) ? 4 : start + 100;
+                return 0;
+            }
+            index = 0;
+            PileUpBuffer[index++] = 0x32;
+            if (SendUsb() != FTDI.FT_STATUS.FT_OK || ReadBuffer[1] != 0x32)
+            {
+                NowFlow = ExeFlow = NowReal = -1;
+                return 0;
+            }
+            int q = 13 + AxisConts;
+            for (int a = 0; a < AxisConts; a++)
+            {
+                port[a] = ReadBuffer[13 + a];
+                Counter[a] = (int)Word(q + a * 4, false);
+                if (hCounter) fm1.DispCounter(a);
+            }
+            if (Word(2, true) == 0xFFFFFFFF && (Word(6, true) >> 16) == 0xFFFF && ReadBuffer[8] == 0)
+            {
+                fm1.BreakWifi = 0;
+                return 100;
+            }
+            uint now = Word(2, true) >> 16, exe = Word(4, true) >> 16;
+            NowReal = ((now & 0x8000) != 0) ? -1 : (int)now;
+            NowFlow = (NowReal < 0) ? -1 : fm1.ROWr[now];
+            ExeFlow = ((exe & 0x8000) != 0) ? -1 : fm1.ROWr[exe];
+            fm1.OrgChkPoint = fm1.ROWr[Word(6, true) >> 16];
+            fm1.BreakWifi = (byte)(ReadBuffer[8] & 0x01);
+            Wtime = Word(9, true);
+            fm1.RegChangeNum = fm1.OrgAnaNum = -1;
+            q += AxisConts * 4;
+            if ((ReadBuffer[8] & 0x02) != 0)
+            {
+                fm1.RegChangeNum = ReadBuffer[q];
+                fm1.RegChangeValue = (int)Word(q + 1, true);
+            }
+            else if ((ReadBuffer[8] & 0x04) != 0)
+            {
+                fm1.OrgAnaNum = ReadBuffer[q];
+                fm1.OrgAnaValue = (int)Word(q + 1, true);
+            }
+            return 0;
+        }
+
+        /// <summary>Four bytes of ReadBuffer from p, high byte first or low byte first.</summary>
+        uint Word(int p, bool highFirst)
+        {
+            uint v = 0;
+            for (int k = 0; k < 4; k++) v = (v << 8) | ReadBuffer[highFirst ? p + k : p + 3 - k];
+            return v;
         }
 
         //==========================================================================

@@ -27,6 +27,7 @@ namespace MP_Builder
             SetTable(names, codes, 16);
             RegW[9] = 0;        // RSTS and RSPD are read only
             RegW[12] = 0;
+            SendByte[7] = 3;    // Form1.CollectData sends this chip's PRMD from its byte 1 to the UART unit
             // CT: RMV, RFL, RFH, RUD, -, RMG, RDP, PRMD, -, -, -, RENV, -, -
             int[] ct = { 0, 1, 2, 3, -1, 4, 5, 15, -1, -1, -1, 7, -1, -1 };
             System.Array.Copy(ct, CT, 14);

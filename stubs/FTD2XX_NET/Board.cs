@@ -12,15 +12,22 @@
 //       byte first, two bytes an axis]; I2C at address 0x60|Ds<<1 with the same commands)
 // An FMC32 board ("FMC") also carries its program ROM, an SPI EEPROM selected by ADBUS5 (write
 // enable 0x06, status 0x05, write 0x02 and read 0x03 with a 16-bit address).
-// Over the UART it answers the board CPU's frames [len][payload][sum even][sum odd]: each command
-// is echoed with its data; 0xF0 0x41 gives the CPU version, the device mask and the type code
-// (PSPC4 0x40, PCD2112 0xE7, PCL61n5 0xn1, PCD46n1 0xn3); a bad checksum is answered 0xFC.
+// Over the UART (Uart: the bytes written in, the answer out) it is the unit's CPU, answering the
+// frames [len][payload][sum even][sum odd]: each command is echoed with its data; 0xF0 0x41
+// gives the CPU version, the device mask and the type code (PSPC4 0x40, PCD2112 0xE7, PCL61n5
+// 0xn1, PCD46n1 0xn3); a bad checksum is answered 0xFC. It keeps a downloaded flow (0x24/0x25
+// settings, 0x20/0x21 rows of four words, 0x22/0x23 data) and runs it at once from the row that
+// 0x30 names to its last row, stopping before a row marked for a break or step (10h/20h in the
+// first word's high byte) until 0x39 goes on; 0x38 ends the run. Each pulse step (first word 0)
+// moves the counters of its axes (low nibble of word 1) by its first register, the pulse count,
+// at its data offset (word 2). 0x32 tells where the run stands (six FFh once it has ended), the
+// ports and the counters.
 using System;
 using System.Collections.Generic;
 
 namespace FTD2XX_NET
 {
-    class Board
+    public class Board
     {
         const int PSPC4 = 0, PCD2112 = 1, PCL = 2;
         const byte Stopped = 0x04;      // PSPC4 status: the low three bits read 100b when stopped
@@ -43,6 +50,12 @@ namespace FTD2XX_NET
         readonly byte[] rom;
         readonly List<byte> romFrame = new List<byte>();
         bool romSel, wel;
+
+        // The unit's CPU: the downloaded rows and data, the row the run stands at before a break
+        // (-1: not running), the last row run and each axis's counter.
+        readonly List<byte> rows = new List<byte>(), data = new List<byte>();
+        int runAt = -1, lastRun = -1;
+        readonly int[] count = new int[4];
 
         public Board(string description)
         {
@@ -88,7 +101,7 @@ namespace FTD2XX_NET
         {
             if (!Mpsse)
             {
-                Uart(d, n);
+                foreach (byte b in Uart(d, n)) Rx.Enqueue(b);
                 return;
             }
             for (int i = 0; i < n;)
@@ -264,7 +277,8 @@ namespace FTD2XX_NET
             selected = reading = false;
         }
 
-        void Uart(byte[] d, int n)
+        // The UART unit: takes one frame written to it and gives back its answer.
+        public byte[] Uart(byte[] d, int n)
         {
             int len = d[0] + 1;
             byte sumE = 0, sumO = 0;
@@ -310,6 +324,41 @@ namespace FTD2XX_NET
                     {
                         i += 2;
                     }
+                    else if (c >= 0x20 && c <= 0x25)        // a part of the flow: the rest of the frame
+                    {
+                        List<byte> to = (c < 0x22) ? rows : data;
+                        if (c == 0x20 || c == 0x22) to.Clear();
+                        if (c < 0x24) for (; i < len - 2; i++) to.Add(d[i]);
+                        i = len - 2;
+                    }
+                    else if (c == 0x30)                     // start at a row
+                    {
+                        lastRun = -1;
+                        Run(d[i] | (d[i + 1] << 8), false);
+                        i += 2;
+                    }
+                    else if (c == 0x39)                     // go on after a break
+                    {
+                        if (runAt >= 0) Run(runAt, true);
+                    }
+                    else if (c == 0x38)                     // stop
+                    {
+                        runAt = -1;
+                    }
+                    else if (c == 0x32)                     // where the run stands
+                    {
+                        int axes = (chip == PSPC4) ? 4 : TypeCode >> 4;
+                        foreach (int v in new[] { runAt, lastRun, runAt })
+                        {
+                            r.Add((byte)((runAt < 0 || v < 0) ? 0xFF : v >> 8));
+                            r.Add((byte)((runAt < 0 || v < 0) ? 0xFF : v));
+                        }
+                        r.Add((byte)((runAt < 0) ? 0 : 1));
+                        r.AddRange(new byte[4]);            // no wait
+                        r.AddRange(new byte[axes]);         // ports, as 0x03 reads them
+                        for (int a = 0; a < axes; a++)
+                            for (int k = 0; k < w; k++) r.Add((byte)(count[a] >> (8 * k)));
+                    }
                     else if (c == 0x12)                     // register write, low byte first
                     {
                         uint v = 0;
@@ -332,7 +381,52 @@ namespace FTD2XX_NET
             }
             r.Add(sumE);
             r.Add(sumO);
-            foreach (byte b in r) Rx.Enqueue(b);
+            return r.ToArray();
+        }
+
+        // Runs the held rows from row at to the last, at once; a row marked for a break or a
+        // step stops the run before it, unless the run goes on from that row.
+        void Run(int at, bool goOn)
+        {
+            runAt = -1;
+            for (int row = at; row * 8 + 8 <= rows.Count; row++)
+            {
+                int w0 = Word16(rows, row * 8);
+                if ((w0 >> 8) != 0xFF && (w0 & 0x3000) != 0 && !(goOn && row == at))
+                {
+                    runAt = row;
+                    return;
+                }
+                if ((w0 & 0x0FFF) == 0) Pulses(Word16(rows, row * 8 + 2) & 0x0F, Word16(rows, row * 8 + 4));
+                lastRun = row;
+            }
+        }
+
+        // A pulse step's data: for each axis (low bit first) its registers, the pulse count
+        // first in the chip's register width, low byte first; the axes share the step's bytes.
+        void Pulses(int axes, int at)
+        {
+            int w = (chip == PSPC4) ? 2 : 4, n = 0, end = data.Count;
+            for (int a = 0; a < 4; a++) if ((axes & (1 << a)) != 0) n++;
+            for (int row = 0; row * 8 + 8 <= rows.Count; row++)
+            {
+                int off = Word16(rows, row * 8 + 4);
+                if ((Word16(rows, row * 8) & 0x0FFF) == 0 && off > at && off < end) end = off;
+            }
+            for (int a = 0; a < 4 && n > 0; a++)
+            {
+                if ((axes & (1 << a)) == 0) continue;
+                if (at + w > data.Count) return;
+                uint v = 0;
+                for (int k = w - 1; k >= 0; k--) v = (v << 8) | data[at + k];
+                count[a] += (w == 2) ? (short)v : (int)v;
+                at += (end - at) / n--;
+            }
+        }
+
+        static int Word16(List<byte> b, int p)
+        {
+            return b[p] | (b[p + 1] << 8);
         }
     }
 }
