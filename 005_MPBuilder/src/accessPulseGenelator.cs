@@ -668,9 +668,31 @@ namespace MP_Builder
             return Excitation(Axis, false);
         }
 
+        /// <summary>
+        /// A wait step's excitation change (type Comex.MultipleComSend): com holds four bits an
+        /// axis, X in bits 0-3, as the wait's choices: 0 no change, 1 and 3 on, 2 and 4 off (by
+        /// the ini's start-side or undo commands, the only excitation control this family has).
+        /// As in the PSPC4 classes, com names the axes (not Axis), and they join fm1.InitAxisSub.
+        /// The result has, four bits an axis, bit 0 set when the axis has on commands and bit 1
+        /// when it has off commands.
+        /// </summary>
         public virtual int ChangeExcitation_General(int Axis, ushort com, int type)
         {
-            return 0;
+            int ret = 0;
+            index = 0;
+            for (int a = 0; a < AxisConts; a++)
+            {
+                if (scomCnt[a] > 0) ret |= 1 << (4 * a);
+                if (ucomCnt[a] > 0) ret |= 2 << (4 * a);
+                int op = (com >> (4 * a)) & 0x0F;
+                if (type == (int)Comex.MultipleComSend && op >= 1 && op <= 4)
+                {
+                    PileUpCommands(a, op % 2 == 1);
+                    fm1.InitAxisSub |= 1 << a;
+                }
+            }
+            if (index > 0) SendUsb();
+            return ret;
         }
 
         public virtual bool CheckRegInitialDat(uint[,] RegDat, uint[,] ComDat, int[] ComCnt, uint[,] U_ComDat, int[] U_ComCnt)
@@ -1287,7 +1309,7 @@ namespace MP_Builder
         }
 
         //==========================================================================
-        //  "Other" tool items and source export: none for this family
+        //  "Other" tool items and source export: none for this family but item 0
         //==========================================================================
 
         public virtual void OTH_ChangeMenuString(Form1 fm1, int Lng)
@@ -1298,8 +1320,17 @@ namespace MP_Builder
         {
         }
 
+        /// <summary>The text of an "other" step in the flow: this family's list offers only item 0, no operation.</summary>
         public virtual void OTH_MakeFrowMess(Form1 fm1, int SelTag, ref string st1, ref string st2, ref int Top, ref int MX, ref int MY)
         {
+            if ((fm1.COMM[SelTag, 0] & 0xFF) == 0)
+            {
+                st1 = "No operation";
+                st2 = "";
+                Top = 50;
+                MX = 15;
+                MY = 40;
+            }
         }
 
         public virtual void OTH_PRMD_option(Form1 fm1, int SelTag)
