@@ -15,10 +15,11 @@
 // Over the UART (Uart: the bytes written in, the answer out) it is the unit's CPU, answering the
 // frames [len][payload][sum even][sum odd]: each command is echoed with its data; 0xF0 0x41
 // gives the CPU version, the device mask and the type code (PSPC4 0x40, PCD2112 0xE7, PCL61n5
-// 0xn1, PCD46n1 0xn3); a bad checksum is answered 0xFC. It keeps a downloaded flow (0x24/0x25
-// settings, 0x20/0x21 rows of four words, 0x22/0x23 data) and runs it at once from the row that
-// 0x30 names to its last row, stopping before a row marked for a break or step (10h/20h in the
-// first word's high byte) until 0x39 goes on; 0x38 ends the run. Each pulse step (first word 0)
+// 0xn1, PCD46n1 0xn3); a bad checksum is answered 0xFC. It keeps a downloaded flow (0x20/0x21
+// rows of four words, 0x22/0x23 data; the 0x24/0x25 settings are taken) and runs it at once
+// from the row that 0x30 names to its last row, stopping before a row marked for a break or
+// step (10h/20h in the first word's high byte) until 0x39 goes on; 0x38 ends the run. Each
+// pulse step (first word 0)
 // moves the counters of its axes (low nibble of word 1) by its first register, the pulse count,
 // at its data offset (word 2). 0x32 tells where the run stands (six FFh once it has ended), the
 // ports and the counters.
@@ -326,9 +327,12 @@ namespace FTD2XX_NET
                     }
                     else if (c >= 0x20 && c <= 0x25)        // a part of the flow: the rest of the frame
                     {
-                        List<byte> to = (c < 0x22) ? rows : data;
-                        if (c == 0x20 || c == 0x22) to.Clear();
-                        if (c < 0x24) for (; i < len - 2; i++) to.Add(d[i]);
+                        if (c < 0x24)
+                        {
+                            List<byte> to = (c < 0x22) ? rows : data;
+                            if (c == 0x20 || c == 0x22) to.Clear();
+                            for (; i < len - 2; i++) to.Add(d[i]);
+                        }
                         i = len - 2;
                     }
                     else if (c == 0x30)                     // start at a row
