@@ -519,5 +519,39 @@ namespace Tests
             Assert.Equal(4u, f.hPulGen.MSTS[0] & 7);
             Stop(f);
         }
+
+        // On the UART unit the flow is downloaded to its CPU and run there; a breakpoint holds the
+        // run until the stop button ends it.
+        [Theory]
+        [InlineData("よせる君 PCL6145")]
+        [InlineData("よせる君 PCD4641")]
+        [InlineData("よせる君")]
+        public void RunsAFlowOnTheUartUnit(string board)
+        {
+            Form1 f = Start(Folder(new[] { "よせる君-A", "ZENRALIX_I2C.exe", "ZENRALIX_USER_EV.ini", board, "4" }), board);
+            AddStep(f);
+            Get<TextBox>(f, "t_PRMV").Text = "1234";
+            int tag = AddStep(f, 2, 3);
+            Get<TextBox>(f, "t_PRMV").Text = "100";
+            Assert.Equal(0, f.ErrorType[tag]);
+            f.bt_start.PerformClick();                                          // returns when the run has ended
+            Assert.True(f.bt_start.Enabled);
+            Assert.Equal(1334, f.hPulGen.Counter[0]);                          // both steps ran
+            f.Debug[tag] = 1;                                                   // a breakpoint on the second step
+            bool held = false;
+            var t = new Timer { Interval = 50 };
+            t.Tick += (s, e) =>
+            {
+                held = f.BreakWifi == 1;
+                if (held) { t.Stop(); Get<Button>(f, "bt_FStop").PerformClick(); }     // the unit shows no Stop button, only this one
+            };
+            t.Start();
+            f.bt_start.PerformClick();
+            t.Dispose();
+            Assert.True(held);
+            Assert.Equal(-1, f.WifiStart);
+            Assert.Equal(1334 + 1234, f.hPulGen.Counter[0]);                   // the first step ran, not the second
+            Stop(f);
+        }
     }
 }
