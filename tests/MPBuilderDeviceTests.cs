@@ -405,6 +405,15 @@ namespace Tests
                 Assert.Equal("accessPulseGenelator_PSPC4_UART", f.hPulGen.GetType().Name);
                 Assert.Equal(FTD2XX_NET.FTDI.FT_STATUS.FT_OK, f.hPulGen.Read_STATUS());
                 Assert.Equal(4u, f.hPulGen.MSTS[0] & 7);                        // stopped
+                // A run over Bluetooth is started by the timer; it has ended when the flow is undone.
+                AddStep(f);
+                Get<TextBox>(f, "t_PRMV").Text = "1234";
+                AddStep(f, 2, 3);
+                Get<TextBox>(f, "t_PRMV").Text = "100";
+                f.bt_start.PerformClick();
+                for (int i = 0; i < 20000 && !Logged(f, "-- Undo"); i++) Application.DoEvents();
+                Assert.True(f.bt_start.Enabled);
+                Assert.Equal(1334, f.hPulGen.Counter[0]);                      // both steps ran
             }
             Stop(f);
         }

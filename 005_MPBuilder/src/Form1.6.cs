@@ -1003,7 +1003,9 @@ namespace MP_Builder
                 demon = 0;
 
                 //緊急停止
-                bt_start_Click_sub();
+                // Run after this tick returns: bt_start_Click_sub waits for the timer to take
+                // TimerFlag 1001, which Mono's timer does not do while its own tick runs.
+                BeginInvoke((Action)bt_start_Click_sub);
             }
             //ブレーキ強制停止後の終了メッセージ
             else if (demon == 2)
