@@ -2,11 +2,10 @@
 // UDP (a device, so a plain stand-in). It listens on 127.0.0.1:49152 and answers each datagram
 // [length high][length low][command, data...] with [0][n][command, answer...], n being the
 // answer's length less one. The board behind it is the USB stand-in's idle board (FTD2XX_NET's
-// Board, a PSPC4 on its UART): status 01h, register read 02h, port 03h, command 11h, register
-// write 12h and version F0h go to it. The Wi-Fi link's own frames: FFh claims the board (granted
-// to the first client until it releases it with FEh; another client is answered FEh), 20h-23h
-// download a flow, 30h starts it, 38h stops and 39h restarts it, and 32h asks for its state. A
-// downloaded flow runs to its end at once, so 32h always answers that no flow runs.
+// Board, a PSPC4 on its UART) takes every frame but the Wi-Fi link's own: FFh claims the board
+// (granted to the first client until it releases it with FEh; another client is answered FEh).
+// The board keeps a downloaded flow (20h-23h) and runs it to its end at once (30h), and 32h
+// tells where the run stands.
 // Usage: mono WifiBoard.exe [seconds to run, default until stopped]
 using System;
 using System.Collections.Generic;
@@ -47,14 +46,7 @@ namespace WifiBoard
                     {
                         owner = null;
                     }
-                    else if (c == 0x32)
-                    {
-                        // No flow position (now and next FFFFh, the check point FFFFh), no break,
-                        // no wait time, the four ports and the four counters.
-                        r.AddRange(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0 });
-                        r.AddRange(new byte[4 + 4 + 8]);
-                    }
-                    else if (!((c >= 0x20 && c <= 0x23) || c == 0x30 || c == 0x38 || c == 0x39))
+                    else
                     {
                         r = Uart(board, d);
                     }
@@ -74,9 +66,7 @@ namespace WifiBoard
             f[0] = (byte)(d.Length);
             Array.Copy(d, 2, f, 1, d.Length - 2);
             for (int i = 0; i < f.Length - 2; i++) f[f.Length - 2 + (i % 2)] += f[i];
-            board.Take(f, f.Length);
-            List<byte> r = new List<byte>(board.Rx);
-            board.Rx.Clear();
+            List<byte> r = new List<byte>(board.Uart(f, f.Length));
             return r.GetRange(1, r.Count - 3);
         }
     }

@@ -124,10 +124,7 @@ namespace Windows.Devices.Bluetooth
         // A frame written to TX: the board's answer, or nothing.
         public static byte[] Take(byte[] frame)
         {
-            board.Take(frame, frame.Length);
-            byte[] r = board.Rx.ToArray();
-            board.Rx.Clear();
-            return r;
+            return board.Uart(frame, frame.Length);
         }
     }
 
