@@ -145,22 +145,33 @@ namespace Tests
         }
 
         [Fact]
-        public void ALoadedSettingBringsBackTheLowSpeedOfItsLimit()
+        public void ALoadedSettingBringsBackItsNameAndTheLowSpeedOfItsLimit()
         {
             WriteFlow("demo[SLOW]first", 5000, 5000, "100");
             string set = Path.Combine(dir, "Setting");
             Directory.CreateDirectory(set);
+            // LimitSetting.ini is the user's own file; the .stt is written as SaveSetting writes it.
             File.WriteAllLines(Path.Combine(set, "LimitSetting.ini"), new[] { "#Start Limit definition",
-                "#Target", "Slow axis", "#H-pps", "5000", "#L-pps", "100", "#End Limit definition" });
-            File.WriteAllLines(Path.Combine(set, "slow.stt"), new[] { "# Limit information", "Slow axis", "5000" });
+                "#Target", "低速軸", "#H-pps", "5000", "#L-pps", "100", "#End Limit definition" });
+            File.WriteAllLines(Path.Combine(set, "slow.stt"), new[] { "# Limit information", "低速軸", "5000",
+                "# include file name", "Definition_DATA1.inc", "Definition_DATA2.inc", "Definition_TBL_ID.inc" }, sjis);
             using (var f = new Form1())
             {
                 f.CurDir = dir;
                 f.SetDir = set;
-                Call(f, "LoadSetting", "slow");
+                FormHelpers.OnDialog(() => Call(f, "LOADToolStripMenuItem_Click", null, EventArgs.Empty), d =>
+                {
+                    FormHelpers.Find<ListBox>(d, "lb_FileList").SelectedIndex = 0;
+                    FormHelpers.Find<Button>(d, "bt_select").PerformClick();
+                });
+                Assert.Equal("slow", f.SetFil);
+                Assert.EndsWith("[slow]", FormHelpers.Find<Label>(f, "l_title").Text);
                 using (var log = new StreamWriter(Path.Combine(dir, "log.txt"), false, sjis))
                     Assert.Equal(0, new DeviceSpecific().LoadPclFile(f, Path.Combine(dir, "demo[SLOW]first.pcl"), log));
                 Assert.Equal(0, f.SampleError + f.SampleWarning);
+                // 上書き保存 rewrites the loaded file.
+                Call(f, "OverWriteToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Contains("Sample Generater setting file", File.ReadAllText(Path.Combine(set, "slow.stt"), sjis));
             }
         }
     }

@@ -296,7 +296,7 @@ namespace SampleGenerater
             try{
                 bool chkDevSelNum = false;
                 ErrStr = "["+LoadFileName+"] このファイルをオープンできない。";
-                rd = new StreamReader(LoadFileName, System.Text.Encoding.Default);
+                rd = new StreamReader(LoadFileName, System.Text.Encoding.GetEncoding("shift_jis"));
                 wt.WriteLine(" ① ハードウェア設定ファイルの読み込み処理");
 
                 ErrStr = "["+LoadFileName+"] このファイルの内容がおかしい。";
@@ -460,7 +460,7 @@ namespace SampleGenerater
 
             try{
                 ErrStr = "["+LoadFileName+"] このファイルをオープンできない。";
-                StreamReader rd = new StreamReader(LoadFileName, System.Text.Encoding.Default);
+                StreamReader rd = new StreamReader(LoadFileName, System.Text.Encoding.GetEncoding("shift_jis"));
                 wt.WriteLine(" ② フロー ファイルの読み込み処理");
 
                 // 初期化処理

@@ -199,7 +199,7 @@ namespace SampleGenerater
 
             try {
                 string readLines;
-                StreamReader readSX = new StreamReader("MP_Builder.ini", Encoding.Default);	// for .net5.0
+                StreamReader readSX = new StreamReader("MP_Builder.ini", System.Text.Encoding.GetEncoding("shift_jis"));
                 while ((readLines = readSX.ReadLine()) != null) {
                     if( readLines == "FS")
                     {
@@ -283,7 +283,7 @@ namespace SampleGenerater
                 {
                     // SampleGenerater.ini holds six lines in this order: tab count, the DATA1,
                     // DATA2 and TBL_ID include names, the start-command mode, and the Excel flag.
-                    hIni = new StreamReader("SampleGenerater.ini", Encoding.Default);
+                    hIni = new StreamReader("SampleGenerater.ini", System.Text.Encoding.GetEncoding("shift_jis"));
 
                     tabs = hIni.ReadLine();    // tab 文字数
                     // int.Parse throws on a missing or non-numeric first line, and the catch then
@@ -1141,8 +1141,8 @@ namespace SampleGenerater
             // If the picker closes with no selection, the name is empty, and LoadSetting and the
             // title update both do nothing.
             ShowForm2(1);
-            LoadSetting(hGenFileSel.SelectFileName);
             SetFil = hGenFileSel.SelectFileName;
+            LoadSetting(SetFil);
 
             if (SetFil != "")
             {
@@ -1175,7 +1175,7 @@ namespace SampleGenerater
             //--------------------------------
             // 条件設定ファイルから文字を取り込む
             //--------------------------------
-            StreamReader sr = new StreamReader(SetDir + "\\" + fn + ".stt", Encoding.Default); // for .net5.0
+            StreamReader sr = new StreamReader(SetDir + "\\" + fn + ".stt", System.Text.Encoding.GetEncoding("shift_jis"));
 
             // The .stt file is read as sections started by "#" marker lines. Lines of one
             // character or less are skipped, and unknown "#" lines leave the current section
