@@ -1233,10 +1233,19 @@ namespace SampleGenerater
                             // The low limit comes back from LimitSetting.ini's entry of that
                             // name, read as the limit picker reads it.
                             LLsel = LinitDefo;
-                            using (hGenFileSel = new Form2())
+                            if (LNsel != LNselDefo)
                             {
-                                int i = LNsel != LNselDefo && SetForm2_SelLimit() ? Array.IndexOf(LimitName, LNsel, 0, LimitCnt) : -1;
-                                if (i >= 0) LLsel = LimiLow[i];
+                                using (hGenFileSel = new Form2())
+                                {
+                                    if (SetForm2_SelLimit())
+                                    {
+                                        int i = Array.IndexOf(LimitName, LNsel, 0, LimitCnt);
+                                        if (i >= 0)
+                                        {
+                                            LLsel = LimiLow[i];
+                                        }
+                                    }
+                                }
                             }
 
                             if (LNsel == LNselDefo)
