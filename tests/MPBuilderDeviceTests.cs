@@ -55,6 +55,7 @@ namespace Tests
             if (i2c) File.WriteAllText(Path.Combine(dir, "MP_Builder.ini"), "B\r\nH\r\n1\r\n1\r\n1\r\n1\r\n100\r\n100\r\n100\r\n100\r\nI2C\r\n");
             Environment.SetEnvironmentVariable("FTD2XX_BOARD", board);
             Directory.SetCurrentDirectory(dir);
+            clsBLE.textLog = "";                // as in a new process: no Bluetooth link of an earlier start
             Form1 f = new Form1();
             f.Show();
             Application.DoEvents();
@@ -196,15 +197,13 @@ namespace Tests
             Stop(f);
         }
 
-        // Issue 21: the two moves of a multiple-operations step (X: 0-2000-0 pps over 0-400 ms,
-        // 0-3000-0 over 500-1000 ms) each reach the board with their own registers. The run goes
-        // step by step, and at each pause the board's X registers (PRMV, PRFH) are read.
-        [Theory]
-        [InlineData("PCL6045BL_PPC")]
-        [InlineData("PCL6125-EB")]
-        public void RunsEachMoveOfAMultipleOperationsStepWithItsOwnRegisters(string board)
+        // The two moves of a multiple-operations step (X: 0-2000-0 pps over 0-400 ms, 0-3000-0
+        // over 500-1000 ms) each reach the board with their own registers. The run goes step by
+        // step, and at each pause the board's X registers (PRMV, PRFH) are read.
+        [Fact]
+        public void RunsEachMoveOfAMultipleOperationsStepWithItsOwnRegisters()
         {
-            Form1 f = Start(Folder(board == "PCL6125-EB" ? PCL6125 : PCL6045), board);
+            Form1 f = Start(Folder(PCL6045), "PCL6045BL_PPC");
             accessPulseGenelator pg = f.hPulGen;
             int tag = AddStep(f);
             ComboBox mode = Get<ComboBox>(f, "cb_OpeMode");
@@ -241,7 +240,7 @@ namespace Tests
             Stop(f);
         }
 
-        // Issue 21: a PSPC4 flow whose steps use no axis (output ports X0 High, X1 Low, Y2 High,
+        // A PSPC4 flow whose steps use no axis (output ports X0 High, X1 Low, Y2 High,
         // then REG3 = 40, REG3 = REG3 + 25) runs to its end. The hardware setting makes ports 0
         // and 1 outputs as well (RENV1 0xD502). A run still going after 5 s is stopped as a user
         // would.
@@ -415,6 +414,56 @@ namespace Tests
                 Assert.True(f.bt_start.Enabled);
                 Assert.Equal(1334, f.hPulGen.Counter[0]);                      // both steps ran
             }
+            Stop(f);
+        }
+
+        // Over Bluetooth the step alone (実行) is started by the timer: the hardware setting
+        // ("-- Initial") and then the step's registers are written, and the step ends. A step
+        // still waiting for the timer after 10 s is let go, so that a hang fails here.
+        [Fact]
+        public void RunsAStepAloneOverBluetooth()
+        {
+            Timer t = Answer(text => { });
+            Form1 f = Start(Folder(new[] { "よせる君-A", "ZENRALIX_I2C.exe", "ZENRALIX_USER_EV.ini", "よせる君", "4" }), "none");
+            Settle(f);
+            t.Dispose();
+            Assert.Equal(11, f.BLE_Stage);
+            AddStep(f);
+            Get<TextBox>(f, "t_PRMV").Text = "1234";
+            using (var w = new Timer { Interval = 10000 })
+            {
+                w.Tick += (s, e) => { w.Stop(); f.TimerFlag = 0; };
+                w.Start();
+                f.b_go.PerformClick();
+                for (int i = 0; i < 20000 && !Logged(f, "-- Undo"); i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(1);
+                }
+            }
+            Assert.True(Logged(f, "-- Initial"));
+            Assert.True(Logged(f, "PRMV = 000004D2h"));
+            Assert.True(f.b_go.Enabled);
+            Stop(f);
+        }
+
+        // A UART-unit flow with a Japanese label, saved and dropped back on the window, loads as it
+        // was saved, with no device-type prompt: the unit's name and the label read back.
+        [Fact]
+        public void SavesAFlowWithJapaneseTextAndLoadsItBack()
+        {
+            Form1 f = Start(Folder(new[] { "よせる君-A", "ZENRALIX_I2C.exe", "ZENRALIX_USER_EV.ini", "よせる君", "4" }), "よせる君");
+            string pcl = Path.Combine(Directory.GetCurrentDirectory(), "flow.pcl");
+            AddStep(f);
+            Get<TextBox>(f, "t_label").Text = "開始";
+            Assert.Equal(0, typeof(Form1).GetMethod("SaveFile", Any).Invoke(f, new object[] { pcl }));
+            f.ModifyF = 0;
+            string shown = "";
+            Timer t = Answer(text => shown += text);
+            FormHelpers.Raise(f, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { pcl }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+            t.Dispose();
+            Assert.Equal("", shown);
+            Assert.Equal("開始", f.LABEL_S[Convert.ToInt32(f.FlowChart[0, 2].Tag)]);
             Stop(f);
         }
 

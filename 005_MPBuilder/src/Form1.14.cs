@@ -362,7 +362,7 @@ namespace MP_Builder
 			bool fs_Version = this.FS_Version || this.AM_Version;
 			if (fs_Version)
 			{
-				StreamReader streamReader = new StreamReader(TimeDataWk, Encoding.Default);
+				StreamReader streamReader = new StreamReader(TimeDataWk, Encoding.GetEncoding("shift_jis"));
 				StreamWriter streamWriter = new StreamWriter(TimeData, false, Encoding.GetEncoding("shift_jis"));
 				// An axis total is its pulse time plus the shared wait time. For example, with X
 				// moving 1200 ms and a wait of 300 ms, the total is 1500 ms.

@@ -1210,7 +1210,7 @@ namespace MP_Builder
 			// missing, an empty path is returned.
 			if (File.Exists("work.txt") == true)
 			{
-				StreamReader wfile = new StreamReader("work.txt", Encoding.Default);
+				StreamReader wfile = new StreamReader("work.txt", Encoding.GetEncoding("shift_jis"));
 				StrTmp = wfile.ReadLine();
 
 				wfile.Close();

@@ -488,7 +488,7 @@ namespace MP_Builder
             // The port-rename file is read as blocks headed by "Device selection number N"; column
             // 26 of that header holds the single digit N (0-4, or 0 when not a digit), which picks
             // the block's row in noName, noCnt and lineCntP.
-            System.IO.StreamReader rdFile = new System.IO.StreamReader(filename, System.Text.Encoding.Default);
+            System.IO.StreamReader rdFile = new System.IO.StreamReader(filename, System.Text.Encoding.GetEncoding("shift_jis"));
             while ((str = rdFile.ReadLine()) != null)
             {
                 if (str.Contains("Device selection number"))
@@ -547,8 +547,6 @@ namespace MP_Builder
             rdFile.Close();
             rdFile.Dispose();
 
-            // The file is read with the system default encoding but written as Shift-JIS, so
-            // reading and writing match only where the system code page is Shift-JIS.
             System.IO.StreamWriter wrFile = new System.IO.StreamWriter(filename, false, System.Text.Encoding.GetEncoding("shift_jis"));
             DateTime nowt = DateTime.Now;
             wrFile.WriteLine("##############################################################################");

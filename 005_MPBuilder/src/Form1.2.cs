@@ -757,17 +757,18 @@ namespace MP_Builder
             p_menu.Width = (this.ClientSize.Width - 2);
             p_tool_bar.Width = p_tool.Width;
 
-            // When the stop button is hidden, the fast-stop button moves into its slot at 563.
+            // The buttons follow START from its right edge; when the stop button is hidden, the
+            // fast-stop button moves into its slot.
             if(StopButtonEnabled.Checked)
             {
                 bt_stop.Visible = true;
-                bt_stop.Left = 563;
-                bt_FStop.Left = 643;
+                bt_stop.Left = bt_start.Right + 6;
+                bt_FStop.Left = bt_stop.Right + 5;
             }
             else
             {
                 bt_stop.Visible = false;
-                bt_FStop.Left = 563;
+                bt_FStop.Left = bt_start.Right + 6;
             }
             bt_exit.Left = p_tool_bar.Width - bt_exit.Width - 3;
 

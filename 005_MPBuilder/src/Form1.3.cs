@@ -690,7 +690,7 @@ namespace MP_Builder
             int i;
             try
             {
-                System.IO.StreamReader file = new System.IO.StreamReader("MP_Builder.ini", System.Text.Encoding.Default);
+                System.IO.StreamReader file = new System.IO.StreamReader("MP_Builder.ini", System.Text.Encoding.GetEncoding("shift_jis"));
                 line = file.ReadLine();
                 // 'A' follows the system culture, 'B' forces English, and anything else is read as
                 // a language name up to the first space.

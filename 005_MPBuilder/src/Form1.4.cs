@@ -190,7 +190,7 @@ namespace MP_Builder
                 l_limit.Text = LimitName[0];
                 return;
             }
-            StreamReader fins = new StreamReader(FolderPath, Encoding.Default);
+            StreamReader fins = new StreamReader(FolderPath, Encoding.GetEncoding("shift_jis"));
             LimitCnt = 0;
             LimitName[0] = LNselDefo_s;
             LimitPps[0] = LinitDefo;

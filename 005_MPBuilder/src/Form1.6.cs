@@ -1069,15 +1069,17 @@ namespace MP_Builder
                 // demon values of 10 and above encode a target: 10 gives 0 and 20 gives 1.
                 int HIk = demon / 10 - 1;
                 demon = 0;
+                // Run after this tick returns, as for demon 1: the step waits for the timer to take
+                // TimerFlag 1001.
                 if (!Check_MultipleOperation(HIk))
                 {
-                    b_go_Click_sub(HIk);
+                    BeginInvoke((Action)(() => b_go_Click_sub(HIk)));
                 }
                 else
                 {
                     if (hMSP != null)
                         hMSP.GoFlag = true;
-                    TestOf_MultipleOperation(HIk, RowIndexWork);
+                    BeginInvoke((Action)(() => TestOf_MultipleOperation(HIk, RowIndexWork)));
                 }
 
             }

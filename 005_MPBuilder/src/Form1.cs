@@ -474,7 +474,7 @@ namespace MP_Builder
             int[] FileRowCnrs = new int[5];
 
             StreamReader sr1 ;
-            sr1 = new StreamReader(CpFrom, System.Text.Encoding.Default);
+            sr1 = new StreamReader(CpFrom, System.Text.Encoding.GetEncoding("shift_jis"));
             string getstr;
             while ((getstr = sr1.ReadLine()) != null)
             {
@@ -492,7 +492,7 @@ namespace MP_Builder
             // from the source template.
             if (File.Exists(CpTo))
             {
-                sr1 = new StreamReader(CpTo, System.Text.Encoding.Default);
+                sr1 = new StreamReader(CpTo, System.Text.Encoding.GetEncoding("shift_jis"));
 
                 while ((getstr = sr1.ReadLine()) != null)
                 {
@@ -552,8 +552,7 @@ namespace MP_Builder
                 sr1.Dispose();
             }
 
-            // The file is read with the system default encoding but rewritten in shift_jis. On a
-            // Japanese system locale these match, so round trips keep the Japanese text.
+            // The file is read and rewritten in shift_jis, so round trips keep the Japanese text.
             StreamWriter sw1 = new StreamWriter(CpTo, false, System.Text.Encoding.GetEncoding("shift_jis"));
 
             //現在日時を得る

@@ -66,7 +66,7 @@ namespace MP_Builder
             ProFlag = true;
             try
             {
-                StreamReader fs = new StreamReader(LoadFileName, System.Text.Encoding.Default);
+                StreamReader fs = new StreamReader(LoadFileName, System.Text.Encoding.GetEncoding("shift_jis"));
                 i = 0;
                 j = 0;
                 // k starts at 7, and the merge branch passes it to LoadFlowData and LoadMultiData
@@ -486,7 +486,7 @@ namespace MP_Builder
             {
                 string myPath = path_buf + @"\OBROVIK\";
                 Directory.SetCurrentDirectory(myPath);
-                fs = new StreamReader(LoadFileName, System.Text.Encoding.Default);
+                fs = new StreamReader(LoadFileName, System.Text.Encoding.GetEncoding("shift_jis"));
 
                 // All signal renames are cleared first, so ports that the file does not name end
                 // up blank.
@@ -675,7 +675,7 @@ namespace MP_Builder
                 int pflag = 0;
                 try
                 {
-                    fs = new StreamReader(LoadFileName, System.Text.Encoding.Default);
+                    fs = new StreamReader(LoadFileName, System.Text.Encoding.GetEncoding("shift_jis"));
                     pflag = 1;
                     string[,] RenamePortBuf = new string[4, 8] {
                                                                         {"", "", "", "", "", "", "", ""},

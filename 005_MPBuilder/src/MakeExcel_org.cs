@@ -122,7 +122,7 @@ namespace MP_Builder
                             }
 
                             System.IO.StreamReader file = new System.IO.StreamReader(
-                                fname, System.Text.Encoding.Default);
+                                fname, System.Text.Encoding.GetEncoding("shift_jis"));
 
                             string line = file.ReadLine();
                             // Only the first file's first line names the imported source. The text
