@@ -150,9 +150,9 @@ namespace Tests
             WriteFlow("demo[SLOW]first", 5000, 5000, "100");
             string set = Path.Combine(dir, "Setting");
             Directory.CreateDirectory(set);
-            // LimitSetting.ini is the user's own file; the .stt is written as SaveSetting writes it.
+            // LimitSetting.ini and the .stt are written in shift_jis, as MP_Builder and SaveSetting write them.
             File.WriteAllLines(Path.Combine(set, "LimitSetting.ini"), new[] { "#Start Limit definition",
-                "#Target", "低速軸", "#H-pps", "5000", "#L-pps", "100", "#End Limit definition" });
+                "#Target", "低速軸", "#H-pps", "5000", "#L-pps", "100", "#End Limit definition" }, sjis);
             File.WriteAllLines(Path.Combine(set, "slow.stt"), new[] { "# Limit information", "低速軸", "5000",
                 "# include file name", "Definition_DATA1.inc", "Definition_DATA2.inc", "Definition_TBL_ID.inc" }, sjis);
             using (var f = new Form1())

@@ -798,7 +798,7 @@ namespace SampleGenerater
                 //--------------------------------
                 // 条件設定ファイルから文字を取り込む
                 //--------------------------------
-                StreamReader sr = new StreamReader(CurDir + "\\Setting\\LimitSetting.ini", Encoding.Default); // for .net5.0
+                StreamReader sr = new StreamReader(CurDir + "\\Setting\\LimitSetting.ini", System.Text.Encoding.GetEncoding("shift_jis"));
 
                 // LimitCnt starts at -1 because each "#Target" marker increments it before the
                 // entry is filled. Adding 1 at the end turns it into a count.
