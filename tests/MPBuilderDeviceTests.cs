@@ -283,11 +283,13 @@ namespace Tests
             Stop(f);
         }
 
-        // Runs a flow of two pattern steps to its end.
+        // Runs a flow of two pattern steps (1234 and 100 pulses on X) to its end.
         static void RunTwoSteps(Form1 f)
         {
             AddStep(f);
+            Get<TextBox>(f, "t_PRMV").Text = "1234";
             AddStep(f, 2, 3);
+            Get<TextBox>(f, "t_PRMV").Text = "100";
             f.bt_start.Focus();
             f.bt_start.PerformClick();
             for (int i = 0; i < 20000 && !f.bt_start.Enabled; i++) Application.DoEvents();
@@ -445,9 +447,10 @@ namespace Tests
 
         // Behind the WIFI edition flag (set here), with no USB board, the PSPC4_Wifi entry looks for
         // its network through netsh wlan (the stand-in, put first on the PATH here), connects over
-        // UDP to the Wi-Fi board stand-in started here on this machine, reads its version and runs
-        // a flow; closing puts the PC back on its earlier network. With the network not in sight
-        // the code says that the target is not found.
+        // UDP to the Wi-Fi board stand-in started here on this machine, reads its version, and
+        // downloads and runs a flow of two steps (as it does with "Do not highlight" on), whose
+        // pulses the counter window then reads back; closing puts the PC back on its earlier
+        // network. With the network not in sight the code says that the target is not found.
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
@@ -475,8 +478,11 @@ namespace Tests
                 {
                     Assert.Equal(0x0100, f.WifiVer);
                     Assert.Contains("connected PSPC4_Wifi_01", File.ReadAllText(wlan));
+                    f.DoNotHighlight.PerformClick();
+                    typeof(Form1).GetMethod("CounterCheckCToolStripMenuItem_Click", Any).Invoke(f, new object[] { f, EventArgs.Empty });
                     RunTwoSteps(f);
-                    Assert.True(Logged(f, "STOP !!"));
+                    Assert.True(Logged(f, "END of frow color"));
+                    Assert.Equal("1334", f.hCounter.l_counter[0].Text);
                     typeof(Form1).GetMethod("p_UsbState_Click", Any).Invoke(f, new object[] { f, EventArgs.Empty });
                     Assert.False(f.Wifi_on);
                 }
@@ -529,15 +535,24 @@ namespace Tests
             Stop(f);
         }
 
-        // On the UART unit the flow is downloaded to its CPU and run there; a breakpoint holds the
-        // run until the stop button ends it.
+        // On the UART unit (the shipped entry, its product line naming the chip) the flow is
+        // downloaded to its CPU and run there; the counter window then reads the run's pulses from
+        // the chip's counter register. A breakpoint holds the run until the stop button ends it;
+        // the first step has run again (on the PCD4641 from the counter value of its hardware
+        // setting, RCUN, written at each start).
         [Theory]
-        [InlineData("よせる君 PCL6145")]
-        [InlineData("よせる君 PCD4641")]
-        [InlineData("よせる君")]
-        public void RunsAFlowOnTheUartUnit(string board)
+        [InlineData(" PCL6145", "2568")]
+        [InlineData(" PCD4641", "1234")]
+        [InlineData("", "2568")]
+        public void RunsAFlowOnTheUartUnit(string chip, string again)
         {
-            Form1 f = Start(Folder(new[] { "よせる君-A", "ZENRALIX_I2C.exe", "ZENRALIX_USER_EV.ini", board, "4" }), board);
+            string dir = Folder();
+            byte[] unit = File.ReadAllBytes(Path.Combine(Repo(), "005_MPBuilder", "data", "OBROVIK", "UART_unit.hard"));
+            int end = -1;
+            for (int i = 0; i < 4; i++) end = Array.IndexOf(unit, (byte)'\r', end + 1);       // the product line's end
+            File.WriteAllBytes(Path.Combine(dir, "OBROVIK", "UART_unit.hard"), unit.Take(end).Concat(System.Text.Encoding.ASCII.GetBytes(chip)).Concat(unit.Skip(end)).ToArray());
+            Form1 f = Start(dir, "よせる君" + chip);
+            typeof(Form1).GetMethod("CounterCheckCToolStripMenuItem_Click", Any).Invoke(f, new object[] { f, EventArgs.Empty });
             AddStep(f);
             Get<TextBox>(f, "t_PRMV").Text = "1234";
             int tag = AddStep(f, 2, 3);
@@ -545,7 +560,7 @@ namespace Tests
             Assert.Equal(0, f.ErrorType[tag]);
             f.bt_start.PerformClick();                                          // returns when the run has ended
             Assert.True(f.bt_start.Enabled);
-            Assert.Equal(1334, f.hPulGen.Counter[0]);                          // both steps ran
+            Assert.Equal("1334", f.hCounter.l_counter[0].Text);                // both steps ran
             f.Debug[tag] = 1;                                                   // a breakpoint on the second step
             bool held = false;
             var t = new Timer { Interval = 50 };
@@ -559,7 +574,7 @@ namespace Tests
             t.Dispose();
             Assert.True(held);
             Assert.Equal(-1, f.WifiStart);
-            Assert.Equal(1334 + 1234, f.hPulGen.Counter[0]);                   // the first step ran, not the second
+            Assert.Equal(again, f.hCounter.l_counter[0].Text);                 // not the second step
             Stop(f);
         }
     }

@@ -19,10 +19,11 @@
 // rows of four words, 0x22/0x23 data; the 0x24/0x25 settings are taken) and runs it at once
 // from the row that 0x30 names to its last row, stopping before a row marked for a break or
 // step (10h/20h in the first word's high byte) until 0x39 goes on; 0x38 ends the run. Each
-// pulse step (first word 0)
-// moves the counters of its axes (low nibble of word 1) by its first register, the pulse count,
-// at its data offset (word 2). 0x32 tells where the run stands (six FFh once it has ended), the
-// ports and the counters.
+// pulse step (first word 0) moves the counters of its axes (low nibble of word 1) by its first
+// register, the pulse count, at its data offset (word 2): the chip's counter register (PSPC4
+// SRCUNL 1Ah, PCL61n5 RCUN1 23h, PCD46n1 RCUN 08h, PCD2112 RCUN 2Eh), which a register read then
+// gives back. 0x32 tells where the run stands (the step at a break, the last step run, no origin
+// check: FFFFh each when none; six FFh once it has ended), the ports and the counters.
 using System;
 using System.Collections.Generic;
 
@@ -35,6 +36,7 @@ namespace FTD2XX_NET
 
         readonly int chip;
         public readonly byte TypeCode;
+        readonly int counter;                       // the counter register
         // Register contents of device 0 by axis and register (the code's low six bits).
         readonly Dictionary<int, uint> mem = new Dictionary<int, uint>();
 
@@ -53,10 +55,9 @@ namespace FTD2XX_NET
         bool romSel, wel;
 
         // The unit's CPU: the downloaded rows and data, the row the run stands at before a break
-        // (-1: not running), the last row run and each axis's counter.
+        // (-1: not running) and the last row run.
         readonly List<byte> rows = new List<byte>(), data = new List<byte>();
         int runAt = -1, lastRun = -1;
-        readonly int[] count = new int[4];
 
         public Board(string description)
         {
@@ -68,6 +69,7 @@ namespace FTD2XX_NET
             {
                 chip = PCD2112;
                 TypeCode = 0xE7;
+                counter = 0x2E;
             }
             else if (n >= 0 || m >= 0 || d.Contains("PCL6045") || d.Contains("_PPC"))
             {
@@ -76,11 +78,13 @@ namespace FTD2XX_NET
                 int k = (n >= 0) ? n : m;
                 int axes = (k >= 0 && k + 5 < d.Length && char.IsDigit(d[k + 5])) ? d[k + 5] - '0' : 4;
                 TypeCode = (byte)((axes << 4) | ((n < 0 && m >= 0) ? 3 : 1));
+                counter = (n < 0 && m >= 0) ? 0x08 : 0x23;
             }
             else
             {
                 chip = PSPC4;
                 TypeCode = 0x40;
+                counter = 0x1A;
             }
         }
 
@@ -352,7 +356,7 @@ namespace FTD2XX_NET
                     else if (c == 0x32)                     // where the run stands
                     {
                         int axes = (chip == PSPC4) ? 4 : TypeCode >> 4;
-                        foreach (int v in new[] { runAt, lastRun, runAt })
+                        foreach (int v in new[] { runAt, lastRun, -1 })
                         {
                             r.Add((byte)((runAt < 0 || v < 0) ? 0xFF : v >> 8));
                             r.Add((byte)((runAt < 0 || v < 0) ? 0xFF : v));
@@ -361,7 +365,7 @@ namespace FTD2XX_NET
                         r.AddRange(new byte[4]);            // no wait
                         r.AddRange(new byte[axes]);         // ports, as 0x03 reads them
                         for (int a = 0; a < axes; a++)
-                            for (int k = 0; k < w; k++) r.Add((byte)(count[a] >> (8 * k)));
+                            for (int k = 0; k < w; k++) r.Add((byte)(Get(a, counter) >> (8 * k)));
                     }
                     else if (c == 0x12)                     // register write, low byte first
                     {
@@ -423,7 +427,7 @@ namespace FTD2XX_NET
                 if (at + w > data.Count) return;
                 uint v = 0;
                 for (int k = w - 1; k >= 0; k--) v = (v << 8) | data[at + k];
-                count[a] += (w == 2) ? (short)v : (int)v;
+                Set(a, counter, Get(a, counter) + v);
                 at += (end - at) / n--;
             }
         }

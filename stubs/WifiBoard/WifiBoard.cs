@@ -1,11 +1,13 @@
 // Stand-in for the PSPC4 Wi-Fi board that MP_Builder's accessPulseGenelator_PSPC4_Wifi drives over
 // UDP (a device, so a plain stand-in). It listens on 127.0.0.1:49152 and answers each datagram
 // [length high][length low][command, data...] with [0][n][command, answer...], n being the
-// answer's length less one. The board behind it is the USB stand-in's idle board (FTD2XX_NET's
-// Board, a PSPC4 on its UART) takes every frame but the Wi-Fi link's own: FFh claims the board
-// (granted to the first client until it releases it with FEh; another client is answered FEh).
-// The board keeps a downloaded flow (20h-23h) and runs it to its end at once (30h), and 32h
-// tells where the run stands.
+// answer's length less one. FFh claims the board (granted to the first client until it releases
+// it with FEh; another client is answered FEh). Every other frame goes to the board behind it,
+// the USB stand-in's idle board (FTD2XX_NET's Board, a PSPC4 on its UART), as that unit's
+// frames. The flow's parts come in the Wi-Fi class's layout (22h the settings, 23h the on and
+// off commands, 20h all the rows, 21h the data from a two-byte index, high byte first) and go on
+// as the unit's (24h, 25h, 20h then 21h, 22h then 23h; at most 248 bytes a frame). So the board
+// keeps a downloaded flow and runs it to its end at once (30h), and 32h tells where the run stands.
 // Usage: mono WifiBoard.exe [seconds to run, default until stopped]
 using System;
 using System.Collections.Generic;
@@ -58,13 +60,41 @@ namespace WifiBoard
             }
         }
 
-        // The frame's commands, sent to the board as its UART frame [len][commands][sum even][sum
-        // odd]; its answer without the length and the sums.
+        // The frame's commands, sent to the board as its UART frames; the answer to the last one
+        // without the length and the sums, the frame's own command first.
         static List<byte> Uart(FTD2XX_NET.Board board, byte[] d)
         {
-            byte[] f = new byte[d.Length + 1];
-            f[0] = (byte)(d.Length);
-            Array.Copy(d, 2, f, 1, d.Length - 2);
+            byte c = d[2];
+            if (c < 0x20 || c > 0x23) return Frame(board, new List<byte>(d).GetRange(2, d.Length - 2));
+            int at = 3, code = c + 2;
+            if (c == 0x20)
+            {
+                code = 0x20;
+            }
+            else if (c == 0x21)
+            {
+                at = 5;
+                code = (d[3] == 0 && d[4] == 0) ? 0x22 : 0x23;
+            }
+            List<byte> r = null;
+            for (int p = at; p == at || p < d.Length; p += 248)
+            {
+                List<byte> f = new List<byte> { (byte)code };
+                for (int k = p; k < d.Length && k < p + 248; k++) f.Add(d[k]);
+                r = Frame(board, f);
+                if (code == 0x20 || code == 0x22) code++;
+            }
+            r[0] = c;
+            return r;
+        }
+
+        // One UART frame [len][commands][sum even][sum odd] to the board; its answer without the
+        // length and the sums.
+        static List<byte> Frame(FTD2XX_NET.Board board, List<byte> commands)
+        {
+            byte[] f = new byte[commands.Count + 3];
+            f[0] = (byte)(commands.Count + 2);
+            commands.CopyTo(f, 1);
             for (int i = 0; i < f.Length - 2; i++) f[f.Length - 2 + (i % 2)] += f[i];
             List<byte> r = new List<byte>(board.Uart(f, f.Length));
             return r.GetRange(1, r.Count - 3);
