@@ -427,7 +427,7 @@ namespace FTD2XX_NET
                 if (at + w > data.Count) return;
                 uint v = 0;
                 for (int k = w - 1; k >= 0; k--) v = (v << 8) | data[at + k];
-                Set(a, counter, Get(a, counter) + v);
+                Set(a, counter, Get(a, counter) + ((w == 2) ? (uint)(short)v : v));
                 at += (end - at) / n--;
             }
         }
