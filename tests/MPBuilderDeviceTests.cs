@@ -498,8 +498,10 @@ namespace Tests
         // its network through netsh wlan (the stand-in, put first on the PATH here), connects over
         // UDP to the Wi-Fi board stand-in started here on this machine, reads its version, and
         // downloads and runs a flow of two steps (as it does with "Do not highlight" on), whose
-        // pulses the counter window then reads back; closing puts the PC back on its earlier
-        // network. With the network not in sight the code says that the target is not found.
+        // pulses the counter window then reads back; with a breakpoint on the second step the run
+        // holds there, the counter window showing the first step's pulses, until the stop button
+        // ends it; closing puts the PC back on its earlier network. With the network not in sight
+        // the code says that the target is not found.
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
@@ -532,6 +534,18 @@ namespace Tests
                     RunTwoSteps(f);
                     Assert.True(Logged(f, "END of frow color"));
                     Assert.Equal("1334", f.hCounter.l_counter[0].Text);
+                    f.Debug[Convert.ToInt32(f.FlowChart[0, 4].Tag)] = 1;               // a breakpoint on the second step
+                    string held = null;
+                    var b = new Timer { Interval = 50 };
+                    b.Tick += (s, e) =>
+                    {
+                        if (held == null && f.BreakWifi == 1) { held = f.hCounter.l_counter[0].Text; Get<Button>(f, "bt_FStop").PerformClick(); }
+                    };
+                    b.Start();
+                    f.bt_start.PerformClick();                                          // returns when the run has ended
+                    b.Dispose();
+                    Assert.Equal("2568", held);                                         // the first step has run again
+                    Assert.Equal(-1, f.WifiStart);
                     typeof(Form1).GetMethod("p_UsbState_Click", Any).Invoke(f, new object[] { f, EventArgs.Empty });
                     Assert.False(f.Wifi_on);
                 }

@@ -5335,6 +5335,7 @@ namespace MP_Builder
 					return -1;
 				}
 				}while(true);
+				start = 0;
 
 			}
 			else if (start == 3)
@@ -5416,9 +5417,9 @@ namespace MP_Builder
 							port[cnt] = ReadBuffer[cnt + 14];
 						}
 
-						// Counters follow the port bytes. The offset 10 + 4 plus the 3 added
-						// inside puts axis 0 at bytes 17 and 18.
-						Int32 ofset = 10 + (Int32)AxisConts;
+						// Counters follow the port bytes. The offset 11 + 4 plus the 3 added
+						// inside puts axis 0 at bytes 18 and 19.
+						Int32 ofset = 11 + (Int32)AxisConts;
 						PickUpCounterDat(fm1.hCounter, ofset);
                     }
                 }

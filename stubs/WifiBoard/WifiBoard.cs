@@ -1,7 +1,8 @@
 // Stand-in for the PSPC4 Wi-Fi board that MP_Builder's accessPulseGenelator_PSPC4_Wifi drives over
 // UDP (a device, so a plain stand-in). It listens on 127.0.0.1:49152 and answers each datagram
-// [length high][length low][command, data...] with [0][n][command, answer...], n being the
-// answer's length less one. FFh claims the board (granted to the first client until it releases
+// [length high][length low][command, data...] with [length high][length low][command,
+// answer...], the length being the answer's less one (a frame of no command, [FFh][FFh], gets an
+// empty answer, [FFh][FFh]). FFh claims the board (granted to the first client until it releases
 // it with FEh; another client is answered FEh). Every other frame goes to the board behind it,
 // the USB stand-in's idle board (FTD2XX_NET's Board, a PSPC4 on its UART), as that unit's
 // frames. The flow's parts come in the Wi-Fi class's layout (22h the settings, 23h the on and
@@ -36,10 +37,14 @@ namespace WifiBoard
                     }
                     IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
                     byte[] d = udp.Receive(ref from);
-                    if (d.Length < 3) continue;
-                    byte c = d[2];
+                    if (d.Length < 2) continue;
+                    byte c = (d.Length > 2) ? d[2] : (byte)0;
                     List<byte> r = new List<byte> { c };
-                    if (c == 0xFF)
+                    if (d.Length == 2)
+                    {
+                        r.Clear();
+                    }
+                    else if (c == 0xFF)
                     {
                         if (owner == null || owner.Equals(from)) owner = from;
                         else r[0] = 0xFE;
@@ -53,6 +58,7 @@ namespace WifiBoard
                         r = Uart(board, d);
                     }
                     byte[] a = new byte[r.Count + 2];
+                    a[0] = (byte)((r.Count - 1) >> 8);
                     a[1] = (byte)(r.Count - 1);
                     r.CopyTo(a, 2);
                     udp.Send(a, a.Length, from);
