@@ -500,8 +500,9 @@ namespace Tests
         // downloads and runs a flow of two steps (as it does with "Do not highlight" on), whose
         // pulses the counter window then reads back; with a breakpoint on the second step the run
         // holds there, the counter window showing the first step's pulses, until the stop button
-        // ends it; closing puts the PC back on its earlier network. With the network not in sight
-        // the code says that the target is not found.
+        // ends it. With "Do not highlight" off the PC runs the flow itself, and STOP (shown at once
+        // by its option) ends it at the breakpoint. Closing puts the PC back on its earlier network.
+        // With the network not in sight the code says that the target is not found.
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
@@ -546,6 +547,25 @@ namespace Tests
                     b.Dispose();
                     Assert.Equal("2568", held);                                         // the first step has run again
                     Assert.Equal(-1, f.WifiStart);
+                    Get<ToolStripMenuItem>(f, "StopButtonEnabled").PerformClick();     // STOP shows at once
+                    Assert.True(Get<Button>(f, "bt_stop").Visible);
+                    f.DoNotHighlight.PerformClick();                                    // the PC runs the flow
+                    bool stopped = false, late = false;
+                    b = new Timer { Interval = 50 };
+                    b.Tick += (s, e) =>
+                    {
+                        if (!stopped && f.bt_start.Enabled && f.TimerFlag == 3020) { stopped = true; Get<Button>(f, "bt_stop").PerformClick(); }
+                    };
+                    b.Start();
+                    // Should STOP leave the run waiting, this frees it after 10 s, so that the test fails.
+                    var w = new System.Threading.Timer(x => { late = true; f.WifiStart = -1; f.ThreadRunning = true; f.TimerFlag = 0; }, null, 10000, -1);
+                    f.bt_start.PerformClick();
+                    b.Dispose();
+                    w.Dispose();
+                    Assert.True(stopped);                                               // it held at the breakpoint
+                    Assert.False(late);                                                 // STOP ended the held run
+                    Assert.True(f.bt_start.Enabled);
+                    Assert.Equal(0, f.TimerFlag);
                     typeof(Form1).GetMethod("p_UsbState_Click", Any).Invoke(f, new object[] { f, EventArgs.Empty });
                     Assert.False(f.Wifi_on);
                 }
@@ -602,7 +622,7 @@ namespace Tests
         // downloaded to its CPU and run there; the counter window then reads the run's pulses from
         // the chip's counter register. A breakpoint holds the run until the stop button ends it;
         // the first step has run again (on the PCD4641 from the counter value of its hardware
-        // setting, RCUN, written at each start).
+        // setting, RCUN, written at each start). Clear X zeroes X's count on the board, not Y's.
         [Theory]
         [InlineData(" PCL6145", "2568")]
         [InlineData(" PCD4641", "1234")]
@@ -620,6 +640,9 @@ namespace Tests
             Get<TextBox>(f, "t_PRMV").Text = "1234";
             int tag = AddStep(f, 2, 3);
             Get<TextBox>(f, "t_PRMV").Text = "100";
+            typeof(Form1).GetMethod("L_SelAxis_X_Click", Any).Invoke(f, new object[] { Get<Label>(f, "l_SelAxis_Y"), EventArgs.Empty });
+            FormHelpers.Raise(Get<CheckBox>(f, "cb_use"), "OnClick", EventArgs.Empty);     // Y moves too
+            Get<TextBox>(f, "t_PRMV").Text = "900";
             Assert.Equal(0, f.ErrorType[tag]);
             f.bt_start.PerformClick();                                          // returns when the run has ended
             Assert.True(f.bt_start.Enabled);
@@ -638,6 +661,11 @@ namespace Tests
             Assert.True(held);
             Assert.Equal(-1, f.WifiStart);
             Assert.Equal(again, f.hCounter.l_counter[0].Text);                 // not the second step
+            string y = f.hCounter.l_counter[1].Text;
+            Run(f, 3000);                                                       // Clear X
+            Run(f, 3020);                                                       // Read counters
+            Assert.Equal("0", f.hCounter.l_counter[0].Text);
+            Assert.Equal(y, f.hCounter.l_counter[1].Text);
             Stop(f);
         }
     }

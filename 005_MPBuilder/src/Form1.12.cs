@@ -291,9 +291,9 @@ namespace MP_Builder
         {
             FlowStop = true;                //シーケンスプログラムの停止
             StepFlag = 2;                   //次のフロー無し
-            // On Wi-Fi or BLE the sequence runs on the background side, so WifiStart 2 is what
-            // makes it stop. FlowStop alone only stops the local loop.
-            if (Wifi_on == true || BLE_Stage == 11) WifiStart = 2;
+            // On Wi-Fi or BLE a run on the board side (WifiStart above -1) stops on WifiStart 2.
+            // FlowStop alone only stops the local loop, which a run from the PC is.
+            if ((Wifi_on == true || BLE_Stage == 11) && WifiStart > -1) WifiStart = 2;
         }
         public void bt_FStop_sub()
         {
@@ -305,7 +305,7 @@ namespace MP_Builder
             // the board.
             TimerFlag = RENV2;
             StepFlag = 2;                   //次のフロー無し
-            if (Wifi_on == true || BLE_Stage == 11) WifiStart = 2;
+            if ((Wifi_on == true || BLE_Stage == 11) && WifiStart > -1) WifiStart = 2;
         }
 
         private void bt_FStop_Click(object sender, EventArgs e)

@@ -414,6 +414,7 @@ namespace MP_Builder
         private void StopButtonEnabled_Click(object sender, EventArgs e)
         {
             StopButtonEnabled.Checked = !StopButtonEnabled.Checked;
+            SetFlowChartGrid();             // STOP shows or hides at once, as on a resize
         }
 
         private void Menu_StatusOfLSI_Click(object sender, EventArgs e)

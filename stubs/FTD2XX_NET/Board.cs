@@ -13,17 +13,19 @@
 // An FMC32 board ("FMC") also carries its program ROM, an SPI EEPROM selected by ADBUS5 (write
 // enable 0x06, status 0x05, write 0x02 and read 0x03 with a 16-bit address).
 // Over the UART (Uart: the bytes written in, the answer out) it is the unit's CPU, answering the
-// frames [len][payload][sum even][sum odd]: each command is echoed with its data; 0xF0 0x41
-// gives the CPU version, the device mask and the type code (PSPC4 0x40, PCD2112 0xE7, PCL61n5
-// 0xn1, PCD46n1 0xn3); a bad checksum is answered 0xFC. It keeps a downloaded flow (0x20/0x21
+// frames [len][payload][sum even][sum odd]: each command byte is echoed, with what it reads;
+// 0xF0 0x41 gives the CPU version, the device mask and the type code (PSPC4 0x40, PCD2112 0xE7,
+// PCL61n5 0xn1, PCD46n1 0xn3); a bad checksum is answered 0xFC. It keeps a downloaded flow (0x20/0x21
 // rows of four words, 0x22/0x23 data; the 0x24/0x25 settings are taken) and runs it at once
 // from the row that 0x30 names to its last row, stopping before a row marked for a break or
 // step (10h/20h in the first word's high byte) until 0x39 goes on; 0x38 ends the run. Each
 // pulse step (first word 0) moves the counters of its axes (low nibble of word 1) by its first
 // register, the pulse count, at its data offset (word 2): the chip's counter register (PSPC4
 // SRCUNL 1Ah, PCL61n5 RCUN1 23h, PCD46n1 RCUN 08h, PCD2112 RCUN 2Eh), which a register read then
-// gives back. 0x32 tells where the run stands (the step at a break, the last step run, no origin
-// check: FFFFh each when none; six FFh once it has ended), the ports and the counters.
+// gives back, and the PSPC4 counter clear (0x11, code 20h) zeroes it for the axes it names; other
+// commands are taken and do nothing (the board is idle). 0x32 tells where the run stands (the
+// step at a break, the last step run, no origin check: FFFFh each when none; six FFh once it has
+// ended), the ports and the counters.
 using System;
 using System.Collections.Generic;
 
@@ -325,8 +327,13 @@ namespace FTD2XX_NET
                         for (int a = 0; a < 4; a++)
                             for (int k = 0; k < w; k++) r.Add(mine ? (byte)(Get(a, reg) >> (8 * k)) : (byte)0);
                     }
-                    else if (c == 0x11)                     // command
+                    else if (c == 0x11)                     // command: only the PSPC4 counter clear acts
                     {
+                        if (chip == PSPC4 && d[i + 1] == 0x20)
+                        {
+                            for (int a = 0; a < 4; a++)
+                                if ((d[i] >> 6) == 0 && (d[i] & (1 << a)) != 0) Set(a, counter, 0);
+                        }
                         i += 2;
                     }
                     else if (c >= 0x20 && c <= 0x25)        // a part of the flow: the rest of the frame
