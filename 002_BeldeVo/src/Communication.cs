@@ -466,10 +466,15 @@ namespace BeldeVo
 
             uint actualBytes = 0;
 
-            // This first wait neither checks the status nor yields, and has no timeout.
+            // This first wait does not yield and has no timeout.
             do
             {
                 ftStatus = hFTDI.GetRxBytesAvailable(ref actualBytes);
+                if (ftStatus != FTDI.FT_STATUS.FT_OK)
+                {
+                    Data = new byte[0];
+                    return ftStatus;
+                }
             } while (actualBytes < 2);
 
             UInt32 readBytes = 0x00;
