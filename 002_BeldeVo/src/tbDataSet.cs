@@ -47,6 +47,7 @@ namespace BeldeVo
 		private void Tb_data_KeyDown(object sender, KeyEventArgs e)
 		{
 			int KeyCode = (int)e.KeyCode;
+			KeyCansel = 0;
 
 			if (e.KeyCode == Keys.Delete || e.KeyCode == Keys.Left || e.KeyCode == Keys.Right || e.KeyCode == Keys.ShiftKey || e.KeyCode == Keys.Back)
 			{
