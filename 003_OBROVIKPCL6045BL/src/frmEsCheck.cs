@@ -306,9 +306,11 @@ namespace OBROVIK_PCL6045BL
             iniFileName = stCurrentDir + "\\" + IniFileArg;
 
             /* 読取り */
+            StreamReader iniReader = null;
             try
             {
                 StreamReader sr = new StreamReader(iniFileName, System.Text.Encoding.GetEncoding("shift_jis"));
+                iniReader = sr;
                 // Mode -2 matches no value branch, so value lines before the first known header
                 // are ignored. Modes: 0 radix, 1 register values, 2 command-undo ports, 3 command
                 // ports.
@@ -452,6 +454,10 @@ namespace OBROVIK_PCL6045BL
             }
             catch
             {
+                if (iniReader != null)
+                {
+                    iniReader.Close();
+                }
             }
 
             /*
@@ -492,11 +498,13 @@ namespace OBROVIK_PCL6045BL
             /* SetFile
              * ini同様の形式で、レジスタ値とポート設定だけを扱う。
              */
+            iniReader = null;
             try
             {
                 // Read after the main ini, so its register and port values replace those loaded
                 // above. It has no radix or language sections.
                 StreamReader sr = new StreamReader(SetFileName);
+                iniReader = sr;
                 Mode = -2;
                 RegNum = 0;
                 Aloop = 0;
@@ -584,6 +592,10 @@ namespace OBROVIK_PCL6045BL
             }
             catch
             {
+                if (iniReader != null)
+                {
+                    iniReader.Close();
+                }
             }
 
             /* setFileは読み込み後に削除する */
