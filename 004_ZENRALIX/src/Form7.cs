@@ -14,6 +14,8 @@ namespace ZENRALIX
 
         int SetFlag = 0;
 
+        private string loadedText;
+
 
         public Form7(formMain f)
         {
@@ -219,6 +221,7 @@ namespace ZENRALIX
 
             uint val = fm1.RegV_X[fm1.SelAxis, fm1.PRMD];
             fnDataSet(val);
+            loadedText = l_rmd.Text;
 
         }
         /// <summary>
@@ -239,7 +242,7 @@ namespace ZENRALIX
             val= Convert.ToUInt32(l_rmd.Text, 16);
             // Writes back only a changed value, so closing without edits leaves the modify flag
             // alone.
-            if (val != fm1.RegV_X[fm1.SelAxis, fm1.PRMD])
+            if (l_rmd.Text != loadedText && val != fm1.RegV_X[fm1.SelAxis, fm1.PRMD])
             {
                 fm1.RegV_X[fm1.SelAxis, fm1.PRMD] = val;
                 fm1.DispReg(fm1.PRMD, fm1.PRMD, fm1.SelAxis);
