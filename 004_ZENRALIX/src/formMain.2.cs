@@ -108,10 +108,12 @@ namespace ZENRALIX
             while (true)
             {
                 iniFileName = Path1 + pf;
+                StreamReader iniReader = null;
                 try
                 {
 
                     StreamReader sr = new StreamReader(iniFileName);
+                    iniReader = sr;
 
                     // it starts at -2 so that each '#' header line advances it one step: the first
                     // header (language) makes it -1, then 0 is radix, 1 is register values, 2 is
@@ -248,6 +250,10 @@ namespace ZENRALIX
                 }
                 catch
                 {
+                    if (iniReader != null)
+                    {
+                        iniReader.Close();
+                    }
                     // On the first failure the loop tries once more with the fixed
                     // ZENRALIX_I2C.ini. On the second failure it shows a message and gives up,
                     // and the built-in defaults stay in place.
@@ -274,9 +280,11 @@ namespace ZENRALIX
             // set fileが存在する場合は設定して消す
             //---------------------------------
             SetFileName = Path1 + "\\set_file.ini";
+            StreamReader setReader = null;
             try
             {
                 StreamReader sr = new StreamReader(SetFileName);
+                setReader = sr;
 
                 int if1 = 0;
                 int mod = 0;
@@ -382,6 +390,10 @@ namespace ZENRALIX
             }
             catch
             {
+                if (setReader != null)
+                {
+                    setReader.Close();
+                }
                 str = "";
             }
             // The set file is deleted whether or not it was read, so it is applied on only one
@@ -424,8 +436,8 @@ namespace ZENRALIX
             // 2, after a one-character tag and a separator.
             while ((str = mr.ReadLine()) != null)
             {
-                // A blank line would throw here, because str[0] is read without a length check.
-                if (str[0] != '#')
+                // Blank lines are skipped, so str[0] is read only when the line has a character.
+                if ((str.Length > 0) && (str[0] != '#'))
                 {
                     if (str[0] == 'M')
                     {
@@ -1194,6 +1206,7 @@ namespace ZENRALIX
             int kyo_flg = 0;
 
             kyo = (int)e.KeyCode;
+            KeyCansel = 0;
 
             // ファンクションキーはスルー
             if ((e.KeyCode == Keys.Delete) || (e.KeyCode == Keys.Left) || (e.KeyCode == Keys.Right) || (e.KeyCode == Keys.ShiftKey) || (e.KeyCode == Keys.Back)) return;
@@ -1278,7 +1291,7 @@ namespace ZENRALIX
             {
                 double dblChkVal;
                 double.TryParse(thistxObj.Text, out dblChkVal);
-                its = (int)dblChkVal;
+                its = unchecked((int)(long)dblChkVal);
             }
             if (RegV_X[SelAxis, MaxAxis] != its)
             {
