@@ -115,7 +115,7 @@ namespace MP_Builder
 			s = lv_Message.Items[lv_Message.SelectedItems[0].Index].SubItems[0].Text;
 			// A message that starts with four hex digits followed by " :" carries its flowchart
 			// row at the front, so "001A :..." jumps to row 26.
-			if ((s[4] == ' ') && (s[5] == ':'))
+			if ((s.Length >= 6) && (s[4] == ' ') && (s[5] == ':'))
 			{
 				ss = s.Substring(0, 4);
 				loc = Convert.ToInt32(ss, 16);
@@ -124,7 +124,7 @@ namespace MP_Builder
 			// A message whose fifth and sixth characters are blank and that ends in ')' carries
 			// the row as the four hex digits just before the closing bracket, so "...(0010)" jumps
 			// to row 16.
-			if ((s[4] == ' ') && (s[5] == ' ') && (s[s.Length - 1] == ')'))
+			if ((s.Length >= 6) && (s[4] == ' ') && (s[5] == ' ') && (s[s.Length - 1] == ')'))
 			{
 				ss = s.Substring(s.Length - 5, 4);
 				loc = Convert.ToInt32(ss, 16);
