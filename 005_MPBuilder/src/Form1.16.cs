@@ -901,7 +901,7 @@ namespace MP_Builder
             {
                 aa += str[t].ToString();
                 // A space follows each CRLF pair in the copied text.
-                if (str[t] == '\r' && t + 1 < str.Length && str[t + 1] == '\n')
+                if (str[t] == '\n' && t > 0 && str[t - 1] == '\r')
                 {
                     aa += " ";
                 }
