@@ -907,7 +907,7 @@ namespace MP_Builder
                     do
                     {
                         ss = sr.ReadLine();
-                    } while(ss != "[Language]");
+                    } while((ss != null) && (ss != "[Language]"));
                     // Three lines after the "[Language]" marker are skipped before the text
                     // starts.
                     ss = sr.ReadLine();    // スペース吸収
