@@ -207,8 +207,12 @@ namespace MP_Builder
             ProFlag = true;
             if (cb_Signal.Items.Count > 0)
             {
-                // If the list has become shorter than the saved index, this assignment throws,
+                // If the list has become shorter than the saved index, the last item is selected,
                 // because WinForms rejects an index past the item count.
+                if (index >= this.cb_Signal.Items.Count)
+                {
+                    index = this.cb_Signal.Items.Count - 1;
+                }
                 this.cb_Signal.SelectedIndex = index;
                 this.cb_Signal.Enabled = true;
             }
