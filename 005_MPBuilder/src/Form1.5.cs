@@ -428,9 +428,9 @@ namespace MP_Builder
             //複数カーソルモード
             if ((Control.ModifierKeys & Keys.Shift) == Keys.Shift)
             {
-                // The first Shift click anchors the range at the current selection; later Shift
-                // clicks move only the range end.
-                if (RowIndexWork_MultipleST == -1) RowIndexWork_MultipleST = SelRow;
+                // The first Shift click anchors the range at the current selection, or at the
+                // clicked row when nothing is selected; later Shift clicks move only the range end.
+                if (RowIndexWork_MultipleST == -1) RowIndexWork_MultipleST = (SelRow >= 0) ? SelRow : RowIndexWork;
                 if (RowIndexWork_MultipleST != RowIndexWork) RowIndexWork_MultipleSP = RowIndexWork;
             }
             else
