@@ -682,7 +682,7 @@ namespace MP_Builder
 
         /// <summary>
         /// Blocks on the UI thread, pumping events, until the BLE side sets textLog to "Conect".
-        /// There is no timeout, so this never returns if that value never arrives.
+        /// If that value does not arrive within the wait limit, the search stops and the stage returns to 0.
         /// </summary>
         private void BLE_SelectCheck()
         {
@@ -691,9 +691,18 @@ namespace MP_Builder
 
             clsBLE.isBleFind = true;
             clsBLE.textLog = "";
+            const int ConnectWaitMs = 30000;
+            int waitStart = Environment.TickCount;
             while (clsBLE.textLog != "Conect")
             {
+                if (Environment.TickCount - waitStart > ConnectWaitMs)
+                {
+                    clsBLE.WatcherControl(false);
+                    BLE_Stage = 0;
+                    return;
+                }
                 CheckWindowsEvent();
+                Thread.Sleep(1);
             }
 
             //該当する本体が無いか
