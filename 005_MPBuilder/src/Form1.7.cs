@@ -914,7 +914,10 @@ namespace MP_Builder
             {
                 // The KeyCode value is compared with ASCII ranges. Digits, numpad digits and
                 // Backspace pass, and any other key sets KeyCancel so that the following KeyPress
-                // is swallowed.
+                // is swallowed. A key with no KeyPress, such as an arrow, leaves no flag behind
+                // for the next key, and Ctrl+V keeps the flag its Ctrl key set, so the pasted
+                // text comes only from the branch above.
+                KeyCancel = false;
                 char c = (char)e.KeyCode;
                 if (c < 0x30 || 0x39 < c)//not 0 - 9
                 {
@@ -940,6 +943,7 @@ namespace MP_Builder
 
         private void tb_MaskVal2_KeyDown(object sender, KeyEventArgs e)
         {
+            KeyCancel = false;
             ushort k = (ushort)e.KeyCode;
             if (k < 0x30 || 0x39 < k)
             {
