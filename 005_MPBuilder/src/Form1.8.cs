@@ -465,10 +465,9 @@ namespace MP_Builder
 							{
 								ret = GetWordFromBuffSub(buffer, ref InBlockCnt_back[j, i], ref err_tmp, ref Datcnt_tmp);
 
-								// The loop bound is taken from the live InBlockCnt for this block
-								// number, not from the count just read, so the two must agree for
-								// the reads to stay in step.
-								for (int j2 = 0; j2 < InBlockCnt[grp, i]; j2++)
+								// The loop bound is taken from the count just read, so the reads
+								// stay in step with the written data.
+								for (int j2 = 0; j2 < InBlockCnt_back[j, i]; j2++)
 								{
 									ret = GetWordFromBuffSub(buffer, ref PointValue_back[j, i, j2, 0], ref err_tmp, ref Datcnt_tmp);
 									ret = GetWordFromBuffSub(buffer, ref PointValue_back[j, i, j2, 1], ref err_tmp, ref Datcnt_tmp);
@@ -716,6 +715,7 @@ namespace MP_Builder
 		public int ConfirmAsicTyoe()
 		{
 			int igpm = 0;// (item nuber where IGPM in comboASICIVersion)
+			bool pclName = true;
 
 			// The hardware name picks the ASIC list index. A PCD or G9103 name set in the second
 			// chain overrides the first chain. Names in neither chain fall back to the DeviceType
@@ -726,6 +726,8 @@ namespace MP_Builder
 				igpm = 1;
 			else if (HARD_NAME[HardNum].Contains("PCL6115") || HARD_NAME[HardNum].Contains("PCL6125") || HARD_NAME[HardNum].Contains("PCL6145"))
 				igpm = 2;
+			else
+				pclName = false;
 
 			if (HARD_NAME[HardNum].Contains("PCD4611") || HARD_NAME[HardNum].Contains("PCD4621") || HARD_NAME[HardNum].Contains("PCD4641"))
 				igpm = 3;
@@ -749,7 +751,7 @@ namespace MP_Builder
 
 				}
 			}
-			else
+			else if (!pclName)
 			{
 				if (DeviceType == 0) igpm = 10;
 				else if (DeviceType == 1) igpm = 2;
