@@ -536,7 +536,7 @@ namespace MP_Builder
                                 IniBuff[num, FileRowCnrs[num]++] = getstr;
                             }
                         }
-                        else
+                        else if (getstr.Contains("#**************") == false)
                         {
                             RenameNames[num, rncnts[num]++] = getstr;
                             // At most 32 rename entries are kept per slot; anything past that
@@ -1054,8 +1054,12 @@ namespace MP_Builder
                             {
                                 // An invalid-parameter result skips only the current entry and
                                 // searches again from the next one.
-                                searchStart++;
-                                continue;
+                                if (searchStart < HardCnt)
+                                {
+                                    FTDI_Close();
+                                    FtdiOpenExStr = "";
+                                    continue;
+                                }
                             }
                         }
                     }
