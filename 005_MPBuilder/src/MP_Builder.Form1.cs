@@ -75,10 +75,9 @@ namespace MP_Builder
                 str_buf = ReadLineFromFile(fs, ref line_count);        //Software name &　Ver
                 str_buf = ReadLineFromFile(fs, ref line_count);         //target
                 str_buf = ReadLineFromFile(fs, ref line_count);         //#type
-                // The third header line carries the device in the form "... for NAME)". For "#type
-                // for PSPC4_I2C)", pos points at "for " and pos1 stops one character before ')',
-                // yet the copy loop below uses l < pos1, so it also leaves out the character at
-                // pos1.
+                // The third header line carries the device in the form "( for NAME )", as the save
+                // writes it. For "( for PSPC4_I2C )", pos points at "for " and pos1 stops at the
+                // blank before ')', which the copy loop below (l < pos1) leaves out.
                 int pos = str_buf.IndexOf("for ") ;
                 int pos1 = 0;
                 // If no ')' follows, pos1 stays 0 and the copy loop adds nothing, which leaves
@@ -162,6 +161,7 @@ namespace MP_Builder
                                 fs.Dispose();
                                 LoadNow = false;
                                 LoadAnalysis = false;
+                                ProFlag = pfPermit;
                                 HardNum = OhkHardNum;
                                 FileLoadMode(true, "");
                                 return -1;
@@ -244,13 +244,12 @@ namespace MP_Builder
                     }
                 }
 
-                // The speed limits reset to LinitDefo, and only a full load reads them from the
-                // header. A merge therefore keeps LinitDefo, and the check below then resets
-                // LNsel.
-                LPsel = LinitDefo;
-                LLsel = LinitDefo;
+                // On a full load the speed limits reset to LinitDefo and are then read from the
+                // header. A merge keeps the open pattern's limits and target name.
                 if (offset == 0)
                 {
+                    LPsel = LinitDefo;
+                    LLsel = LinitDefo;
                     // Scans header lines until the fixed closing marker. A file without that
                     // marker reaches end of stream, and Contains on null then throws into the
                     // catch.
@@ -324,6 +323,7 @@ namespace MP_Builder
                 VariableClear();
                 FlowChart_init();
                 ErrorResult = -1;
+                LoadNow = false;
             }
 
             ProFlag = pfPermit;
