@@ -192,8 +192,6 @@ namespace MP_Builder
 
                             file.Close();
                             file.Dispose();
-                            // Each log is deleted once parsed, so a later run only sees new logs.
-                            System.IO.File.Delete(fname);
                         }
 
                         //テーブル用データ作成
@@ -344,6 +342,9 @@ namespace MP_Builder
                             dynamic objWorkSheets = objWorkBook.GetType().InvokeMember("Sheets",
                                 System.Reflection.BindingFlags.GetProperty,
                                 null, objWorkBook, null);
+                            xlApplication.GetType().InvokeMember("Quit",
+                                System.Reflection.BindingFlags.InvokeMethod,
+                                null, xlApplication, null);
                             //============================================
                             while (true)
                             {
@@ -563,6 +564,8 @@ namespace MP_Builder
                             }
                             // Shift_JIS so that the Japanese labels open correctly in Excel on
                             // Japanese Windows.
+                            // Without row 0 and column 0 of at, the error counts sit in E7:E10.
+                            at[ans_dtl_start_line + 9, 5] = "=sum(E7:E10)";
                             StreamWriter sw = new StreamWriter(CFileName, false, Encoding.GetEncoding("shift_jis"));
                             // Row 0 and column 0 of at are always empty and are left out. Every
                             // field is quoted, and null cells become "".
@@ -589,10 +592,19 @@ namespace MP_Builder
                             sw.Dispose();
                             MessageBox.Show("CSV 形式で出力しました。", "Information");
                         }
+                        // Each log is deleted once the report is written, so a later run only sees new logs.
+                        for (int ni = 0; ni <= LogFileCounts; ni++)
+                        {
+                            string fname = fm1.CurDir + @"\log\log4excel_" + ni.ToString("d04") + @".log";
+                            if (File.Exists(fname))
+                            {
+                                System.IO.File.Delete(fname);
+                            }
+                        }
                         // Success ends the method on either output path.
                         return;
                     }
-                    catch
+                    catch (Exception ex)
                     {
                         // Any failure while building the Excel report retries the whole body once
                         // as CSV. A failure in CSV mode falls through to the final break.
@@ -600,6 +612,10 @@ namespace MP_Builder
                         {
                             ssp = false;
                             continue;
+                        }
+                        else
+                        {
+                            MessageBox.Show(ex.Message, "ERROR");
                         }
                     }
                 }
