@@ -1171,7 +1171,7 @@ namespace MP_Builder
             {
                 ret = false;
             }
-            if (busy == false)
+            if (busy == false && fts == FTD2XX_NET.FTDI.FT_STATUS.FT_OK)
             {
                 if (PCounter < 3)
                 {
@@ -1733,7 +1733,7 @@ namespace MP_Builder
                         }
                         else if (U0 < 819200)
                         {
-                            mrmg = 22;
+                            mrmg = 11;
                             KEISUU = 100;
                         }
                         else if (U0 < 1638400)
@@ -2126,7 +2126,7 @@ namespace MP_Builder
                     // A match marks the device as present, and RMV is cleared again.
                     if (REGD[0, 11] == 0x02345678)
                     {
-                        Write_REG_PileUp(0x0000, 0x01, (byte)RegW[CT[11]]);
+                        Write_REG_PileUp(0x0000, 0x01, (byte)RegW[CT[fm1.PRMV_s]]);
                         fts = SendUsb();
                         fm1.UseDevNo[Ds] = true;
                     }
@@ -2913,7 +2913,7 @@ namespace MP_Builder
                         if (fm1.LABEL_S[tool] != "")
                         {
                             labelName[labelCnt] = fm1.LABEL_S[tool];
-                            labelAdd[labelCnt] = cnt;
+                            labelAdd[labelCnt] = FCnt;
                             labelCnt++;
                         }
 
@@ -3043,7 +3043,7 @@ namespace MP_Builder
                                             sw_data.WriteLine("             },");
                                         }
                                         vstr = "              ";
-                                        sw_flow.WriteLine(vstr + "pcd2112_hw.MotioneProcess(fm1, " + addMulti.ToString() + ");");
+                                        sw_flow.WriteLine(vstr + "Add = pcd2112_hw.MotioneProcess(" + addMulti.ToString() + ");");
                                         sw_flow.WriteLine(vstr + "break;");
                                         addMulti++;
                                         i2++;
