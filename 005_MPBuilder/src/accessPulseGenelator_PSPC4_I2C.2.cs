@@ -329,7 +329,7 @@ namespace MP_Builder
                 }
                 TmpAns = fm1.PreRegStatus;
                 dmyBool = WaitStopMotion(TmpMap, TmpMap, fm1.PreRegFlag, ref TmpAns, true, 0, 0);
-                if (fm1.PreRegStatus == 0)
+                if (TmpAns == 0)
                 {
                     MultiCommand_fake(fm1);
                     fm1.WaitNowEx++;
@@ -411,11 +411,11 @@ namespace MP_Builder
             //PortWait
             if (fm1.WaitCntsEx > 0 && fm1.ComTypeEx[0] == 3 && fm1.WaitTypeEx[0] == 3)
             {
-                // Entry i is tested on its own nibble i, and any set bit there makes the loop wait
+                // Entry 0 is tested on nibble i, and any set bit there makes the loop wait
                 // on port i.
                 for (int i = 0, PT = 0x01, FL = 0x0F; i < 4; i++)
                 {
-                    if ((fm1.PortStatWaitEx[i] & FL) != 0)
+                    if ((fm1.PortStatWaitEx[0] & FL) != 0)
                     {
                         PortWait |= PT;
                     }
