@@ -967,23 +967,23 @@ namespace MP_Builder
         }
         /// <summary>
         /// This writes the head of the flow source, ending with the switch on ExePoint still open;
-        /// the caller must emit the cases and closing braces. When HardNum is -1, PRODUCT_NAME is
-        /// still indexed with -1.
+        /// the caller must emit the cases and closing braces. When HardNum is -1, the header names
+        /// No_select and the description is left empty.
         /// </summary>
         private void FlowSampleHeader_cpp(StreamWriter writer, string fname, string dname)
         {
-            string window0 = "//  Motion Pattern Builder  ( for " + fm1.HARD_NAME[fm1.HardNum] + " )";
+            string window0 = "//  Motion Pattern Builder  ( for No_select )";
             DateTime clock = DateTime.Now;
 
-            if (fm1.HardNum == -1)
-                window0 = "//  Motion Pattern Builder  ( for No_select )";
+            if (fm1.HardNum > -1)
+                window0 = "//  Motion Pattern Builder  ( for " + fm1.HARD_NAME[fm1.HardNum] + " )";
 
 
             writer.WriteLine("//////////////////////////////////////////////////////////////////////////////");
             writer.WriteLine("//");
             writer.WriteLine(window0);
             writer.WriteLine("//   Version = " + fm1.Ver + " (" + fm1.date + ")");
-            writer.WriteLine("//   Description = [" + fm1.PRODUCT_NAME[fm1.HardNum] + "]");
+            writer.WriteLine("//   Description = [" + (fm1.HardNum > -1 ? fm1.PRODUCT_NAME[fm1.HardNum] : "") + "]");
             writer.WriteLine("//");
             writer.WriteLine("//  Generate C# flow source file.");
             writer.WriteLine("//   name   = " + fname);
@@ -1035,18 +1035,18 @@ namespace MP_Builder
         //*******************************************************************************
         private void DataSampleHeader_cpp(StreamWriter writer, string fname, string dname, int FCnt, int mcCnt)
         {
-            string window0 = "//  Motion Pattern Builder  ( for " + fm1.HARD_NAME[fm1.HardNum] + " )";
+            string window0 = "//  Motion Pattern Builder  ( for No_select )";
             DateTime clock = DateTime.Now;
 
-            if (fm1.HardNum == -1)
-                window0 = "//  Motion Pattern Builder  ( for No_select )";
+            if (fm1.HardNum > -1)
+                window0 = "//  Motion Pattern Builder  ( for " + fm1.HARD_NAME[fm1.HardNum] + " )";
 
             //---------------------------- Save Files heard -------------------------------
             writer.WriteLine("//////////////////////////////////////////////////////////////////////////////");
             writer.WriteLine("//");
             writer.WriteLine(window0);
             writer.WriteLine("//   Version = " + fm1.Ver + " (" + fm1.date + ")");
-            writer.WriteLine("//   Description = [" + fm1.PRODUCT_NAME[fm1.HardNum] + "]");
+            writer.WriteLine("//   Description = [" + (fm1.HardNum > -1 ? fm1.PRODUCT_NAME[fm1.HardNum] : "") + "]");
             writer.WriteLine("//");
             writer.WriteLine("//  Generate C++ data source file.");
             writer.WriteLine("//   name   = " + fname);
