@@ -205,7 +205,7 @@ namespace MP_Builder
                                 }
 
                                 cstrt = "              ";  //14 
-                                flow.WriteLine(cstrt + "pspc4_hw.MotioneProcess(fm1, " + (ExeJump) + ");");
+                                flow.WriteLine(cstrt + "Add = pspc4_hw.MotioneProcess(" + (ExeJump) + ");");
                                 flow.WriteLine(cstrt + "break;");
                                 ExeJump++;
                                 ExeNum++;
