@@ -146,7 +146,7 @@ namespace MP_Builder
             sw.WriteLine(indent + "//       さい。NACKを返さなければ、PSPC4がデータバスを支配したままにな");
             sw.WriteLine(indent + "//       り、以降のI2C通信が行えません。");
             sw.WriteLine(indent + "//  ---------------------");
-            sw.WriteLine(indent + "    char RRPLS_A[] = {0x60, 0x01, 0x7E};");
+            sw.WriteLine(indent + "    char RRPLS_A[] = {0x60, 0x11, 0x7E};");
             sw.WriteLine(indent + "    char RRPLS_B[] = {0x61, 0xFF, 0xFF};");
             sw.WriteLine(indent + "//");
             sw.WriteLine(indent + "//------------------------------------------------------------------------------------");
