@@ -54,9 +54,9 @@ namespace MP_Builder
             sw.WriteLine("//");
             sw.WriteLine(strHead);
             sw.WriteLine("//   Version = " + fm1.Ver + " (" + fm1.date + ")");
-            // This indexes PRODUCT_NAME with HardNum even when the header above took the No_select
-            // branch.
-            sw.WriteLine("//   Description = [" + fm1.PRODUCT_NAME[fm1.HardNum] + "]");
+            // PRODUCT_NAME is indexed with HardNum only when a hardware is selected, as in the
+            // header above.
+            sw.WriteLine("//   Description = [" + (fm1.HardNum > -1 ? fm1.PRODUCT_NAME[fm1.HardNum] : "") + "]");
             sw.WriteLine("//");
             sw.WriteLine("//  Generate register setting sample for SPI-bus.");
             sw.WriteLine("//   " + dt.ToString());
