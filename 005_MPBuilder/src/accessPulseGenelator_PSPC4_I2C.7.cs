@@ -632,6 +632,9 @@ namespace MP_Builder {
 						ftStatus = ReadUsb( ref ReadBuffer, ref RxBytes );
 						PickUpStatus( 0 );
 					}
+					if( ftStatus != (FT_STATUS)0 ) {
+						break;
+					}
 
 
 					// SelAxis is switched only while the counter read is queued and restored
@@ -643,6 +646,9 @@ namespace MP_Builder {
 					ftStatus = SendUsb();
 					if( ftStatus == (FT_STATUS)0 ) {
 						ftStatus = ReadUsb( ref ReadBuffer, ref RxBytes );
+						if( ftStatus != (FT_STATUS)0 ) {
+							break;
+						}
 						EndFlag = true;
 						for(int i=0, k=1; i<4; i++ ) {
 							if( ( k & Jsc ) != 0 ) {
@@ -662,6 +668,8 @@ namespace MP_Builder {
 						// Lets the form process events during the polling loop, which otherwise
 						// blocks until every moving axis reports the stop state.
 						fm1.CheckWindowsEvent();
+					} else {
+						break;
 					}
 				} while( !EndFlag );
 
@@ -878,6 +886,9 @@ namespace MP_Builder {
 
 						PickUpStatus( 0 );
 
+					}
+					if( ftStatus != (FT_STATUS)0 ) {
+						break;
 					}
 				} while( ( MSTS[ Inchi ] & 0x07 ) != 0x04 );
 
