@@ -1063,7 +1063,7 @@ namespace MP_Builder
                 tmp.Byte3 = 0;
                 for (int i = 0, ii = 0; i < AxisConts; i++)
                 {
-                    ii = (i * 2) + 3;
+                    ii = (i * 2) + 7;
                     tmp.Byte0 = ReadBuffer[ii];
                     tmp.Byte1 = ReadBuffer[ii + 1];
                     // I2C counter values are not sign-extended, so they stay within 0..65535.
