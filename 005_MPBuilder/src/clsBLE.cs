@@ -141,6 +141,11 @@ namespace MP_Builder
                 {
                     clsBLE.textLog = "get";
                     var device = await BluetoothLEDevice.FromBluetoothAddressAsync(args.BluetoothAddress);
+                    if (device == null)
+                    {
+                        clsBLE.textLog = "Find";
+                        break;
+                    }
                     BluetoothLEDevice foundDevice;
                     foundDevice = device;
                     device = null;
@@ -198,6 +203,11 @@ namespace MP_Builder
                     watcher.Stop();
 
                     BluetoothLEDevice cddev = await BluetoothLEDevice.FromBluetoothAddressAsync(BleArgs[SelBleNumber].BluetoothAddress);
+                    if (cddev == null)
+                    {
+                        watcher.Start();
+                        break;
+                    }
                     BluetoothLEDevice selDevice = cddev;
                     cddev = null;
                     int num = uuidNum[SelBleNumber];
