@@ -781,17 +781,29 @@ namespace PCL6125_EB
                             if (base_lx.Text == "h")      // Hexa表示
                             {
                                 // Convert.ToInt32 throws FormatException on text that is not hex
-                                // and OverflowException past 32 bits. Nothing here catches either
-                                // one.
-                                WriteDx = Convert.ToInt32(data_tx.Text, 16);
+                                // and OverflowException past 32 bits. Either one shows a data
+                                // error and nothing is sent.
+                                try
+                                {
+                                    WriteDx = Convert.ToInt32(data_tx.Text, 16);
+                                }
+                                catch (Exception)
+                                {
+                                    ShowDataError();
+                                    return;
+                                }
                             }
                             else                           // Decimal表示
                             {
                                 double tmp;
-                                // The result of TryParse is ignored, so text that fails to parse
-                                // is written as 0. The cast to int truncates, so 12.9 becomes 12.
-                                double.TryParse(data_tx.Text, out tmp);
-                                WriteDx = (int)tmp;
+                                // Text that fails to parse or does not fit in 32 bits shows a
+                                // data error. The cast to int truncates, so 12.9 becomes 12.
+                                if (!double.TryParse(data_tx.Text, out tmp) || tmp < int.MinValue || tmp > uint.MaxValue)
+                                {
+                                    ShowDataError();
+                                    return;
+                                }
+                                WriteDx = unchecked((int)(long)tmp);
                             }
                         }
                     }
@@ -858,13 +870,25 @@ namespace PCL6125_EB
                         {
                             if (base_ly.Text == "h")        // Hexa表示
                             {
-                                WriteDy = Convert.ToInt32(data_ty.Text, 16);
+                                try
+                                {
+                                    WriteDy = Convert.ToInt32(data_ty.Text, 16);
+                                }
+                                catch (Exception)
+                                {
+                                    ShowDataError();
+                                    return;
+                                }
                             }
                             else                             // Decimal表示
                             {
                                 double tmp;
-                                double.TryParse(data_ty.Text, out tmp);
-                                WriteDy = (int)tmp;
+                                if (!double.TryParse(data_ty.Text, out tmp) || tmp < int.MinValue || tmp > uint.MaxValue)
+                                {
+                                    ShowDataError();
+                                    return;
+                                }
+                                WriteDy = unchecked((int)(long)tmp);
                             }
                         }
                     }
@@ -900,6 +924,19 @@ namespace PCL6125_EB
                 {
                     MessageBox.Show(" Axis Sellect Error\r\n" + " Check the axis checkbox!", "Error");
                 }
+            }
+        }
+
+        // ***** 入力データエラー表示 *****
+        private void ShowDataError()
+        {
+            if (SelL == 0)
+            {
+                MessageBox.Show(" データエラー\r\n" + " 入力データを確認してください!", "エラー");
+            }
+            else
+            {
+                MessageBox.Show(" Data Error\r\n" + " Check the input data!", "Error");
             }
         }
 
