@@ -369,7 +369,7 @@ namespace SampleGenerater
                                 }
                             }
                             // 数値でない行はもう一度判定する
-                            if (retry) { continue; }
+                            if (retry && s != null) { continue; }
                         }
                         if (s == "# command-undo")
                         {
@@ -387,7 +387,7 @@ namespace SampleGenerater
                                     break;
                                 }
                             }
-                            if (retry) { continue; }
+                            if (retry && s != null) { continue; }
                         }
                         break;
                     }
