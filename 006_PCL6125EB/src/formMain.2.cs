@@ -477,6 +477,7 @@ namespace PCL6125_EB
         {
             int stm;
             stm = (int)e.KeyCode;
+            KeyCansel = 0;
 //delButton filter
             if ((e.KeyCode == System.Windows.Forms.Keys.Delete) ||
                 (e.KeyCode == System.Windows.Forms.Keys.Left) ||
@@ -619,6 +620,7 @@ namespace PCL6125_EB
             int stm;
             int rom = 0;
             stm = (int)e.KeyCode;
+            KeyCansel = 0;
 //delButton filter
             if ((e.KeyCode == System.Windows.Forms.Keys.Delete) ||
                 (e.KeyCode == System.Windows.Forms.Keys.Left) ||
@@ -795,6 +797,7 @@ ExitData_tx:
             int stm;
             int rom = 0;
             stm = (int)e.KeyCode;
+            KeyCansel = 0;
 //delButton filter
             if ((e.KeyCode == System.Windows.Forms.Keys.Delete) ||
                 (e.KeyCode == System.Windows.Forms.Keys.Left) ||
