@@ -2848,7 +2848,7 @@ namespace MP_Builder
 
                   //モーション動作本体
                   spc2 = "              ";
-                  swSource.WriteLine(spc2 + "pspc4_hw.MotioneProcess(fm1, " + mainCnt + ");");
+                  swSource.WriteLine(spc2 + "Add = pspc4_hw.MotioneProcess(" + mainCnt + ");");
                   swSource.WriteLine(spc2 + "break;");
 
                   mainCnt++;

@@ -2558,7 +2558,7 @@ namespace MP_Builder
                                             cpp.WriteLine("             },");
                                         }
                                         kkh7s = "              ";
-                                        flo.WriteLine(kkh7s + "pspc4_hw.MotioneProcess(fm1, " + mcCnt2.ToString() + ");");
+                                        flo.WriteLine(kkh7s + "Add = pspc4_hw.MotioneProcess(" + mcCnt2.ToString() + ");");
                                         flo.WriteLine(kkh7s + "break;");
                                         mcCnt2++;
                                         p++;
