@@ -5004,6 +5004,10 @@ namespace MP_Builder
                         }
                         fm1.CheckWindowsEvent();
                     }
+                    else
+                    {
+                        break;
+                    }
                 } while (Breakflag == false);
 
                 

@@ -5304,6 +5304,10 @@ namespace MP_Builder
             }
             fm1.CheckWindowsEvent();
           }
+          else
+          {
+            break;
+          }
         } while (staF == false);
 
         ChangeExcitation_OFF(0x0F);//Make the release of the excitation by ExciteMax at the inching of F5,F6

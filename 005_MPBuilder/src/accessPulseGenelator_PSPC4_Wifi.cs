@@ -4767,6 +4767,10 @@ namespace MP_Builder
 						PickUpCounterDat(hCounterForm, 1);
 						fm1.CheckWindowsEvent();
 					}
+					else
+					{
+						break;
+					}
 				}  while ((MSTS[ax]& 0x0007) != 0x0004);
 
 				ChangeExcitation_OFF(15);
