@@ -122,6 +122,18 @@ namespace Tests
                 Assert.Equal(FTD2XX_NET.FTDI.FT_STATUS.FT_OK, f.hPulGen.Read_STATUS());
                 Assert.Equal(0u, f.hPulGen.MSTS[0] & 3);                   // stopped
             }
+            if (i2c)
+            {
+                // The counters, read as a run with the counter window reads them, follow the
+                // seven acknowledges of the I2C sequence.
+                f.hPulGen.Write_REG_PileUp(1234, 1, 0x9A);                 // the board's counter (SRCUNL)
+                f.hPulGen.SendUsb();
+                f.AllReadUsb();                                             // the write's acknowledges
+                f.hPulGen.hCounter = true;
+                int grade = 0;
+                f.hPulGen.WaitStopMotion(1, 1, false, ref grade, true, 0, 0);
+                Assert.Equal(1234, f.hPulGen.Counter[0]);
+            }
             Stop(f);
         }
 
@@ -147,6 +159,16 @@ namespace Tests
             for (int i = 0; i < 5000 && !f.bt_start.Enabled; i++) Application.DoEvents();
             Assert.True(f.bt_start.Enabled);
             Assert.True(Logged(f, "STOP !!"));
+            // A double click on any line of the log, the blank one before START too, jumps or
+            // does nothing.
+            ListView lv = Get<ListView>(f, "lv_Message");
+            Assert.True(lv.Items.Cast<ListViewItem>().Any(i => i.Text == ""));
+            foreach (ListViewItem i in lv.Items)
+            {
+                lv.SelectedItems.Clear();
+                i.Selected = true;
+                typeof(Form1).GetMethod("lv_Message_DoubleClick", Any).Invoke(f, new object[] { lv, EventArgs.Empty });
+            }
             Stop(f);
         }
 
@@ -194,6 +216,15 @@ namespace Tests
             Get<TextBox>(f, "t_PRFH").Text = "99999999";
             Assert.Equal(1000 + (int)ERROR.too_much, f.ErrorType[tag]);
             Assert.False(f.b_go.Enabled);
+            Stop(f);
+            // On the PCD2112 the top speed shown is the one its multiplier band gives: 500000 pps
+            // is 5000 steps of 100 pps.
+            f = Start(Folder(PCD2112), "PCD2112-EV");
+            AddStep(f);
+            Get<ComboBox>(f, "cb_PatMode").SelectedIndex = 2;
+            Get<TextBox>(f, "t_PRFL").Text = "1000";
+            Get<TextBox>(f, "t_PRFH").Text = "500000";
+            Assert.Equal("500000", f.l_PRFH.Text);
             Stop(f);
         }
 

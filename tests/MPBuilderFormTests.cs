@@ -282,6 +282,12 @@ namespace Tests
                     ((Button)d.p_buuton.Controls[0]).PerformClick();
                 });
                 Click(f, "RenamePort_SelOBROVIK_Click");
+                // Saving the setting again from the board ini keeps every slot as long as it was.
+                string line1 = Path.Combine(set, "line1.ini");
+                Call(f, "MakeHardSettingFile", set + ".ini", line1);
+                int lines = File.ReadAllLines(line1).Length;
+                Call(f, "MakeHardSettingFile", set + ".ini", line1);
+                Assert.Equal(lines, File.ReadAllLines(line1).Length);
             });
             Assert.Contains("DOOR", File.ReadAllLines(Path.Combine(set, "line1.ini")));
         }

@@ -111,6 +111,9 @@ namespace Tests
             Assert.Contains("\"\",\"Z\",\"500\",\"480\",\"-20\",\"目標より近い(不足)\",\"\"", csv);
             Assert.Contains("\"2\",\"Y\",\"300\",\"0\",\"0\",\"原点解析は中断されました\",\"second\"", csv);
             Assert.Contains("\"\",\"\",\"Y軸エラー数\",\"\",\"1\",\"\",\"\"", csv);
+            // The total sums the counts where the CSV puts them: X to U in E7:E10 (Y in E8).
+            Assert.Contains("Y軸エラー数", csv[7]);
+            Assert.Equal("\"\",\"総エラー数\",\"\",\"\",\"=sum(E7:E10)\",\"\",\"\"", csv[10]);
             Assert.Empty(Directory.GetFiles(log, "log4excel_*"));
             Stop(f);
         }

@@ -130,6 +130,7 @@ namespace Tests
             {
                 tx.Text = "214748364";
                 tx.SelectionStart = 9;
+                Raise(tx, "OnKeyDown", new KeyEventArgs(Keys.Home));   // a key with no KeyPress
                 Raise(tx, "OnKeyDown", new KeyEventArgs(key));
                 var press = new KeyPressEventArgs((char)key);
                 Raise(tx, "OnKeyPress", press);
