@@ -28,9 +28,9 @@ namespace Tests
             Directory.Delete(dir, true);
         }
 
-        // A flow as MP_Builder saves it (005 Form1.14.cs SaveFile, Form1.15.cs SaveFile_hst) for a
-        // PSPC4 board, made with a 50000 pps limit (or high / low): one X+Y move of 10000 pulses
-        // from 1000 pps to topSpeed with 100 ms ramps.
+        // A flow as MP_Builder saves it (005 Form1.FileMenu.cs SaveFile, Form1.HardwareAndOptions.cs
+        // SaveFile_hst) for a PSPC4 board, made with a 50000 pps limit (or high / low): one X+Y move
+        // of 10000 pulses from 1000 pps to topSpeed with 100 ms ramps.
         void WriteFlow(string name, int topSpeed = 20000, int high = 50000, string low = "Not set")
         {
             var pcl = new List<string> { "#########################################################", "#",

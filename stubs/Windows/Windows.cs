@@ -87,7 +87,7 @@ namespace System.Runtime.InteropServices.WindowsRuntime
 
 namespace Windows.Devices.Enumeration
 {
-    // Named by a using in Form1.6.cs; nothing is called on it.
+    // Named by a using in Form1.Timer.cs; nothing is called on it.
     public class DeviceInformation
     {
     }
