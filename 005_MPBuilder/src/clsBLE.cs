@@ -140,15 +140,12 @@ namespace MP_Builder
                 if (uuidnum >= 0)
                 {
                     clsBLE.textLog = "get";
-                    var device = await BluetoothLEDevice.FromBluetoothAddressAsync(args.BluetoothAddress);
-                    if (device == null)
+                    BluetoothLEDevice foundDevice = await BluetoothLEDevice.FromBluetoothAddressAsync(args.BluetoothAddress);
+                    if (foundDevice == null)
                     {
                         clsBLE.textLog = "Find";
                         break;
                     }
-                    BluetoothLEDevice foundDevice;
-                    foundDevice = device;
-                    device = null;
 
                     string macAddress = args.BluetoothAddress.ToString();
 
@@ -202,14 +199,12 @@ namespace MP_Builder
                 {
                     watcher.Stop();
 
-                    BluetoothLEDevice cddev = await BluetoothLEDevice.FromBluetoothAddressAsync(BleArgs[SelBleNumber].BluetoothAddress);
-                    if (cddev == null)
+                    BluetoothLEDevice selDevice = await BluetoothLEDevice.FromBluetoothAddressAsync(BleArgs[SelBleNumber].BluetoothAddress);
+                    if (selDevice == null)
                     {
                         watcher.Start();
                         break;
                     }
-                    BluetoothLEDevice selDevice = cddev;
-                    cddev = null;
                     int num = uuidNum[SelBleNumber];
                     // Each UuidList row is {service, TX characteristic, RX characteristic}; note
                     // that column 2 is read as RX and column 1 as TX.
@@ -217,16 +212,12 @@ namespace MP_Builder
                     string RX_Uuid = clsble.UuidList[num, 2];
                     string TX_Uuid = clsble.UuidList[num, 1];
 
-                    GattDeviceServicesResult result = await selDevice.GetGattServicesForUuidAsync(new Guid(service_uuid));
-                    GattDeviceServicesResult servicesResult = result; ;
-                    result = null;
+                    GattDeviceServicesResult servicesResult = await selDevice.GetGattServicesForUuidAsync(new Guid(service_uuid));
                     if (servicesResult.Services.Count > 0)
                     {
-                        GattCharacteristicsResult status =
+                        GattCharacteristicsResult rxResult =
                             await servicesResult.Services[0].GetCharacteristicsForUuidAsync
                             (new Guid(RX_Uuid));
-                        GattCharacteristicsResult rxResult = status;
-                        status = null;
                         if (rxResult.Characteristics.Count > 0)
                         {
                             CHARACTERISTIC_UUID_RX = rxResult.Characteristics[0];
@@ -243,9 +234,7 @@ namespace MP_Builder
                             }
 
 
-                            GattCharacteristicsResult _result = await servicesResult.Services[0].GetCharacteristicsForUuidAsync(new Guid(TX_Uuid));
-                            GattCharacteristicsResult txResult = _result;
-                            _result = null;
+                            GattCharacteristicsResult txResult = await servicesResult.Services[0].GetCharacteristicsForUuidAsync(new Guid(TX_Uuid));
                             if (txResult.Characteristics.Count > 0)
                             {
                                 CHARACTERISTIC_UUID_TX = txResult.Characteristics[0];
