@@ -185,6 +185,8 @@ namespace Tests
             });
         }
 
+        // A log step's text of two lines loads back as two lines. A file whose ramps are set in
+        // another unit is not merged: the flow and its unit stay as they are.
         [Fact]
         public void SavesAFlowAndLoadsItBack()
         {
@@ -194,6 +196,11 @@ namespace Tests
                 AddStep(f, 0, 1);
                 Get<TextBox>(f, "t_RegNum").Text = "12";
                 Get<TextBox>(f, "t_label").Text = "TOP";
+                AddStep(f, 4, 3);
+                ComboBox oth = Get<ComboBox>(f, "cb_oth");
+                foreach (Form1.CmbObject o in oth.Items)
+                    if ((int)o.Key == 2) oth.SelectedItem = o;                  // log output
+                Get<TextBox>(f, "t_log").Text = "ab\r\ncd";
                 Assert.Equal(0, Call(f, "SaveFile", pcl));
             });
             Run(dir, f =>
@@ -202,6 +209,14 @@ namespace Tests
                 int tag = Convert.ToInt32(f.FlowChart[0, 2].Tag);
                 Assert.Equal(12, f.COMM[tag, 1]);
                 Assert.Equal("TOP", f.LABEL_S[tag]);
+                Select(f, 4);
+                Assert.Equal("ab\r\ncd", Get<TextBox>(f, "t_log").Text);
+                Get<ToolStripMenuItem>(f, "SelPulse").PerformClick();
+                int rows = f.FlowChart.RowCount, at = 0xFF00;
+                while (!Get<bool[]>(f, "UseTagNumber")[at - 1]) at--;         // where Insert file puts it
+                FormHelpers.OnDialog(() => Call(f, "LoadFile", pcl, at), d => d.Close());
+                Assert.Equal(rows, f.FlowChart.RowCount);
+                Assert.Equal(1, f.AcDcType);
             });
         }
 

@@ -900,8 +900,9 @@ namespace MP_Builder
             for (int t = 0; t < str.Length; t++)
             {
                 aa += str[t].ToString();
-                // A space follows each CRLF pair in the copied text.
-                if (str[t] == '\n' && t > 0 && str[t - 1] == '\r')
+                // A space goes between the CR and LF of each line break in the copied text: "\r \n"
+                // is the break that CountStrComment and the file load take.
+                if (str[t] == '\r' && t + 1 < str.Length && str[t + 1] == '\n')
                 {
                     aa += " ";
                 }

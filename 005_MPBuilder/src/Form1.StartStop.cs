@@ -154,6 +154,7 @@ namespace MP_Builder
                                 bt_start.Enabled = true;            //スタートボタン使用可
                                 bt_stop.Enabled = false;            //停止ボタン使用不可
                                 bt_FStop.Enabled = false;
+                                Last_startClick();
                             }
                             else
                             {
@@ -203,6 +204,7 @@ namespace MP_Builder
                             bt_start.Enabled = true;            //スタートボタン使用可
                             bt_stop.Enabled = false;            //停止ボタン使用不可
                             bt_FStop.Enabled = false;
+                            Last_startClick();
                         }
                         else
                         {
@@ -481,10 +483,13 @@ namespace MP_Builder
             Application.DoEvents();
         }
 
+        // Kept from one line of a comment to the next: the break to put before it ("" before the
+        // first, set when the label lines of a step are read).
+        string str2 = "";
+
         //動作プログラムをファイルからロード
         private int LoadFlowData(int offset, string str, ref int Lines, ref int WkLines, ref int stage, ref int top, ref string ErrStr, ref int GetAxis, int AddOfs, ref int AcDcType_Sub, ref bool Katamuki_Sub, ref int LogComment, ref int BlockCnt, ref int ReadLineCnt, StreamReader reader)
         {
-            string str2 = "";
             if (str.Contains("Multiple Operation Data"))
             {
                 BlockCnt = 0;

@@ -328,8 +328,8 @@ namespace MP_Builder
 
             ProFlag = pfPermit;
             // Old_AcDcType holds the unit type read from the file. If it differs from the current
-            // one, a merge is refused with a message, but the file's unit type is still adopted in
-            // both cases.
+            // one, a merge is refused with a message and no rows are built; a full load adopts the
+            // file's unit type.
             if (AcDcType != Old_AcDcType)
             {
                 if (offset > 0)
@@ -340,9 +340,13 @@ namespace MP_Builder
                         mes = "Since the acceleration / deceleration setting units are different, they cannot be merged.";
                     }
                     CustomMessageBox.Show(this, mes, "Error", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    i = 0;
                 }
-                AcDcType = Old_AcDcType;
-                SetDesignation();
+                else
+                {
+                    AcDcType = Old_AcDcType;
+                    SetDesignation();
+                }
             }
 
             // i is the number of steps loaded; each one becomes two grid rows, a step row and a
