@@ -532,7 +532,8 @@ namespace Tests
         // pulses the counter window then reads back; with a breakpoint on the second step the run
         // holds there, the counter window showing the first step's pulses, until the stop button
         // ends it. With "Do not highlight" off the PC runs the flow itself, and STOP (shown at once
-        // by its option) ends it at the breakpoint. Closing puts the PC back on its earlier network.
+        // by its option) ends it at the breakpoint; a step that it runs behind an output port change
+        // writes its registers. Closing puts the PC back on its earlier network.
         // With the network not in sight the code says that the target is not found.
         [Theory]
         [InlineData(true)]
@@ -597,6 +598,13 @@ namespace Tests
                     Assert.False(late);                                                 // STOP ended the held run
                     Assert.True(f.bt_start.Enabled);
                     Assert.Equal(0, f.TimerFlag);
+                    // A step run by the PC behind an output port change still writes its registers.
+                    f.PortComSet[0] = 1;
+                    f.PortOutputChangeFlag = true;
+                    int wait = 0;
+                    f.hPulGen.OneSetExecute(f, 0, Convert.ToInt32(f.FlowChart[0, 4].Tag), ref wait);
+                    f.hPulGen.Read_REG(f.hPulGen.CT[0]);
+                    Assert.Equal(100u, f.hPulGen.REGD[0, f.hPulGen.CT[0]]);
                     typeof(Form1).GetMethod("p_UsbState_Click", Any).Invoke(f, new object[] { f, EventArgs.Empty });
                     Assert.False(f.Wifi_on);
                 }
@@ -646,6 +654,10 @@ namespace Tests
             f.hFTDI.LSI_Write(new byte[] { 3, 1, 2, 3 }, 4);
             Assert.Equal(FTD2XX_NET.FTDI.FT_STATUS.FT_OK, f.hPulGen.Read_STATUS());
             Assert.Equal(4u, f.hPulGen.MSTS[0] & 7);
+            // With the cable pulled no status comes: a wait does not take the axes as stopped.
+            f.hFTDI.LSI_Close();
+            int grade = 0;
+            Assert.False(f.hPulGen.WaitStopMotion(1, 1, false, ref grade, true, 0, 0));
             Stop(f);
         }
 
@@ -653,7 +665,9 @@ namespace Tests
         // downloaded to its CPU and run there; the counter window then reads the run's pulses from
         // the chip's counter register. A breakpoint holds the run until the stop button ends it;
         // the first step has run again (on the PCD4641 from the counter value of its hardware
-        // setting, RCUN, written at each start). Clear X zeroes X's count on the board, not Y's.
+        // setting, RCUN, written at each start). Clear X zeroes X's count on the chosen device,
+        // not Y's, and inching X on the idle unit shows the count that it reads. With the cable
+        // pulled the flow can't be sent; after the message the window is ready for a start.
         [Theory]
         [InlineData(" PCL6145", "2568")]
         [InlineData(" PCD4641", "1234")]
@@ -693,10 +707,26 @@ namespace Tests
             Assert.Equal(-1, f.WifiStart);
             Assert.Equal(again, f.hCounter.l_counter[0].Text);                 // not the second step
             string y = f.hCounter.l_counter[1].Text;
-            Run(f, 3000);                                                       // Clear X
+            f.cb_DevSelNum.SelectedIndex = 1;
+            Run(f, 3000);                                                       // Clear X of device 1
+            f.cb_DevSelNum.SelectedIndex = 0;
             Run(f, 3020);                                                       // Read counters
+            Assert.Equal(again, f.hCounter.l_counter[0].Text);
+            Run(f, 3000);                                                       // Clear X
+            Run(f, 3020);
             Assert.Equal("0", f.hCounter.l_counter[0].Text);
             Assert.Equal(y, f.hCounter.l_counter[1].Text);
+            f.hCounter.t_step[0].Text = "50";
+            f.hCounter.t_speed[0].Text = "300";
+            Run(f, 3010);                                                       // Inch X
+            Assert.Equal("0", f.hCounter.l_counter[0].Text);
+            f.hFTDI.LSI_Close();
+            string shown = "";
+            using (Timer a = Answer(text => shown += text + "|"))
+                f.bt_start.PerformClick();
+            Assert.Contains("Data transfer failed", shown);
+            Assert.True(f.FlowChart.Enabled);
+            Assert.True(f.stepExeToolStripMenuItem.Enabled);
             Stop(f);
         }
     }

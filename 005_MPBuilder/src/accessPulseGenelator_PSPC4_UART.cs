@@ -337,13 +337,12 @@ namespace MP_Builder
     }
 
     /// <summary>
-    /// Unlike Write_COM, Jsc goes out as given, without Ds in the top bits. Callers pass a plain
-    /// axis mask.
+    /// As in Write_COM, the axis mask Jsc is combined with Ds.
     /// </summary>
     public override void Write_COM_PileUp(byte Jsc, byte comm)
     {
       PileUpBuffer[index++] = 17;               //Command Write
-      PileUpBuffer[index++] = Jsc;              //axis number & Device number (1byte)
+      PileUpBuffer[index++] = (byte)(Jsc | (Ds << 6));  //axis number & Device number (1byte)
       PileUpBuffer[index++] = comm;             //command (1byte)
     }
 
@@ -969,8 +968,8 @@ namespace MP_Builder
         ret = false;
       }
 
-      // This also overrides the false set by a failed status read.
-      if (preStaBuf < 3)
+      // A failed status read stays false.
+      if (preStaBuf < 3 && ftStatus == FTDI.FT_STATUS.FT_OK)
         ret = true;
       else ret = false;
 
@@ -5291,10 +5290,10 @@ namespace MP_Builder
                 {
                   staF = false;
                 }
-                // The counter bytes come after the status in this reply, high byte at the odd
-                // offset.
-                counter1 = (ReadBuffer[i * 2 + 18]) * MAX_REG + (ReadBuffer[i * 2 + 17]);
-                if ((ReadBuffer[i * 2 + 18] & 0x80) != 0)
+                // The counter bytes follow the two echoed commands, low byte first, as in the
+                // 3020 read below.
+                counter1 = (ReadBuffer[i * 2 + 4]) * MAX_REG + (ReadBuffer[i * 2 + 3]);
+                if ((ReadBuffer[i * 2 + 4] & 0x80) != 0)
                 {
                   counter1 = counter1 - MAX_TAG;
                 }

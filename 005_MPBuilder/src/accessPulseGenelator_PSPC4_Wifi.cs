@@ -521,9 +521,9 @@ namespace MP_Builder
                         ucnt |= comap;
                         break;
                     }
-                    Jsc = Jsc << 1;
-                    comap = comap << 4;
                 }
+                Jsc = Jsc << 1;
+                comap = comap << 4;
             }
 
             UInt32[] renvC = new UInt32[4];
@@ -893,9 +893,7 @@ namespace MP_Builder
                 }
                 fm1.PortOutputChangeFlag = false;
                 wa001 = true;
-                // index is set to 0, not 2. This pile-up has no length header and its first record
-                // starts at byte 0.
-                index = 0;
+                index = 2;
             }
             UInt32 wap = 0;
             UInt32 jmq = 0;
@@ -995,7 +993,7 @@ namespace MP_Builder
                 // PileUpBuffer.
                 if ((fm1.OrgAnalysisFlag) || (wa001))
                 {
-                    index = 0;
+                    index = 2;
                     if (fm1.OrgAnalysisFlag)
                     {
                         ReadCnt = 0;
@@ -4844,9 +4842,9 @@ namespace MP_Builder
             }
             if (commA == 1)
             {
-                // Starts at 0 with no length header, as in OneSetExecute, so the index > 0 test
-                // really means "something was added".
-                index = 0;
+                // Starts behind the two length bytes, as in OneSetExecute, so the index > 2 test
+                // means "something was added".
+                index = 2;
                 for (int loaps = 0; loaps < 4; loaps++)
                 {
                     if ((fm1.PortComRst[loaps]) != 0)
@@ -4859,7 +4857,7 @@ namespace MP_Builder
                     }
                 }
 
-                if (index > 0)
+                if (index > 2)
                 {
                     fts = SendUsb();    //結果をUSBで書き込む
                 }
