@@ -224,6 +224,14 @@ namespace Tests
             Assert.Equal((1, 0x4a, 2), (fm.CommFlag, (int)fm.RCom, fm.JSel & 3));
             Tick(fm);
             Assert.Equal(0, fm.CommFlag);
+            // The ramp times follow each axis's RMD (not PRMD): its S-curve bit doubles them.
+            foreach (uint[] r in new[] { fm.RegV_X, fm.RegV_Y })
+            {
+                r[4] = 0; r[6] = 1000; r[8] = 99; r[10] = 0; r[16] = 0x400; r[17] = 0;
+            }
+            fm.DataChangeX = fm.DataChangeY = 0x80;                           // RMD changed
+            fm.Register_datachange();
+            Assert.Equal((21, 21), (fm.UpTimeX, fm.UpTimeY));
             fm.Close();
         }
 

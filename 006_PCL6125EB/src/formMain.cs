@@ -1004,8 +1004,7 @@ namespace PCL6125_EB
                     // 演算表示
                     intgap = (int)(RegV_X[6] - RegV_X[4]);
 
-                    // For X the divisor is picked by bit 0x400 of register 16, but the Y branch
-                    // tests register 17.
+                    // The divisor is picked by bit 0x400 of RMD (register 16), for Y as well.
                     if ((RegV_X[16] & 0x400) == 0)    // パルスorエンコーダ
                     {
                         // Example: gap 1000 with register 8 = 99 gives 1000*100/9830.4, about
@@ -1085,7 +1084,7 @@ namespace PCL6125_EB
                     // 演算表示
                     intgap = (int)(RegV_Y[6] - RegV_Y[4]);
 
-                    if ((RegV_Y[17] & 0x400) == 0)   // パルスorエンコーダ
+                    if ((RegV_Y[16] & 0x400) == 0)   // パルスorエンコーダ
                     {
                         updouble = intgap * (RegV_Y[8] + 1d) / 9830.4;
                         dndouble = intgap * (RegV_Y[10] + 1d) / 9830.4;
