@@ -211,7 +211,9 @@ namespace Tests
                 Assert.Equal("TOP", f.LABEL_S[tag]);
                 Select(f, 4);
                 Assert.Equal("ab\r\ncd", Get<TextBox>(f, "t_log").Text);
-                Get<ToolStripMenuItem>(f, "SelPulse").PerformClick();
+                string pulse = Path.Combine(dir, "pulse.pcl");                  // the same flow with its ramps in pulses
+                File.WriteAllText(pulse, File.ReadAllText(pcl).Replace("Milli second", "Pulse"));
+                Assert.Equal(0, Call(f, "LoadFile", pulse, 0));
                 int rows = f.FlowChart.RowCount, at = 0xFF00;
                 while (!Get<bool[]>(f, "UseTagNumber")[at - 1]) at--;         // where Insert file puts it
                 FormHelpers.OnDialog(() => Call(f, "LoadFile", pcl, at), d => d.Close());
